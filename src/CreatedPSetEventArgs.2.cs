@@ -1,0 +1,7 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// Event handler which will receive a CreatedPSetEvent.
+    /// </summary>
+    internal delegate void CreatedPSetEventHandler(object sender, CreatedPSetEventArgs args);
+}
