@@ -229,6 +229,28 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             this.Add(attribute, category, attrType, dataValueType, asPeakLabel, asKey, forTable);
         }
         /// <summary>
+        /// Adds an attribute that is no label and no key, suitable for tables.
+        /// </summary>
+        public void Add(ResultAttribute attribute, Type attrType, DataValueType dataValueType)
+        {
+            this.Add(attribute, attrType, dataValueType, false, false);
+        }
+        /// <summary>
+        /// Adds an attribute that is no key, suitable for tables.
+        /// </summary>
+        public void Add(ResultAttribute attribute, Type attrType, DataValueType dataValueType, bool asPeakLabel)
+        {
+            this.Add(attribute, attrType, dataValueType, asPeakLabel, false);
+        }
+        /// <summary>
+        /// Adds an attribute of a category that is no key, suitable for tables.
+        /// </summary>
+        public void Add(ResultAttribute attribute, string category, Type attrType,
+            DataValueType dataValueType, bool asPeakLabel)
+        {
+            this.Add(attribute, category, attrType, dataValueType, asPeakLabel, false, true);
+        }
+        /// <summary>
         /// Sets the config tag name for an attribute.
         /// </summary>
         /// <param name="attribute"></param>

@@ -1,6 +1,5 @@
 using System;
 using Agilent.MassSpectrometry;
-using Agilent.MassSpectrometry.Properties;
 using System.Xml;
 using System.Collections.Generic;
 using System.Text;
@@ -420,6 +419,22 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         #endregion
+
+        /// <summary>
+        /// Sets the value to a copy of the default value.
+        /// </summary>
+        public override void SetToDefault()
+        {
+            this.Value = (this.m_DefaultValue == null) ? null : this.m_DefaultValue.Clone();
+        }
+
+        /// <summary>
+        /// Equality of the value and the base state, leaving the default value out.
+        /// </summary>
+        private bool RelaxedEquals(ICollectionParameter<T> other)
+        {
+            return (other != null) && this.m_Value.Equals(other.Value) && base.Equals(other);
+        }
 
         public bool ValueEquals(IParameter other)
         {

@@ -1,7 +1,6 @@
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
     using Agilent.MassSpectrometry.DataAnalysis.Compliance;
-    using Agilent.MassSpectrometry.DataAnalysis.BaseIOUtils;
     using System;
     using System.Data;
     using System.IO;
@@ -378,7 +377,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 }
                 else
                 {
-                    fileStream = IBaseIOUtils.GetStream(xmlFilePath, FileMode.Open, FileAccess.Read, null, FileHash);
+                    fileStream = BaseIOUtils.IBaseIOUtils.GetStream(xmlFilePath, FileMode.Open, FileAccess.Read, null, FileHash);
                 }
                 methodXmlReader = CoreUtilities.XmlStreamReader(fileStream, System.Xml.ConformanceLevel.Fragment);
 
@@ -463,7 +462,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 }
                 else
                 {
-                    fileStream = IBaseIOUtils.GetStream(xmlFilePath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+                    fileStream = BaseIOUtils.IBaseIOUtils.GetStream(xmlFilePath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     methodXmlWriter = new XmlTextWriter(fileStream, null);
                 }
 

@@ -432,7 +432,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         /// <summary>
         /// For a mass spectrometry device the key is the MS sign followed by the ordinal; for other
-        /// devices it is the device text in lower case followed by the ordinal.
+        /// devices it is the device text followed by the ordinal, as PSetDeviceDelayInfo builds it.
         /// </summary>
         private string CreateUsageKey(DeviceType devType, int ordinalNumber)
         {
@@ -445,7 +445,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (IsMassSpectrometry)
                 key.AppendFormat("{0}{1}", Resources.MSSign, ordinalNumber.ToString(CultureInfo.CurrentUICulture));
             else
-                key.AppendFormat("{0}{1}", BaseUtilities.GetEnumString(devType, DataValueType.Unspecified, StringType.EnumText, StringCasing.NoCapital, false),
+                key.AppendFormat("{0}{1}", BaseUtilities.GetEnumString(devType, DataValueType.Type, StringType.LongString, StringCasing.AllFirstUpper, false),
                     ordinalNumber.ToString(CultureInfo.CurrentUICulture));
 
             return key.ToString();

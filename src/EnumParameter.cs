@@ -722,6 +722,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		{
 			return this.MakeClone() as IEnumParameter<T>;
 		}
+
+		/// <summary>
+		/// True when value, default value and base state are equal.
+		/// </summary>
+		public bool Equals(IEnumParameter<T> other)
+		{
+			return (other != null) && m_value.Equals(other.Value) && m_defaultValue.Equals(other.DefaultValue) && base.Equals(other);
+		}
         #endregion
 
         /// <summary>

@@ -1884,7 +1884,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                                             IChromPeak cpTemp = peaklist[m] as IChromPeak;
                                             if (!((startRt < cpTemp.EndX) && (endRt > cpTemp.StartX)))
                                             {
-                                                cpTemp.Visible = false;
+                                                ((IPeakInternals)cpTemp).Visible = false;
                                             }
                                         }
                                         cpeaklist.CheckingSuspended = preCheckSuspended;

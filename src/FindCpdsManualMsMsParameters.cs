@@ -91,7 +91,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				PSetPeakSpectrumExtraction pspec = value as PSetPeakSpectrumExtraction;
 				if (pspec != null)
 				{
-					PeakSpectrumType PSpecType = pspec.PeakSpectrumType;
+					PeakSpectrumDataType PSpecType = pspec.PeakSpectrumType;
 				}
 				// The value is stored whatever its concrete type, and null is accepted.
 				m_PsetSpecExtract = value;

@@ -360,7 +360,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         // Spectra that already carry peaks are returned as they are, with no search and no charge
         // assignment.
-        bool spec_peaks = fxData.Description.SpecType == SpecType.Peaks;
+        bool spec_peaks = spectrum.Description.SpecType == SpecType.Peaks;
 
         if (spec_peaks)
         {

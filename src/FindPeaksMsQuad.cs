@@ -421,7 +421,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                                            listFilters
                                        );
                 XYProcessingHistory.CreateAndFillProcessingHistory(
-                    info, listTargets, (IXYData)resultObject);
+                    info, listTargets, resultObject);
             }
             finally
             {

@@ -189,7 +189,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 idFormulaElementLimits.Add(new ElementLimit(elementAbbrev, 0, idMolecule.GetAtomCountOf(elementAbbrev)));
             psetBestIDMFG.ElementLimits = idFormulaElementLimits;
 
-            if (msSpectrum.Description.MSDetails.IonPolarity == Agilent.MassSpectrometry.DataAnalysis.IonPolarity.Positive)
+            if (msSpectrum.Description.MSDetails.IonPolarity == Agilent.MassSpectrometry.IonPolarity.Positive)
             {
                 // EI spectra always use the electron as charge carrier; all other spectra keep the
                 // carrier from the general parameter set.
@@ -198,7 +198,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 else
                     psetBestIDMFG.PositiveAssumedChargeCarrier = psetGeneralMFG.PositiveAssumedChargeCarrier;
             }
-            else if (msSpectrum.Description.MSDetails.IonPolarity == Agilent.MassSpectrometry.DataAnalysis.IonPolarity.Negative)
+            else if (msSpectrum.Description.MSDetails.IonPolarity == Agilent.MassSpectrometry.IonPolarity.Negative)
             {
                 if (msSpectrum.Description.SpecSubType == SpecSubType.EI)
                     psetBestIDMFG.NegativeAssumedChargeCarrier = "electron";
@@ -1994,7 +1994,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             double mass = species.NeutralMassOfM(precursorsMz);
 
             short numHLost = 0;         // Counter for hydrogen ion (non-electron)
-            if (species.SpeciesType == SpeciesType.ExplicitModifer &&
+            if ((species.SpeciesType == SpeciesType.Cation || species.SpeciesType == SpeciesType.Anion) &&
                 species.ModifierFormula == "H")
             {
                 numHLost = (short)Math.Abs(species.ElectronCount);
@@ -2759,7 +2759,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             parametersMfg.RelativeIntensityAccuracy = (float)(absErrPct / 100);
 
             // Use supplied charge state to figure an appropriate nitrogen filter, if the species is identified.
-            if (species != null && species.SpeciesType == SpeciesType.CarrierIon)
+            if (species != null && (species.SpeciesType == SpeciesType.Cation || species.SpeciesType == SpeciesType.Anion))
             {
                 int mod2 = 0;
                 if (z != 0)

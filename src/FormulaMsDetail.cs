@@ -349,7 +349,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (source != null)
             {
                 m_hasValues = new ResultAttributeBoolDictionary();
-                foreach (var h in source.m_hasValues)
+                foreach (KeyValuePair<ResultAttribute, bool> h in source.m_hasValues)
                 {
                     m_hasValues.Add(h.Key, h.Value);
                 }

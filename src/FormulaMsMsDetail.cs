@@ -618,12 +618,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 MassErrorCalculation config = MassErrorCalcConfig.GetMassErrorCalConfig();
                 switch (config)
                 {
-                    case MassErrorCalculation.ObservedMinusCalculated:
+                    case MassErrorCalculation.CalculatedMinusObserved:
                         // The difference is multiplied by 1000. For example, a calculated m/z of
                         // 500.002 and an m/z of 500.000 give (500.002 - 500.000) * 1000 = 2.0. The
                         // other branch gives -2.0.
                         return (m_calculatedMz - m_mz) * 1000.0;
-                    case MassErrorCalculation.CalculatedMinusObserved:
+                    case MassErrorCalculation.ObservedMinusCalculated:
                         return (m_mz - m_calculatedMz) * 1000.0;
                     default:
                         // A configuration outside the two known modes yields NaN instead of an
@@ -646,14 +646,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 MassErrorCalculation config = MassErrorCalcConfig.GetMassErrorCalConfig();
                 switch (config)
                 {
-                    case MassErrorCalculation.ObservedMinusCalculated:
+                    case MassErrorCalculation.CalculatedMinusObserved:
                         // A zero divisor yields NaN. For example, (500.002 - 500.000) / 500.000 *
                         // 1e6 = 4.0.
                         if (m_mz != 0)
                             return (m_calculatedMz - m_mz) / m_mz * 1e6;
                         else
                             return double.NaN;
-                    case MassErrorCalculation.CalculatedMinusObserved:
+                    case MassErrorCalculation.ObservedMinusCalculated:
                         if (m_calculatedMz != 0)
                             return (m_mz - m_calculatedMz) / m_calculatedMz * 1e6;
                         else

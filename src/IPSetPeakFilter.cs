@@ -99,5 +99,35 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// may add the underlying parameter on first use.
         /// </summary>
         bool PerformFormulaAnnotationForNonFragments { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the height filters apply rather than the area filters.
+        /// </summary>
+        bool FilterOnHeight { get; set; }
+
+        /// <summary>
+        /// Returns true if the given filter type is enabled.
+        /// </summary>
+        bool FilterTypeIsEnabled(PeakFilterType filterType);
+
+        /// <summary>
+        /// Gets or sets whether height filters are allowed.
+        /// </summary>
+        bool AllowHeightFilters { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether area filters are allowed.
+        /// </summary>
+        bool AllowAreaFilters { get; set; }
+
+        /// <summary>
+        /// Returns an independent copy of this parameter set.
+        /// </summary>
+        new IPSetPeakFilter Clone();
+
+        /// <summary>
+        /// Determines whether the given peak filter equals this one.
+        /// </summary>
+        bool Equals(IPSetPeakFilter other);
     }
 }

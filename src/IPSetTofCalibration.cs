@@ -7,12 +7,18 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     /// </summary>
     public enum TofCalibrationFormula
     {
+        /// <summary>Specifies that no formula is given.</summary>
+        Unspecified = 0,
         /// <summary>Specifies the traditional TOF formula, a, sqrt(t - to):  t = a * sqrt(m/z) + t0</summary>
         [Description("TOF-style formula")]
         TOF = 2,
+        /// <summary>The traditional TOF formula under its other spelling.</summary>
+        Traditional = TOF,
         /// <summary>Specifies a 3rd-order polynomial: a * t^3 + b * t^2 + c * t + d</summary>
         [Description("Third-Order Polynomial")]
         Polynomial = 4,
+        /// <summary>Specifies the four-term formula.</summary>
+        FourTerm = 8,
     }
 
     /// <summary>

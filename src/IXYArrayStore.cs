@@ -3,7 +3,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     /// <summary>
     /// This Interface provides access to XY Array storage for a ConsolidatedTracings.
     /// </summary>
-    public interface IXYArrayStore
+    public interface IXYArrayStore : IXYStore, IXYLimits
     {
         /// <summary>
         /// This mehtod is called to initialize/set XYArray store data.

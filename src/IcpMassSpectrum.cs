@@ -27,7 +27,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 	/// in the ChemDataObjects directory.
 	/// </para>
 	/// </summary>
-	public class IcpMassSpectrum : MassSpectrum
+	public class IcpMassSpectrum : MassSpectrum, IIcpMassSpectrum
 	{
 		/// <summary>
 		/// Private member for keeping track of the version of serialized data on disk 
@@ -130,7 +130,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		[System.CLSCompliant(false)]
 		public IIcpMassSpectrum Clone()
 		{
-			// Returns null if the clone does not implement IIcpMassSpectrum.
 			return VMakeClone() as IIcpMassSpectrum;
 		}
 	}

@@ -15,7 +15,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis {
 
         IIntegrationEventInfo m_defaultValue;
 
-        IntegrationEventType[] m_valueChoices;
+        IntegrationEventType[] m_valueChoices = new IntegrationEventType[0];
 
         Boolean m_restrictValueChoices;
 

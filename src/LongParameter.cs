@@ -109,6 +109,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		}
 
         /// <summary>
+        /// Create a new LongParameter with the given values and units, with unspecified precision
+        /// </summary>
+        public LongParameter(long initialValue, long defaultValue, DataValueType dataValueType, DataUnit units)
+            : this(initialValue, defaultValue, dataValueType, units, DisplayPrecisionType.Unspecified, 0)
+        {
+        }
+
+        /// <summary>
         /// Create a new LongParameter as a copy of the given parameter
         /// </summary>
         /// <param name="source">The LongParameter to copy</param>

@@ -175,7 +175,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				}
 				if (lwPk.HasValue(LwPeakAttribute.Warning))
 				{
-					if ((lwPk.Warning & LwPeakWarnings.TruncatedBaselineStart) > 0)
+					if ((lwPk.Warning & LwPeakWarning.TruncatedBaselineStart) > 0)
 					{
 						// A truncated baseline start is the only warning carried over, and it
 						// marks the peak as user modified.

@@ -10,6 +10,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		/// </summary>
 		unspecified,
 		/// <summary>
+		/// another spelling of unspecified
+		/// </summary>
+		None = unspecified,
+		/// <summary>
 		/// match every peak based on accurate mass
 		/// </summary>
 		Mass,

@@ -303,10 +303,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 IRange prRange = msDetails.MZOfInterest[0];
                 if (!prRange.IsEmpty())
                 {
-                    if (prRange is Agilent.MassSpectrometry.ICenterWidthRange ||
-                        prRange is Agilent.MassSpectrometry.ICenterWidthPctRange ||
-                        prRange is Agilent.MassSpectrometry.ICenterWidthPpmRange ||
-                        prRange is Agilent.MassSpectrometry.IAsymmetricRange) // check whether it is reptype = IonValue
+                    if (prRange is Agilent.MassSpectrometry.DataAnalysis.ICenterWidthRange ||
+                        prRange is Agilent.MassSpectrometry.DataAnalysis.ICenterWidthPctRange ||
+                        prRange is Agilent.MassSpectrometry.DataAnalysis.ICenterWidthPpmRange ||
+                        prRange is Agilent.MassSpectrometry.DataAnalysis.IAsymmetricRange) // check whether it is reptype = IonValue
                     {
                         retValue = true;
                     }

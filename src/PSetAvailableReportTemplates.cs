@@ -12,9 +12,7 @@ using System.Xml.Serialization;
 using System.Globalization;
 using System.Diagnostics;
 
-using Agilent.MassSpectrometry.DataAnalysis.BaseCompliance;
 using Agilent.MassSpectrometry.DataAnalysis.BaseError;
-using Agilent.MassSpectrometry.DataAnalysis.BaseIOUtils;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

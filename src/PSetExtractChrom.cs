@@ -220,8 +220,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			EnumParameter<MSLevel> epMSLevel = new EnumParameter<MSLevel>();
 			SetParameter(PSetExtractChrom.KeyMSLevelFilter, epMSLevel);
 			epMSLevel = this.GetParameter(PSetExtractChrom.KeyMSLevelFilter) as EnumParameter<MSLevel>;
-			epMSLevel.Value = Agilent.MassSpectrometry.DataAnalysis.MSLevel.MSAny;
-			epMSLevel.DefaultValue = Agilent.MassSpectrometry.DataAnalysis.MSLevel.MSAny;
+			epMSLevel.Value = Agilent.MassSpectrometry.MSLevel.MSAny;
+			epMSLevel.DefaultValue = Agilent.MassSpectrometry.MSLevel.MSAny;
 			epMSLevel.DisplayName = Resources.PSetExtractChrom_MSLevel;
             if (!m_doValueChoiceValidation)
           		epMSLevel.RestrictValueToChoices = false;
@@ -231,8 +231,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			EnumParameter<MSScanType> epMSScanType = new EnumParameter<MSScanType>();
 			SetParameter(PSetExtractChrom.KeyMSScanType, epMSScanType);
 			epMSScanType = this.GetParameter(PSetExtractChrom.KeyMSScanType) as EnumParameter<MSScanType>;
-			epMSScanType.Value = Agilent.MassSpectrometry.DataAnalysis.MSScanType.AllMSAndMSN;
-			epMSScanType.DefaultValue = Agilent.MassSpectrometry.DataAnalysis.MSScanType.AllMSAndMSN;
+			epMSScanType.Value = Agilent.MassSpectrometry.MSScanType.AllMSAndMSN;
+			epMSScanType.DefaultValue = Agilent.MassSpectrometry.MSScanType.AllMSAndMSN;
 			epMSScanType.DisplayName = Resources.PSetExtractChrom_MSScanType;
             if (!m_doValueChoiceValidation)
           		epMSScanType.RestrictValueToChoices = false;
@@ -242,8 +242,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			EnumParameter<IonPolarity> epIonPolarity = new EnumParameter<IonPolarity>();
 			SetParameter(PSetExtractChrom.KeyIonPolarity, epIonPolarity);
 			epIonPolarity = this.GetParameter(PSetExtractChrom.KeyIonPolarity) as EnumParameter<IonPolarity>;
-			epIonPolarity.Value = Agilent.MassSpectrometry.DataAnalysis.IonPolarity.Mixed;
-			epIonPolarity.DefaultValue = Agilent.MassSpectrometry.DataAnalysis.IonPolarity.Mixed;
+			epIonPolarity.Value = Agilent.MassSpectrometry.IonPolarity.Mixed;
+			epIonPolarity.DefaultValue = Agilent.MassSpectrometry.IonPolarity.Mixed;
 			epIonPolarity.DisplayName = Resources.PSetExtractChrom_IonPolarity;
             if (!m_doValueChoiceValidation)
           		epIonPolarity.RestrictValueToChoices = false;

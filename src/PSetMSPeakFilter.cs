@@ -666,6 +666,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 IDoubleParameter p = (IDoubleParameter)this[KeyPeakAreaAbsThreshold];
                 return p.Value;
             }
+            set
+            {
+                IDoubleParameter p = (IDoubleParameter)this[KeyPeakAreaAbsThreshold];
+                p.Value = value;
+            }
         }
 
         /// <summary>
@@ -677,6 +682,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             {
                 IDoubleParameter p = (IDoubleParameter)this[KeyPeakAreaPctThreshold];
                 return p.Value;
+            }
+            set
+            {
+                IDoubleParameter p = (IDoubleParameter)this[KeyPeakAreaPctThreshold];
+                p.Value = value;
             }
         }
 

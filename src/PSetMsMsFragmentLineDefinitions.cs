@@ -6,7 +6,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     /// <summary>
     /// Line definitions for MS/MS spectra.
     /// </summary>
-    public class PSetMsMsFragmentLineDefinitions : PSetLineDefinitions
+    public class PSetMsMsFragmentLineDefinitions : PSetLineDefinitions, ICloneable
     {
         private readonly int m_version;
 

@@ -1,6 +1,5 @@
 using System;
 using Agilent.MassSpectrometry;
-using Agilent.MassSpectrometry.Properties;
 using System.Text;
 using System.Xml;
 using System.Globalization;

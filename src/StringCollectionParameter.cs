@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Agilent.MassSpectrometry.DataAnalysis.Utilities.Resources;
 using System.Xml;
 
 namespace Agilent.MassSpectrometry.DataAnalysis

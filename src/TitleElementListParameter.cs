@@ -437,8 +437,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         private void InitializeValidationTable()
         {
-            // Every title element type needs an entry; a type left out of this table causes a
-            // KeyNotFoundException during validation.
+            // Every title element type needs an entry; the loop below adds the ones not listed.
             m_elementTypeTable = new Dictionary<TitleElementType, int>();
             m_elementTypeTable.Add(TitleElementType.AcquRunTime, 0);
             m_elementTypeTable.Add(TitleElementType.AcquTime, 0);
@@ -460,6 +459,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             m_elementTypeTable.Add(TitleElementType.Unknown, 0);
             m_elementTypeTable.Add(TitleElementType.UVChannel, 0);
             m_elementTypeTable.Add(TitleElementType.RetentionTime, 0);
+            foreach (TitleElementType elementType in Enum.GetValues(typeof(TitleElementType)))
+                m_elementTypeTable[elementType] = 0;
         }
 
         /// <summary>

@@ -1,0 +1,10 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// How compound groups are filtered.
+    /// </summary>
+    public enum CpdGroupFilterMode
+    {
+        None = 0
+    }
+}

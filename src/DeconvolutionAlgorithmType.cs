@@ -1,0 +1,10 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// The deconvolution algorithm.
+    /// </summary>
+    public enum DeconvolutionAlgorithmType
+    {
+        None = 0
+    }
+}

@@ -1,0 +1,10 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// The filtering applied at peak detection.
+    /// </summary>
+    public enum DetectionFilteringType
+    {
+        TIONone = 0
+    }
+}

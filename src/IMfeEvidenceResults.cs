@@ -1,0 +1,11 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// The peaks that are evidence of a molecular feature.
+    /// </summary>
+    public interface IMfeEvidenceResults : ISpecialMsPeakResults
+    {
+        IMsPeakInfo BasePeak { get; }
+        new IMfeEvidenceResults Clone();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// Called when the limit type of a parameter has changed.
+    /// </summary>
+    public delegate void LimitTypeChangedEvent();
+}

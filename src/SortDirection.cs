@@ -1,0 +1,12 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// The direction of a sort.
+    /// </summary>
+    public enum SortDirection
+    {
+        Ascending = 0,
+        LeastFirst = Ascending,
+        Descending = 1
+    }
+}

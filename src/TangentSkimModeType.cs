@@ -1,0 +1,10 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// How tangent skims are drawn.
+    /// </summary>
+    public enum TangentSkimModeType
+    {
+        Vertical = 0
+    }
+}

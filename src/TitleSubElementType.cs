@@ -1,0 +1,62 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// The kind of a sub-element of a plot title element.
+    /// </summary>
+    public enum TitleSubElementType
+    {
+        // The order of the spellings of one value decides which of them ToString gives.
+        Unknown = 0,
+        DataFileName = DataFile,
+        DataFile = 1,
+        SourceFileName = DataFile,
+        FgIncludedScans = ScanNumber,
+        ScanNumber = 2,
+        ScanCount = 3,
+        NumberOfScans = ScanCount,
+        DeviceName = 4,
+        NumberOfMassShown = Overall,
+        Overall = 5,
+        ProductScanRange = Overall,
+        ChargeState = 6,
+        ShowChargeinPIMRM = ChargeState,
+        ParentIon = ChargeState,
+        AcqMethod = 7,
+        FragmentationMode = AcqMethod,
+        FragmentatorMode = AcqMethod,
+        FragmentInfo = 8,
+        CollisionEnergy = FragmentInfo,
+        IonPolarity = Polarity,
+        Polarity = 9,
+        IonizationMode = TechStr,
+        TechStr = 10,
+        IonizationTechnique = TechStr,
+        ComputationType = 11,
+        ChromType = ComputationType,
+        ScanMode = Range,
+        Range = 12,
+        ScanTypes = 13,
+        BasePeakAbundance = 14,
+        DeviceAcq = 15,
+        ProcessResult = 16,
+        ProcessingHistory = ProcessResult,
+        CmpndInfo = 17,
+        Compound = CmpndInfo,
+        CompoundIdx = CmpndInfo,
+        RetentionRange = 18,
+        UserText = 19,
+        BackGroundIndicator = 20,
+        BackgroundIndicator = BackGroundIndicator,
+        Name = 21,
+        Include = 22,
+        SigDesc = 23,
+        SigName = 24,
+        TimeRange = 25,
+        FAIMS = 26,
+        CfDfFields = FAIMS,
+        GroupID = 27,
+        DeconvolutionIsoWidth = 28,
+        CenterOfMass = 29,
+        FragmentorVoltage = 30
+    }
+}

@@ -1,0 +1,10 @@
+namespace Agilent.MassSpectrometry.DataAnalysis
+{
+    /// <summary>
+    /// The validation state of a data object.
+    /// </summary>
+    public enum ValidationStatus
+    {
+        Unknown = 0
+    }
+}
