@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Globalization;
 using System.Runtime.Serialization;
-using Agilent.MassSpectrometry.DataAnalysis.Reporting;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

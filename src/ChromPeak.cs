@@ -200,7 +200,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             var baseEndFlag = this.EndFlags;
             // Only flag values below 100 are passed on to the lightweight peak.
             if ((int)baseEndFlag < 100)
-                cp.BaseEndFlag = baseEndFlag;
+                cp.BaseEndFlag = (LwPeakEndFlags)baseEndFlag;
             if (attrs.HasValue(ResultAttribute.EndX))
                 {
                 cp.EndX = pk.EndX;
@@ -208,7 +208,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 }
             var baseStartFlags = this.StartFlags;
             if ((int)baseStartFlags < 100)
-                cp.BaseStartFlag = baseStartFlags;
+                cp.BaseStartFlag = (LwPeakEndFlags)baseStartFlags;
             if (attrs.HasValue(ResultAttribute.StartX))
                 {
                 cp.StartX = pk.StartX;

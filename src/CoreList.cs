@@ -161,6 +161,22 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <summary>
+        /// Equal to another list holding equal items in the same order.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return ((ICoreList<T>)this).Equals(obj as ICoreList<T>);
+        }
+
+        /// <summary>
+        /// Hash of the item count, which every equal list shares.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return m_list.Count;
+        }
+
+        /// <summary>
         /// Serializes the list.
         /// </summary>
         public void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -1,6 +1,5 @@
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
-    using Agilent.MassSpectrometry.DataAnalysis.Compliance;
     using System;
 
     /// <summary>

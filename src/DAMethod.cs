@@ -1,6 +1,5 @@
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
-    using Agilent.MassSpectrometry.DataAnalysis.Compliance;
     using System;
     using System.Data;
     using System.IO;
@@ -522,10 +521,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             if (readDAMethodInfo)
             {
-                // Only location and exact copy flag are read here, unlike the file header, which
-                // also holds name, factory flag and version.
-                m_originalMethodLocation.ReadXml(xmlReader.ReadSubtree());
-                m_exactCopyOfOriginal.ReadXml(xmlReader.ReadSubtree());
+                // The header is read as WriteXml writes it: name, location, exact copy flag,
+                // factory flag and version.
+                ReadDAMethodInfo(xmlReader);
             }
             ReadSubGroupXml(groupName, xmlReader);
         }

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Diagnostics.CodeAnalysis;
-using Agilent.MassSpectrometry.DataAnalysis.Resources;
 
 #endregion
 

@@ -149,8 +149,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			m_s_attrDefs.Add(ResultAttribute.AvgRt, typeof(Double), DataValueType.Time, false, false, true);
 			m_s_attrDefs.Add(ResultAttribute.DiffDirection, typeof(FoldChangeDirection), DataValueType.None, false, false, true);
 			m_s_attrDefs.Add(ResultAttribute.Label, typeof(string), DataValueType.None, true, false, true);
-			// MzDifference is declared here, while ComputeAttributes stores the milli-unit
-			// difference under MassDifference.
 			m_s_attrDefs.Add(ResultAttribute.MzDifference, typeof(Double), DataValueType.ExactMassMilli, false, false, true);
 			m_s_attrDefs.Add(ResultAttribute.RtDifference, typeof(Double), DataValueType.TimeMinutes, false, false, true);
 			m_s_attrDefs.Add(ResultAttribute.PpmDifference, typeof(Double), DataValueType.ExactMassPpm, false, false, true);
@@ -216,7 +214,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				{
 					// Difference scaled by 1000, e.g. 500.2500 - 500.2490 = 0.0010 gives 1.0
 					// milli-units.
-					m_valueDict[ResultAttribute.MassDifference] = (m_sampleCpd.Mass - m_referenceCpd.Mass) * 1000;
+					m_valueDict[ResultAttribute.MzDifference] = (m_sampleCpd.Mass - m_referenceCpd.Mass) * 1000;
 					// Relative to the reference mass, e.g. 0.0010 / 500.2490 * 1e6 is about 2.0
 					// ppm; a zero reference mass gives infinity or NaN.
 					m_valueDict[ResultAttribute.PpmDifference] =
@@ -235,13 +233,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				if (m_referenceCpd != null)
 				{
 					found = m_referenceCpd;
-					// A present reference marks the result Sample; an absent one marks it
-					// Reference. These values are assigned opposite to the side found.
-					m_valueDict[ResultAttribute.Found] = Found.Sample;
+					m_valueDict[ResultAttribute.Found] = Found.Reference;
 				}
 				else
 				{
-					m_valueDict[ResultAttribute.Found] = Found.Reference;
+					m_valueDict[ResultAttribute.Found] = Found.Sample;
 				}
 
 				// When both compounds are null, no averages or label are set and only Found holds

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Xml.Serialization;
-using Agilent.MassSpectrometry.DataAccess.DataCommon;
-using Agilent.MassSpectrometry.DataAccess.DataCommon._RestrictedInternal;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

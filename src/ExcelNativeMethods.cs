@@ -51,8 +51,16 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             // Any nonzero result, including errors for a missing file, means the file is not an
             // OLE compound document, so there is no property set to read and null is returned.
-            if (StgIsStorageFile(filePath) != 0)
+            // Without the OLE library the file cannot be read as a compound document either.
+            try
+            {
+                if (StgIsStorageFile(filePath) != 0)
+                    return null;
+            }
+            catch (DllNotFoundException)
+            {
                 return null;
+            }
             IStorage pnameStorage;
             // The storage is opened with share-exclusive mode only, and READ and DIRECT are both
             // zero, so this is a direct read-only open; it fails if another process holds the file

@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using Agilent.MassSpectrometry.CoreDataDictionary;
 
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 
-using Agilent.MassSpectrometry.MolecularFormulaCalculator;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -339,7 +338,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // Brackets and spaces are removed first so that the formula calculator receives the
             // plain formula.
             string formula = ((IFbfResult) this).BareFormula;
-            double monoIsotopicFormulaMass = Agilent.MassSpectrometry.MolecularFormulaCalculator.MSCalculator.CalculateLowestIsotopeMass (formula);
+            double monoIsotopicFormulaMass = MSCalculator.CalculateLowestIsotopeMass (formula);
             retVal = monoIsotopicFormulaMass + massShift;
           }
           else

@@ -1,5 +1,4 @@
 using System;
-using Agilent.MassSpectrometry.Expression;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -45,7 +45,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         bool m_timeRangeisValid = false;
 
-        CancelIndicator m_cancelIndicator = null;
+        CancelIndicator m_cancelIndicator = new CancelIndicator();
 
         RangeCollection m_UserSelectedTimeRanges = null;
         ICreateFXDataList m_fxDataCoreListCreator = null;
@@ -400,7 +400,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             double totalPct = 0.0;
             int localPctCompleted = 0;
 
-            // Assumes CancelIndicator was assigned before this call.
             if (m_cancelIndicator.Cancel) // leave before doing something
             {
                 return results;

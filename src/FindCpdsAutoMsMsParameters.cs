@@ -2,8 +2,6 @@ using System;
 using System.Xml.Serialization;
 
 using Agilent.MassSpectrometry.DataAnalysis;
-using Agilent.MassSpectrometry.DataAnalysis.BaseTof;
-using Agilent.Mfe.MsMsIntegrator;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

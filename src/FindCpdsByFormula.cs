@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Agilent.MassSpectrometry.MFAlgorithms;
 using Agilent.MassSpectrometry;
-using Agilent.MassSpectrometry.DataAnalysis.Extract;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -296,17 +294,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				switch (parmChromExtract.SingleMzExpansionMode)
 				{
 					case SingleMzExpansionMode.FixedWidth:
-						mzRange = new CenterWidthRange(species.MzToSearch,
+						mzRange = new CenterWidthRange(species.LowestMz,
 							parmChromExtract.SingleMzWidth * 2);
 						break;
 
 					case SingleMzExpansionMode.Ppm:
-						mzRange = new CenterWidthPpmRange(species.MzToSearch,
+						mzRange = new CenterWidthPpmRange(species.LowestMz,
 							parmChromExtract.SinglePpmWidth * 2);
 						break;
 
 					case SingleMzExpansionMode.Range:
-						mzRange = new AsymmetricRange(species.MzToSearch,
+						mzRange = new AsymmetricRange(species.LowestMz,
 							parmChromExtract.AsymmetricMzWidthLow, parmChromExtract.AsymmetricMzWidthHigh);
 						break;
 				}
@@ -456,7 +454,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 					}
 					else
 					{
-						FormulaConfirmResults formulaConfirmResult = new FormulaConfirmResults();
+						IFormulaConfirmResults formulaConfirmResult = new FormulaConfirmResults();
 						formulaConfirmResult.TargetFormula = formula;
 						compound.ResultList.Add(formulaConfirmResult);
 					}
@@ -701,7 +699,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 						double baseMz = 0;
 						foreach (IonSearchSpecies species in ionSearchSpeciesList)
 						{
-							double mzToSearch = species.MzToSearch;
+							double mzToSearch = species.LowestMz;
 							double absoluteMzTolMultiplier = species.AbsMzToleranceMultiplier;
 							// Get mz
 							string speciesString = species.SpeciesString;
@@ -770,7 +768,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 								// add all species and their peaks info to the formula confirmation results
 								IMsPeakInfo peakInfo = new MsPeakInfo();
 								peakInfo.Abundance = lastMatchingPeak.Height;
-								peakInfo.CalculatedMz = species.MzToSearch;
+								peakInfo.CalculatedMz = species.LowestMz;
 								peakInfo.EndIdx = lastMatchingPeak.EndIndex;
 								peakInfo.IonSpecies = species.SpeciesString;
 								peakInfo.MaxY = lastMatchingPeak.MaxY;
@@ -1436,7 +1434,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		private string m_algorithmVersion = "1.0.0.0";
 		private string m_algorithmAuthor = "Agilent Technologies, Inc.";
 		private ICreateFXDataList m_fxDataCoreListCreator = null;
-		private CancelIndicator m_CancelIndicator;
+		private CancelIndicator m_CancelIndicator = new CancelIndicator();
 		IDataAccess m_dataaccess;
 		IPSetPeakSpectrumExtraction m_pSetPeakSpecExtract;
 		RangeCollection m_timeRangeFilters;

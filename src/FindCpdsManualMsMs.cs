@@ -4,16 +4,11 @@ using System.Text;
 using System.Runtime.Serialization;
 
 #region BaseFramework
-using Agilent.MassSpectrometry.DataAnalysis.BaseDataAnalysis;
-using Agilent.MassSpectrometry.DataAnalysis.BaseCommon;
 
 using Agilent.MassSpectrometry;
-using Agilent.MassSpectrometry.CoreDefinitions;
 #endregion BaseFramework
 
 #region CoreFramework
-using Agilent.MassSpectrometry.DataAnalysis.Core;
-using Agilent.MassSpectrometry.MsMsReporting;
 #endregion CoreFramework
 
 
@@ -2245,14 +2240,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             List<MSScanType> types = new List<MSScanType>();
             // Aggregate flags are excluded so only concrete MS/MS scan types present in the file
-            // are listed.
+            // are listed, each once although the enum spells some of them several ways.
             foreach (MSScanType scanType in Enum.GetValues(typeof(MSScanType)))
             {
                 if (BaseUtilities.IsScanTypeMSMS(scanType) &&
                     scanType != MSScanType.AnyScanTypes &&
                     scanType != MSScanType.AnyMsScanTypes &&
                     scanType != MSScanType.AnyMsMsScanTypes &&
-                    (typesPresent & scanType) > 0)
+                    (typesPresent & scanType) > 0 && !types.Contains(scanType))
                 {
                     types.Add(scanType);
                 }
@@ -2403,7 +2398,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         #endregion ManualMsMs Variables/Constants
 
         #region Members
-        private CancelIndicator m_cancelIndicator;
+        private CancelIndicator m_cancelIndicator = new CancelIndicator();
         private double m_pctComplete;
         private ICreateFXDataList m_fxDataCoreListCreator;
         private double m_minChromRtInMinutes = 0.0;

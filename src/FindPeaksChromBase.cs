@@ -2,10 +2,7 @@ using System;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
 
-using Agilent.MassSpectrometry.CoreUtilities;
 using Agilent.MassSpectrometry.DataAnalysis;
-using Agilent.MassSpectrometry.DataAnalysis.Validation;
-using Agilent.MassSpectrometry.NormalizeResults;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

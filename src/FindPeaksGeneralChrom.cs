@@ -465,7 +465,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     ChromPeak cpk = ipk as ChromPeak;
                     // s_max, s_start and s_stop come back in milliseconds; dividing by 60000 gives
                     // minutes.
-                    cpk.CenterX         = where[i].s_max    / 60000.0;
+                    ipk.CenterX         = where[i].s_max    / 60000.0;
 					ipk.StartX          = where[i].s_start  / 60000.0;
 					ipk.EndX            = where[i].s_stop   / 60000.0;
 					double width		= (where[i].s_stop - where[i].s_start) / 60000.0;

@@ -1,11 +1,8 @@
-using Resources = Agilent.MassSpectrometry.DataAnalysis.CoreTypesResources;
+using Resources = Agilent.MassSpectrometry.DataAnalysis.Resources;
 using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Xml.Serialization;
-using Agilent.MassSpectrometry.DataAnalysis.DataStructure;
-using Agilent.MassSpectrometry.ReferenceCounting;
-using Agilent.MassSpectrometry.DataAnalysis.Algorithms;
 using Agilent.MassSpectrometry.DataAnalysis;
 using System.Text;
 using System.Threading.Tasks;

@@ -325,9 +325,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         if (parameters == null)
         {
-          // The as-cast yields null here, since FindPeaksMSParameters is not a TOF parameter set,
-          // so default TOF parameters are never supplied this way.
-          tofParams = new FindPeaksMSParameters() as IPSetTofPeakFinder;
+          tofParams = new PSetTofPeakFinder();
           filterParams = new PSetMSPeakFilter() as IPSetPeakFilter;
         }
         else

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Agilent.MassSpectrometry.Compliance;
 using System.Runtime.CompilerServices;
 using Agilent.MassSpectrometry;
 

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Globalization;
 using Agilent.MassSpectrometry.DataAnalysis;
 using Agilent.MassSpectrometry.DataAnalysis.MassHunter;
-using Biochemistry = Agilent.MassSpectrometry.ValueTypes.Biochemistry;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -2917,7 +2916,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         private IFormulaCalculatorResults FindMultipleClusterFormulas(IMassSpectrum msSpectrum,
                                                                               double[] mzOfInterestArray, IPSetIdentityScoring psetIdScoring)
         {
-            var results = new FormulaCalculatorResults();
+            IFormulaCalculatorResults results = new FormulaCalculatorResults();
             try
             {
                 int userPercent = 20;

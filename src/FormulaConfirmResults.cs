@@ -1,4 +1,3 @@
-using Agilent.MassSpectrometry.GUI.Data;
 using System;
 using System.Runtime.Serialization;
 

@@ -6,7 +6,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     using System.Data;
     using System.Globalization;
     using System.Runtime.Serialization;
-    using MFE.BaseError;
 
     /// <summary>
     /// Generic List of IFormula.  This class is immediately instantiable.

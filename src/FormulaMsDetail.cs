@@ -6,8 +6,6 @@ using System.Runtime.Serialization;
 using System.Linq;
 
 using Agilent.MassSpectrometry.DataAnalysis;
-using MassSpectrometrySettings;
-using Agilent.MassSpectrometry.DataAnalysis.UnitConversion;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

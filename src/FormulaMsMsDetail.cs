@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Globalization;
-using IxdeDor.FormulaMSCalculator;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -1112,22 +1111,22 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (attrInfo.Type == typeof(double))
             {
                 double doubValue = (double)value;
-                retVal = IxdeDor.MFE.BaseUtilities.FormatDouble(doubValue, precType, precValue);
+                retVal = BaseUtilities.FormatDouble(doubValue, precType, precValue);
             }
             else if (attrInfo.Type == typeof(short))
             {
                 long longVal = (short)value;
-                retVal = IxdeDor.MFE.BaseUtilities.FormatLong(longVal, precType, precValue);
+                retVal = BaseUtilities.FormatLong(longVal, precType, precValue);
             }
             else if (attrInfo.Type == typeof(int))
             {
                 long longVal = (int)value;
-                retVal = IxdeDor.MFE.BaseUtilities.FormatLong(longVal, precType, precValue);
+                retVal = BaseUtilities.FormatLong(longVal, precType, precValue);
             }
             else if (attrInfo.Type == typeof(System.Int64))
             {
                 long longVal = (Int64)value;
-                retVal = IxdeDor.MFE.BaseUtilities.FormatLong(longVal, precType, precValue);
+                retVal = BaseUtilities.FormatLong(longVal, precType, precValue);
             }
             else if (attrInfo.Type == typeof(string))
             {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Security;
 
-using Agilent.MassSpectrometry.DataAnalysis.Serialization;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

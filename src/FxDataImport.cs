@@ -4,11 +4,9 @@ using System.Linq;
 using System.IO;
 using System.Globalization;
 
-using Agilent.MassSpectrometry.MsMsIntegration;
 using Agilent.MassSpectrometry.DataAnalysis;
 
-using BaseCommon = Agilent.MassSpectrometry.BaseCommon;
-using CoreDataDictionary = Agilent.MassSpectrometry.CoreDataDictionary;
+using CoreDataDictionary = Agilent.MassSpectrometry.DataAnalysis;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -77,9 +75,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 }
                 msExImAdapter.ReadFromXml(filePath, objectIndex);
                 Agilent.MassSpectrometry.DataAnalysis.IMassSpectrumFactory massSpectrumFactory = msExImAdapter.MassSpectrumFactory;
-                // Only these four spectrum types are accepted; any other item, including a
+                // Only these spectrum types are accepted; any other item, including a
                 // chromatogram, makes the single-object read throw.
                 if (massSpectrumFactory.SpecType == SpecType.MassSpectrum ||
+                massSpectrumFactory.SpecType == SpecType.TOFMSScan ||
                 massSpectrumFactory.SpecType == SpecType.FragmentIonSpectrum ||
                 massSpectrumFactory.SpecType == SpecType.AccurateMassSpectrum ||
                 massSpectrumFactory.SpecType == SpecType.AccMassAndFragmentIonSpectrum)
@@ -130,6 +129,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     // Items of other types are skipped without error, so the returned list can be
                     // shorter than the item count, or empty.
                     if (massSpectrumFactory.SpecType == SpecType.MassSpectrum ||
+                    massSpectrumFactory.SpecType == SpecType.TOFMSScan ||
                     massSpectrumFactory.SpecType == SpecType.FragmentIonSpectrum ||
                     massSpectrumFactory.SpecType == SpecType.AccurateMassSpectrum ||
                     massSpectrumFactory.SpecType == SpecType.AccMassAndFragmentIonSpectrum)

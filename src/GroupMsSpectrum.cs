@@ -9,8 +9,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
   using System.Xml.Serialization;
 
   using Agilent.MassSpectrometry;
-  using Agilent.MassSpectrometry.DataAnalysis.DataRetrieval;
-  using Agilent.MassSpectrometry.DataAnalysis.MsMsIntegrators;
 
 
   #endregion Namespace Using Directives

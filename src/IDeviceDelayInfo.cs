@@ -36,5 +36,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Returns a copy.
         /// </summary>
         IDeviceDelayInfo Clone();
+
+        /// <summary>
+        /// True when the other holds the same device, delay and retention time.
+        /// </summary>
+        bool Equals(IDeviceDelayInfo other);
     }
 }

@@ -40,7 +40,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         ForcePeak = 32,
         ForceValley = 33,
         Skim = 34,
-        SetPeakWidth = 35,
+        SetPeakWidth = PeakWidth, // alias of PeakWidth
         PeaksOff = 36
     }
 }

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Agilent.MassSpectrometry.DataAnalysis;
-using CoreDataDictionary = Agilent.MassSpectrometry.CoreDataDictionary;
-using Agilent.MassSpectrometry.MsMsIntegration;
 
-using BaseUtils = Agilent.MassSpectrometry.BaseCommon.Utilities;
 using System.Globalization;
 
 namespace Agilent.MassSpectrometry.DataAnalysis

@@ -1,7 +1,6 @@
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
     using System;
-    using Agilent.MassSpectrometry.MassCalibration;
 
     /// <summary>
     /// IonSpeciesScores is a data transfer object (like a structure) that stores

@@ -1,4 +1,3 @@
-using Agilent.MassSpectrometry.RawDataReaderNetUtils;
 using System;
 using System.Diagnostics;
 

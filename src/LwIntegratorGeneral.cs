@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Agilent.MassSpectrometry.CoreUtilities;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -628,9 +627,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			double yMin = yRawMin, yMax = yRawMax;
 			if (negateY)
 			{
-				// yMax is set equal to yMin here, not to the negated minimum.
 				yMin = -yRawMax;
-				yMax = yMin;
+				yMax = -yRawMin;
 			}
 			// A negative minimum adds an offset that lifts all Y to zero or above, e.g. minimum
 			// -20 gives offset 20.

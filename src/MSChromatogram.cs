@@ -2,7 +2,6 @@ using System;
 using System.Text ;
 using System.Collections;
 using System.Collections.Generic;
-using Agilent.MassSpectrometry.BaseTof;
 using Agilent.MassSpectrometry ;
 using System.Globalization;
 

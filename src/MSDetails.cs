@@ -10,9 +10,7 @@ using System.Xml;
 using System.Runtime.Serialization;
 using System.Diagnostics.CodeAnalysis;
 using Agilent.MassSpectrometry;
-using Agilent.MassSpectrometry.BasicTypes.Reflection;
 using System.Security.Permissions;
-using Agilent.Common.Compliance;
 using System.Globalization;
 
 namespace Agilent.MassSpectrometry.DataAnalysis

@@ -10,9 +10,7 @@ using System.Linq;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using Agilent.MassSpectrometry.DataAnalysis.ScientificFeatures;
 using System.Collections;
-using Agilent.MassSpectrometry.DataAnalysis.Exceptions;
 
 
 [assembly: CLSCompliant(true)]

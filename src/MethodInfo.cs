@@ -16,10 +16,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         #endregion
 
         /// <summary>
-        /// The leading backslash means infoDirPath must not end with a separator; "C:\m" gives
-        /// "C:\m\info.xml".
+        /// The info file's name within the folder passed to WriteMethodInfo.
         /// </summary>
-        private const string m_infoFileName = "\\info.xml";
+        private const string m_infoFileName = "info.xml";
 
         /// <summary>
         /// Indicates whether the method supports being run from a worklist or must be run
@@ -144,7 +143,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public void WriteMethodInfo(string infoDirPath)
         {
             // The file is created, or overwritten if it already exists.
-            string fileName = infoDirPath + m_infoFileName;
+            string fileName = Path.Combine(infoDirPath, m_infoFileName);
 
             XmlTextWriter writer = null;
             Stream infoStream = null;

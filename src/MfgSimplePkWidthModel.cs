@@ -1,4 +1,3 @@
-using Agilent.MassSpectrometry.DataAnalysis.Processing;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

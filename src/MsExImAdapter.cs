@@ -5,11 +5,7 @@ using System.Xml;
 using System.Text.RegularExpressions;
 using System.Globalization;
 
-using BDAC = Agilent.BaseDataAccess.DataCentric;
-using Agilent.BaseDataAccess;
 using System.Xml.Serialization;
-using Agilent.BaseCommon.Utilities;
-using Agilent.MassSpectrometry.DataDictionary;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -150,7 +146,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                MsExImAdapter.RemoveDuplicateMzPeaks(ref pkList);
             }
             MsExImAdapter.NormalizeMsPeakList(999, ref pkList);
-            this.XmlExportMsPeakList(writer, pkList);
+            XmlExportMsPeakList(writer, pkList);
          }
          else if ((m_factory.SpecType == SpecType.TargetedMS1) ||
             (m_factory.SpecType == SpecType.CompoundList_FastScreening) ||
@@ -163,16 +159,16 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             {
                if (m_factory.MSStage == 2 || m_factory.IonizationMode != IonizationMode.APCI)
                {
-                  this.XmlExportMsPeakList(writer, m_factory.MsPeakList);
+                  XmlExportMsPeakList(writer, m_factory.MsPeakList);
                }
                else
                {
-                  this.XmlExportMsPeakList(writer, m_factory.MsPeakList, m_factory.CpdMiningAlgorithm);
+                  XmlExportMsPeakList(writer, m_factory.MsPeakList, m_factory.CpdMiningAlgorithm);
                }
             }
             else
             {
-               this.XmlExportMsPeakList(writer, m_factory.MsPeakList, m_factory.CpdMiningAlgorithm);
+               XmlExportMsPeakList(writer, m_factory.MsPeakList, m_factory.CpdMiningAlgorithm);
             }
          }
          else
@@ -626,8 +622,40 @@ namespace Agilent.MassSpectrometry.DataAnalysis
          }
       }
       
+      /// <summary>
+      /// Rebuilds a new factory from the Spectrum element at the zero-based index; elements of
+      /// the older layout (CpdMiningAlgorithm, DataSource, DataSourcePath) are read from it too.
+      /// </summary>
       private void ReadFromXml(XmlReader reader, int spectrumIndex)
       {
+         m_factory = new MassSpectrumFactory();
+         m_xyTArray = null;
+         for (int index = 0; reader.ReadToFollowing("Spectrum"); index++)
+         {
+            if (index == spectrumIndex)
+            {
+               XmlNode specNode = new XmlDocument().ReadNode(reader);
+               ReadFromXml(specNode);
+               foreach (XmlNode child in specNode.ChildNodes)
+               {
+                  XmlReader childReader = new XmlNodeReader(child);
+                  childReader.Read();
+                  switch (child.Name)
+                  {
+                     case "CpdMiningAlgorithm":
+                        XmlImportCpdMiningAlgorithm(childReader);
+                        break;
+                     case "DataSource":
+                        XmlImportDataSource(childReader);
+                        break;
+                     case "DataSourcePath":
+                        XmlImportDataSourcePath(childReader);
+                        break;
+                  }
+               }
+               return;
+            }
+         }
       }
 
       private void XmlImportCpdMiningAlgorithm(XmlReader reader)
@@ -710,7 +738,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
          {
             return;
          }
-         var calCoef = new PSetTofCalibration();
+         IPSetTofCalibration calCoef = new PSetTofCalibration();
          foreach (XmlNode child in node.ChildNodes)
          {
             if (child.Name == "CalStep")

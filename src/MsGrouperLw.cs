@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Agilent.MassSpectrometry;
-using FindPeaksWrappers;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -855,12 +854,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
                     if (iPsetPkFilter.FilterTypeIsEnabled(PeakFilterType.AbsoluteHeight))
                     {
-                        peakFilters.PkHtThresholdAbs = iPsetPkFilter.PeakAreaAbsThreshold;
+                        peakFilters.PkHtThresholdAbs = iPsetPkFilter.PeakHeightAbsThreshold;
                     }
 
                     if (iPsetPkFilter.FilterTypeIsEnabled(PeakFilterType.RelativeHeight))
                     {
-                        peakFilters.PkHtThresholdPct = iPsetPkFilter.PeakAreaPctThreshold;
+                        peakFilters.PkHtThresholdPct = iPsetPkFilter.PeakHeightPctThreshold;
                     }
 
                     if (iPsetPkFilter.FilterTypeIsEnabled(PeakFilterType.SignalToNoise))

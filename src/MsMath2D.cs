@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Data.OleDb;
-using Agilent.MassSpectrometry.Compliance;
 using Biochemistry;
 using System.Data;
-using Agilent.MassSpectrometry.DataMining;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

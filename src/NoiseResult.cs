@@ -3,9 +3,6 @@ using System.Globalization;
 using System.Text;
 using System.Xml;
 
-using Agilent.MassSpectrometry.Compliance;
-using Agilent.MassSpectrometry.Globalization;
-using Agilent.MassSpectrometry.PrecisionEngines;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

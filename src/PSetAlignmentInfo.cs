@@ -3,7 +3,6 @@
 using System;
 
 
-using Agilent.MassSpec.DataAnalysis;
 
 #endregion Using directives
 

@@ -3,7 +3,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     using System;
     using System.Diagnostics.CodeAnalysis;
 
-    using Agilent.MassSpectrometry.DataAnalysis.V2;
 
     /// <summary>
     /// The parameter set of analysis report settings.

@@ -12,7 +12,6 @@ using System.Xml.Serialization;
 using System.Globalization;
 using System.Diagnostics;
 
-using Agilent.MassSpectrometry.DataAnalysis.BaseError;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -703,6 +703,24 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     }
 
     /// <summary>
+    /// Adds the IsotopeModel parameter, Normal by default.
+    /// </summary>
+    private void CreateIsotopeModelParam()
+    {
+      this.SetParameter(KeyIsotopeModel, new EnumParameter<IsotopeModelType>(IsotopeModelType.Normal, IsotopeModelType.Normal));
+      this.GetParameter(KeyIsotopeModel).DisplayName = Resources.PSetChargeState_IsotopeModel;
+    }
+
+    /// <summary>
+    /// Adds the PeptideAdduct parameter.
+    /// </summary>
+    private void CreatePeptideAdductParam()
+    {
+      this.SetParameter(KeyPeptideAdduct, new EnumParameter<PeptideAdduct>(PeptideAdduct.None, PeptideAdduct.None));
+      this.GetParameter(KeyPeptideAdduct).DisplayName = Resources.PSetChargeState_PeptideAdduct;
+    }
+
+    /// <summary>
     /// Adds the LimitComponentPeak parameter to the parameters that define the
     /// charge state behavior of the algorithm.
     /// </summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
-using Agilent.MassSpectrometry.BaseCommon;
-using Agilent.MassSpectrometry.BaseCommon.ComplianceSupport;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

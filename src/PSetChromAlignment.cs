@@ -453,6 +453,16 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         #region Private Methods
 
+        private void CreateIsotopoModel(EnumParameter<IsotopeModelType> isotopoModel)
+        {
+            if (isotopoModel == null)
+            {
+                SetParameter(KeyIsotopoModel, new EnumParameter<IsotopeModelType>(IsotopeModelType.Normal, IsotopeModelType.Normal));
+                isotopoModel = GetParameter(KeyIsotopoModel) as EnumParameter<IsotopeModelType>;
+            }
+            isotopoModel.DefaultValue = IsotopeModelType.Normal;
+        }
+
         private void CreateAlignmentModeDBSource(StringParameter alignmentModeDBSource)
         {
             if(alignmentModeDBSource == null)

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using Agilent.MassSpectrometry.DataAnalysis.Parameters;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -7,7 +7,6 @@ using System.Xml;
 using System.ComponentModel;
 
 using Agilent.MassSpectrometry;
-using Agilent.MassSpectrometry.DataAnalysis.Utils;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -1,7 +1,6 @@
 #region Using directives
 
 using System;
-using Agilent.MassSpec.DataAnalysis;
 
 #endregion Using directives
 

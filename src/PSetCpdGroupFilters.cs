@@ -2,7 +2,6 @@
 
 using System;
 
-using Agilent.MassSpec.DataAnalysis;
 
 #endregion Using directives
 

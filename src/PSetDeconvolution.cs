@@ -496,6 +496,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             extractEIC.DisplayName = BaseUtilities.GetResourceString(displayNameKey, true);
         }
 
+        private void CreateDeconvolutionAlgorithmParameter(EnumParameter<DeconvolutionAlgorithmType> algorithm)
+        {
+            String classNameObj = Resources.PSetDeconvolution_PSetDeconvolution;
+
+            if (algorithm == null)
+            {
+                SetParameter(KeyDeconvolutionAlgorithm, new EnumParameter<DeconvolutionAlgorithmType>());
+                algorithm = GetParameter(KeyDeconvolutionAlgorithm) as EnumParameter<DeconvolutionAlgorithmType>;
+            }
+            algorithm.DefaultValue = DeconvolutionAlgorithmType.None;
+            String displayNameKey = String.Format(CultureInfo.InvariantCulture, Resources.StringFormat_0_1, classNameObj, KeyDeconvolutionAlgorithm);
+            algorithm.DisplayName = BaseUtilities.GetResourceString(displayNameKey, true);
+        }
+
         private void CreateSubtractBaselineParameter(BoolParameter subtractBaseline)
         {
             String classNameObj = Resources.PSetDeconvolution_PSetDeconvolution;
@@ -1369,7 +1383,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             get { return ((this[KeyExtractEIC] as IBoolParameter).Value); }
             // The indexer goes through VGetParameter, so reading or writing creates the key if
             // absent.
-            set { ((this[KeyExtractEIC] as IBoolParameter).Value = value); }
+            set { (this[KeyExtractEIC] as IBoolParameter).Value = value; }
         }
 
         public Double SingletWidth
@@ -1403,13 +1417,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public Boolean SingletIsWidth
         {
             get { return ((this[KeySingletIsWidth] as IBoolParameter).Value); }
-            set { ((this[KeySingletIsWidth] as IBoolParameter).Value = value); }
+            set { (this[KeySingletIsWidth] as IBoolParameter).Value = value; }
         }
 
         public Int64 NumberOfIterations
         {
             get { return ((this[KeyNumberOfIterations] as ILongParameter).Value); }
-            set { ((this[KeyNumberOfIterations] as ILongParameter).Value = value); }
+            set { (this[KeyNumberOfIterations] as ILongParameter).Value = value; }
         }
 
         public SingletWidthType WidthType
@@ -1417,7 +1431,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // Through this property any SingletWidthType can be written. The restriction to
             // choices is left to the parameter itself.
             get { return ((this[KeyWidthType] as IEnumParameter<SingletWidthType>).Value); }
-            set { ((this[KeyWidthType] as IEnumParameter<SingletWidthType>).Value = value); }
+            set { (this[KeyWidthType] as IEnumParameter<SingletWidthType>).Value = value; }
         }
 
         public DeconvolutionAlgorithmType DeconvolutionAlgorithm
@@ -1437,7 +1451,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public Boolean SubtractBaseline
         {
             get { return ((this[KeySubtractBaseline] as IBoolParameter).Value); }
-            set { ((this[KeySubtractBaseline] as IBoolParameter).Value = value); }
+            set { (this[KeySubtractBaseline] as IBoolParameter).Value = value; }
         }
 
         public Double BaselineCutOffFactor
@@ -1456,7 +1470,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public Boolean IsotopicallyResolvedPeaks
         {
             get { return ((this[KeyIsotopicallyResolvedPeaks] as IBoolParameter).Value); }
-            set { ((this[KeyIsotopicallyResolvedPeaks] as IBoolParameter).Value = value); }
+            set { (this[KeyIsotopicallyResolvedPeaks] as IBoolParameter).Value = value; }
         }
         public IRange ChargeState
         {

@@ -1396,7 +1396,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				// The neutral-loss chromatogram needs ProductIon scans and a quadrupole device.
 				// Either alone does not add it.
 				if (((int)MSScanType.ProductIon & (int)availableScanTypes) == (int)MSScanType.ProductIon &&
-					m_MSScanFileInformation.DeviceType == DeviceType.Quadrupole)
+					m_MSScanFileInformation.DeviceType == Agilent.MassSpectrometry.DataAnalysis.DeviceType.Quadrupole)
 				{
 					this.UpdateNeutralLossChromType(true);
 				}

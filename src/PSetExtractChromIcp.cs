@@ -1,6 +1,5 @@
 using System;
 
-using Agilent.MassSpectrometry.Properties;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

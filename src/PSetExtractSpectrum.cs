@@ -4,9 +4,6 @@ using System.Globalization;
 using System.Text;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Agilent.MassSpectrometry.DataAnalysis.MassSpecData;
-using BaseCommon;
-using BaseDataAccess;
 using DatumKey = System.String;
 
 namespace Agilent.MassSpectrometry.DataAnalysis

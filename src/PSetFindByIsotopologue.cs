@@ -1050,6 +1050,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             isoAbundMetric.DefaultValue = IsotopologueAbundanceMetric.Area;
         }
 
+        private void CreateIsotopologueEicBaselineType(EnumParameter<IsotopologueEicBaselineType> baselineType)
+        {
+            // Determines the baseline of the summed/core ion peak areas.
+            if (baselineType == null)
+            {
+                SetParameter(KeyIsotopologueEicBaselineType, new EnumParameter<IsotopologueEicBaselineType>());
+                baselineType = this.GetParameter(KeyIsotopologueEicBaselineType)
+                    as EnumParameter<IsotopologueEicBaselineType>;
+                baselineType.DisplayName = "Isotopologue EIC baseline";
+            }
+
+            baselineType.DefaultValue = IsotopologueEicBaselineType.None;
+        }
+
         private void CreateEicCoreAreaThreshold(DoubleParameter coreAreaThreshold)
         {
             // % Core area threshold to accept flagging as Label+, (range of 0 -> 100%, default of 20%).

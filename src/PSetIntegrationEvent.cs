@@ -1,6 +1,4 @@
 using System;
-using Agilent.MassSpectrometry.BaseCommon;
-using Agilent.MassSpectrometry.BaseCommon.ComplianceSupport;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -37,7 +35,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             timeParameter = (DoubleParameter)GetParameter(KeyTime);
             DoubleParameterLimit timeParamLimit = new DoubleParameterLimit();
             timeParamLimit.Minimum = 0;
-            timeParamLimit.MinimumLimitType = LimitType.Exclusive;
+            timeParamLimit.MinimumLimitType = LimitType.Inclusive;
             timeParamLimit.MaximumLimitType = LimitType.None;
             timeParameter.SetLimits(timeParamLimit);
         }

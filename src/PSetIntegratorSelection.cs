@@ -211,6 +211,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       }
       return base.VGetParameter(key);
     }
+
+    /// <summary>
+    /// With null, registers the integrator choice with Rte; both paths set the default and display name.
+    /// </summary>
+    private void CreateUseIntegrator(EnumParameter<IntegratorAlgorithm> param)
+    {
+      if (param == null)
+      {
+        SetParameter(KeyIntegratorAlgorithm, new EnumParameter<IntegratorAlgorithm>(IntegratorAlgorithm.Rte, IntegratorAlgorithm.Rte));
+        param = GetParameter(KeyIntegratorAlgorithm) as EnumParameter<IntegratorAlgorithm>;
+      }
+      param.DefaultValue = IntegratorAlgorithm.Rte;
+      param.DisplayName = Resources.PSetIntegratorSelection_IntegratorSelection;
+    }
   }
   #endregion
 }

@@ -1,6 +1,5 @@
 using System;
 
-using Agilent.MassSpectrometry.DataAnalysis.Resources;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -1,13 +1,10 @@
 using System;
 using System.Linq;
-using Agilent.MassSpectrometry.Collections;
 using System.Runtime.Serialization;
 using System.Xml;
 using System.Text;
 
 using Agilent.MassSpectrometry;
-using Agilent.MassSpectrometry.DataAccess;
-using Agilent.MassSpectrometry.PeakFinding;
 
 #pragma warning disable 1591
 namespace Agilent.MassSpectrometry.DataAnalysis

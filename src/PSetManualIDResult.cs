@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
-using Agilent.MassSpectrometry.DataAnalysis.Transform;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Text;
 using Agilent.MassSpectrometry.DataAnalysis;
-using Agilent.MassSpectrometry.DataAnalysis.Quantitative;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -73,19 +72,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             #region PSetMassCalculator: PosSpeciesDef
             // Define the default Positive species definition parameter
             SpeciesDefinitionListParameter speciesDefParam = new SpeciesDefinitionListParameter();
-            // Default positive species. Every entry is typed MolecularIon. Validate fails the
-            // positive list unless there is also a ChargeCarrier entry, so this default list on
-            // its own does not pass Validate.
+            // Default positive species: M, M+, and the charge carriers H+ (active), Na+ and K+.
             ICoreList<ISpeciesDefinition> speciesDefList = new CoreList<ISpeciesDefinition>();
-            ISpeciesDefinition spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, 0, 0);
+            ISpeciesDefinition spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, 0, 0, null, false);
             speciesDefList.Add(spDef);
-            spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, -1, 0);
+            spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, -1, 0, null, false);
             speciesDefList.Add(spDef);
             spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, -1, 1, "H", true);
             speciesDefList.Add(spDef);
-            spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, -1, 1, "Na");
+            spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, -1, 1, "Na", false);
             speciesDefList.Add(spDef);
-            spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, -1, 1, "K");
+            spDef = new SpeciesDefinition((int)SpeciesType.MolecularIon, -1, 1, "K", false);
             speciesDefList.Add(spDef);
             speciesDefParam.Value = speciesDefList;
             // DefaultValue takes a clone so that later edits to Value do not also change the
@@ -97,23 +94,22 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             #region PSetMassCalculator: NegSpeciesDef
             // Define the default negative species definition parameter
             SpeciesDefinitionListParameter speciesDefParam1 = new SpeciesDefinitionListParameter();
-            // Default negative species. The third entry has base count 1, electron count 1,
-            // modifier count -1 and modifier "H". That is the combination IsNegativeHydrogenDeduct
-            // looks for, but its MolecularIon type is matched first in Validate.
+            // Default negative species: M, M-, the hydrogen loss M-H (active) that IsNegativeHydrogenDeduct
+            // looks for, and the charge carriers Cl (active), Br, COOH and CH3COOH.
             ICoreList<ISpeciesDefinition> speciesDefList1 = new CoreList<ISpeciesDefinition>();
-            ISpeciesDefinition spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 0, 0);
+            ISpeciesDefinition spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 0, 0, null, false);
             speciesDefList1.Add(spDef1);
-            spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 0);
+            spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 0, null, false);
             speciesDefList1.Add(spDef1);
             spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, -1, "H", true);
             speciesDefList1.Add(spDef1);
             spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 1, "Cl", true);
             speciesDefList1.Add(spDef1);
-            spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 1, "Br");
+            spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 1, "Br", false);
             speciesDefList1.Add(spDef1);        
-            spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 1, "COOH");
+            spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 1, "COOH", false);
             speciesDefList1.Add(spDef1);
-            spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 1, "CH3COOH");
+            spDef1 = new SpeciesDefinition((int)SpeciesType.MolecularIon, 1, 1, "CH3COOH", false);
             speciesDefList1.Add(spDef1);
             speciesDefParam1.Value = speciesDefList1;
             // A clone is stored as the default for the same reason as on the positive list.

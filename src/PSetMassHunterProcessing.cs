@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using Agilent.MassSpectrometry.DataAnalysis.Base_CS;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

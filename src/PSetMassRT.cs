@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using Agilent.MassSpectrometry.DataAnalysis.Transform;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using Agilent.MassSpectrometry.DataAnalysis;
-using Agilent.MassSpectrometry.DataAnalysis.Parameters;
 using System.Globalization;
 
 namespace Agilent.MassSpectrometry.DataAnalysis

@@ -1,5 +1,4 @@
 using System;
-using Agilent.MassSpectrometry.Collections;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Xml;
 
-using Agilent.MassSpectrometry.DataAnalysis.Resources;
 using Agilent.MassSpectrometry.DataAnalysis;
 using System.Globalization;
 

@@ -1,6 +1,5 @@
 using System;
 
-using Agilent.MassSpectrometry.DataAnalysis.Resources;
 using Agilent.MassSpectrometry.DataAnalysis;
 
 namespace Agilent.MassSpectrometry.DataAnalysis

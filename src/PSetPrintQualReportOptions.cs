@@ -3,7 +3,6 @@ using System.Text;
 using System.Xml;
 using System.Globalization;
 
-using Agilent.MassSpectrometry.DataAnalysis.Resources;
 using Agilent.MassSpectrometry.DataAnalysis;
 
 namespace Agilent.MassSpectrometry.DataAnalysis

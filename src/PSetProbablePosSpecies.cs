@@ -1,6 +1,5 @@
 using System;
 
-using Agilent.MassSpectrometry.DataAnalysis.V2;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

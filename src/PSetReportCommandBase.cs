@@ -44,8 +44,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 StringParameter sp_destinationPath = new StringParameter();
                 SetParameter(KeyDestinationPath, sp_destinationPath);
                 sp_destinationPath = this[KeyDestinationPath] as StringParameter;
-                sp_destinationPath.Value = @"c:\temp\report";
-                sp_destinationPath.DefaultValue = @"c:\temp\report";
+                sp_destinationPath.Value = Path.Combine(Path.GetTempPath(), "report");
+                sp_destinationPath.DefaultValue = Path.Combine(Path.GetTempPath(), "report");
                 sp_destinationPath.DisplayName = Resources.PSetWindowReport_Destination;
                 // The constructor tries to create the default folder on disk, so building this set
                 // has a file-system side effect.

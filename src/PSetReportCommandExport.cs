@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -18,8 +19,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // reset.
             this.SelectedDestination = ReportDestination.MSXmlFile;
             (this[KeyReportDestination] as EnumParameter<ReportDestination>).DefaultValue = ReportDestination.MSXmlFile;
-            this.DestinationPath = @"c:\temp\report.mzdata.xml";
-            (this[KeyDestinationPath] as StringParameter).DefaultValue = @"c:\temp\report.mzdata.xml";
+            this.DestinationPath = Path.Combine(Path.GetTempPath(), "report.mzdata.xml");
+            (this[KeyDestinationPath] as StringParameter).DefaultValue = Path.Combine(Path.GetTempPath(), "report.mzdata.xml");
             // The flags depend on UseDefaultFilename, so they are computed after the defaults are
             // set.
             UpdateReportableFlags();
@@ -34,9 +35,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 StringParameter destPath = p as StringParameter;
                 // A stored path still at the generic report default, with no extension, is moved
                 // to the mzData file name whenever it is read.
-                if (destPath != null && destPath.ValueString == @"c:\temp\report")
+                if (destPath != null && destPath.ValueString == Path.Combine(Path.GetTempPath(), "report"))
                 {
-                    destPath.Value = @"c:\temp\report.mzdata.xml";
+                    destPath.Value = Path.Combine(Path.GetTempPath(), "report.mzdata.xml");
                 }
             }
             return p;

@@ -16,8 +16,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             (this[KeyReportContents] as EnumParameter<ReportContents>).DefaultValue = ReportContents.Plots;
             this.SelectedDestination = ReportDestination.BMPFile;
             (this[KeyReportDestination] as EnumParameter<ReportDestination>).DefaultValue = ReportDestination.BMPFile;
-            this.DestinationPath = @"c:\temp\report";
-            (this[KeyDestinationPath] as StringParameter).DefaultValue = @"c:\temp\report";
+            this.DestinationPath = Path.Combine(Path.GetTempPath(), "report");
+            (this[KeyDestinationPath] as StringParameter).DefaultValue = Path.Combine(Path.GetTempPath(), "report");
         }
 
         // Copy constructor

@@ -16,8 +16,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             (this[KeyReportContents] as EnumParameter<ReportContents>).DefaultValue = ReportContents.AcqQuantOpen;
             this.SelectedDestination = ReportDestination.CSVFile;
             (this[KeyReportDestination] as EnumParameter<ReportDestination>).DefaultValue = ReportDestination.CSVFile;
-            this.DestinationPath = @"c:\temp\report";
-            (this[KeyDestinationPath] as StringParameter).DefaultValue = @"c:\temp\report";
+            this.DestinationPath = Path.Combine(Path.GetTempPath(), "report");
+            (this[KeyDestinationPath] as StringParameter).DefaultValue = Path.Combine(Path.GetTempPath(), "report");
             this.Delimiter = ",";
             (this[KeyDelimiter] as StringParameter).DefaultValue = ",";
         }
@@ -41,7 +41,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // and delimiter over it.
             base.SetToDefault();
             this.SelectedDestination = ReportDestination.CSVFile;
-            this.DestinationPath = @"c:\temp\report";
+            this.DestinationPath = Path.Combine(Path.GetTempPath(), "report");
             this.Delimiter = ",";
         }
 

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Agilent.MassSpectrometry.DataAnalysis;
-using Agilent.MassSpectrometry.DataAnalysis.Serialization;
 using System;
 using System.Security;
 

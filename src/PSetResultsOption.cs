@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Xml;
-using Agilent.MassSpectrometry.DataAnalysis.Utils;
 
 using Agilent.MassSpectrometry;
 using System.ComponentModel;

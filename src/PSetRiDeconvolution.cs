@@ -1,7 +1,6 @@
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
     using System;
-    using Agilent.MassSpectrometry.DataAnalysis.ProgenesisCore;
 
     /// <summary>
     /// Class to hold the charge carrier parameters used for deconvolution.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Agilent.MassSpectrometry.CDBDataAccess;
 
 namespace Agilent.MassSpectrometry.DataAnalysis {
 	/// <summary>

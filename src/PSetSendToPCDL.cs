@@ -4,7 +4,6 @@ using System.IO;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
-    using Agilent.MassSpectrometry.DataAnalysis.Compounds;
 
     /// <summary>
     /// Parameter set for sending compounds to a PCDL library.

@@ -117,15 +117,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			var signalType = new EnumParameter<ResultAttribute>();
 			this.SetParameter(PSetSignalToNoise.KeySignalType, signalType);
 			signalType = this.GetParameter(PSetSignalToNoise.KeySignalType) as EnumParameter<ResultAttribute>;
+			signalType.RestrictValueToChoices = true;
+			// Only two signal kinds can be chosen: the combined absolute-signal, area and height
+			// flags (also the default), or height alone. Any other flag combination is rejected
+			// because RestrictValueToChoices is set, which must come before the value is set.
+			signalType.ValueChoices = new ResultAttribute[] { ResultAttribute.AbsSignalText | ResultAttribute.AreaText | ResultAttribute.HeightText, ResultAttribute.HeightText };
 			signalType.Value = ResultAttribute.AbsSignalText | ResultAttribute.AreaText | ResultAttribute.HeightText;
 			signalType.DefaultValue = ResultAttribute.AbsSignalText | ResultAttribute.AreaText | ResultAttribute.HeightText;
 			str = string.Format(CultureInfo.InvariantCulture, Resources.StringFormat_0_1, containerKey, KeySignalType);
 			signalType.DisplayName = BaseUtilities.GetResourceString(str, true);
-			signalType.RestrictValueToChoices = true;
-			// Only two signal kinds can be chosen: the combined absolute-signal, area and height
-			// flags (also the default), or height alone. Any other flag combination is rejected
-			// because RestrictValueToChoices is set.
-			signalType.ValueChoices = new ResultAttribute[] { ResultAttribute.AbsSignalText | ResultAttribute.AreaText | ResultAttribute.HeightText, ResultAttribute.HeightText };
 
 			// Noise type parameter
 			var noiseType = new EnumParameter<NoiseType>();

@@ -1,7 +1,5 @@
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
-    using Agilent.IdentificationServices;
-    using Agilent.MassSpectrometry.DataAnalysis.ProgenesisCore;
     using System;
 
     /// <summary>

@@ -1,8 +1,6 @@
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
     using System;
-    using Agilent.MassSpectrometry.DataAnalysis.ProgenesisCore;
-    using Agilent.OfficeStorage;
 
     [Serializable]
 	public class PSetStoredDataOptions : ParameterSet, IPSetStoredDataOptions

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters;
 using System.Collections; // for ICollection
-using Agilent.MassSpectrometry.DataAnalysis.ProgenesisCore;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.ComponentModel;
-using Agilent.MassSpectrometry.DataAnalysis.Utilities.Resources;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

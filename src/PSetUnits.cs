@@ -45,6 +45,19 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         #region construction
 
         /// <summary>
+        /// Creates the units with the standard ones: minutes for retention times and their
+        /// differences, m/z for spectrum x values, daltons for m/z differences, counts for abundance.
+        /// </summary>
+        public PSetUnits()
+        {
+            SetParameter(KeyChromXUnits, new EnumParameter<DataUnit>(DataUnit.Minutes, DataUnit.Minutes));
+            SetParameter(KeyMsXUnits, new EnumParameter<DataUnit>(DataUnit.Thomsons, DataUnit.Thomsons));
+            SetParameter(KeyIonAbundanceUnits, new EnumParameter<DataUnit>(DataUnit.Counts, DataUnit.Counts));
+            SetParameter(KeyMzDifferenceUnits, new EnumParameter<DataUnit>(DataUnit.Daltons, DataUnit.Daltons));
+            SetParameter(KeyAcqTimeDifferenceUnits, new EnumParameter<DataUnit>(DataUnit.Minutes, DataUnit.Minutes));
+        }
+
+        /// <summary>
         /// This constructor is used to construct clones and other copies.
         /// </summary>
         /// <remarks>Copy constructor for units parameters.</remarks>
@@ -61,8 +74,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <returns>A new units parameter set.</returns>
         protected override IParameter MakeClone()
         {
-            // There is no default constructor that creates the unit keys, so every unit property
-            // depends on the source set already holding those keys.
             return new PSetUnits(this);
         }
 
@@ -202,7 +213,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <summary>
         /// Gets or Sets the MsXValueUnitType property
         /// </summary>
-        DataUnit IPSetUnits.MsXValueUnitType
+        public DataUnit MsXValueUnitType
         {
             get
             {

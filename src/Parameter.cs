@@ -9,7 +9,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     /// flags and the XML frame (a Parameter element whose content the subclass writes).
     /// </summary>
     [Serializable]
-    public abstract class Parameter : IParameter
+    public abstract class Parameter : IParameter, ICompareValues
     {
         /// <summary>Key of the parameter within its set.</summary>
         protected string m_usageKey;
@@ -260,6 +260,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 m_minimumLimitType == other.MinimumLimitType &&
                 m_maximumLimitType == other.MaximumLimitType &&
                 m_conversionSupport == other.ConversionSupport;
+        }
+
+        /// <summary>True when the other parameter is of the same type and holds an equal value.</summary>
+        public virtual bool ValueEquals(IParameter other)
+        {
+            Parameter otherParameter = other as Parameter;
+            return otherParameter != null && GetType() == otherParameter.GetType() &&
+                object.Equals(ValueObject, otherParameter.ValueObject);
         }
 
         /// <summary>Equal to another parameter as Equals(IParameter) decides, so lists of parameters compare by value.</summary>

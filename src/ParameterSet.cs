@@ -48,16 +48,18 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             get { return m_order.Count; }
         }
 
-        /// <summary>The parameter stored under the key, or null.</summary>
+        /// <summary>The parameter under the key, through VGetParameter (which may create it), or null.</summary>
         public IParameter this[string parameterUsageKey]
         {
-            get { return GetParameter(parameterUsageKey); }
+            get { return VGetParameter(parameterUsageKey); }
         }
 
         /// <summary>Returns the parameter stored under the key, or null when there is none.</summary>
         public IParameter GetParameter(string key)
         {
-            return VGetParameter(key);
+            IParameter parameter;
+            m_parameters.TryGetValue(key, out parameter);
+            return parameter;
         }
 
         /// <summary>
@@ -65,9 +67,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         protected virtual IParameter VGetParameter(string key)
         {
-            IParameter parameter;
-            m_parameters.TryGetValue(key, out parameter);
-            return parameter;
+            return GetParameter(key);
         }
 
         /// <summary>Stores a copy of the parameter under the key, replacing any held one.</summary>
@@ -255,6 +255,27 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             return true;
         }
 
+        /// <summary>True when the other set is of the same type and each parameter holds an equal value.</summary>
+        public override bool ValueEquals(IParameter other)
+        {
+            IParameterSet otherSet = other as IParameterSet;
+            if (otherSet == null || GetType() != otherSet.GetType() || Count != otherSet.Count)
+            {
+                return false;
+            }
+            foreach (IParameter parameter in m_order)
+            {
+                IParameter otherParameter = otherSet[parameter.UsageKey];
+                ICompareValues compare = parameter as ICompareValues;
+                if (otherParameter == null ||
+                    !(compare != null ? compare.ValueEquals(otherParameter) : parameter.Equals(otherParameter)))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         /// <summary>Copies the parameters of another set, raising the change event.</summary>
         public override void CopyFrom(IParameter source)
         {
@@ -395,7 +416,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         private void ReadChild(XmlReader reader)
         {
             string key = reader.GetAttribute(reader.LocalName == "Parameter" ? "id" : "usagekey");
-            IParameter parameter = string.IsNullOrEmpty(key) ? null : GetParameter(key);
+            IParameter parameter = string.IsNullOrEmpty(key) ? null : this[key];
             if (parameter == null && !string.IsNullOrEmpty(key))
             {
                 parameter = NewParameterForID(key);

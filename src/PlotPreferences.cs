@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;
-using Agilent.MassSpectrometry.DataAccess.DataCommon;
-using Agilent.MassSpectrometry.DataAccess.DataCommon._RestrictedInternal;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

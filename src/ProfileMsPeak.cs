@@ -72,13 +72,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             m_s_attrDefs.Add(ResultAttribute.Area, string.Empty, typeof(double),
                 DataValueType.YArea, false, false, true);
             m_s_attrDefs.Add(ResultAttribute.EndX, string.Empty, typeof(double),
-                DataValueType.XValue, false, false, true);
+                DataValueType.Mz, false, false, true);
             m_s_attrDefs.Add(ResultAttribute.StartX, string.Empty, typeof(double),
-                DataValueType.XValue, false, true, true);
+                DataValueType.Mz, false, true, true);
             // Width is the only added attribute offered as a peak label; category is empty and it
             // is suitable for tables.
             m_s_attrDefs.Add(ResultAttribute.Width, typeof(double),
-                DataValueType.XValue, true, false);
+                DataValueType.Mz, true, false);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             base.VInitializeUnitDictionary();
             IUnitDictionary dict = this.UnitsDictionary;
             UnitDictionary.AddToDictionary(dict, DataValueType.YArea, DataUnit.YAbundance, true);
-            UnitDictionary.AddToDictionary(dict, DataValueType.XValue, DataUnit.MassPerCharge, true);
+            UnitDictionary.AddToDictionary(dict, DataValueType.Mz, DataUnit.MassPerCharge, true);
         }
 
         #region Serialization

@@ -6,7 +6,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
   using System.Diagnostics;
   using System.Text;
   using System.Xml;
-  using Agilent.MassSpectrometry.DataAnalysis.Diagnostics;
 
   /// <summary>
   /// Parameter set holding an ordered stack of parameter sets together with the most recent result
@@ -176,9 +175,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
     /// <summary>
     /// Gets or sets the maximum number of psets that are maintained.
-    /// There may be occasions when the number of PSets maintained is more than this number.
-    /// Setting this variable to a smaller number will immediately reduce the number of
-    /// Psets but may not reduce this number to that required
+    /// Setting this variable to a smaller number immediately removes the oldest Psets
+    /// until no more than this number remain
     /// </summary>
     public int MAX_PSET_COUNT
     {
@@ -198,13 +196,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         if (this.Count > this.maxPSetCount)
         {
-          // RemoveByIndex shifts later entries down and lowers Count, so this loop skips every
-          // other surplus entry: with 10 psets and a new limit of 6, it removes indexes 6 and 8,
-          // leaving 8. That is why the count may still be above the limit afterward.
-          for (int index = this.maxPSetCount; index < this.Count; index++)
+          // The oldest psets go first, as in AddPset, until the count is down to the limit.
+          while (this.Count > this.maxPSetCount)
           {
-            //Number of Psets to be removed is this.PsetsCount-MAX_PSET_COUNT;
-            this.RemoveByIndex(index);
+            this.RemoveByIndex(0);
           }
 
           RaiseValueChangeEvent();

@@ -861,7 +861,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                                     // 0.0005. A resolution of 0 gives infinity or NaN.
                                     value = vday / resolutionValue;
                                 }
-                                else if (newUnit == DataUnit.AbsoluteMass)
+                                else if (newUnit == DataUnit.AbsoluteMass || newUnit == DataUnit.MilliDaltons)
                                 {
                                     // Multiplies by resolution; e.g. 0.0005 with resolution 10000
                                     // becomes 5.

@@ -3,7 +3,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 #region Using Directives
 using System;
 using System.Collections.Generic;
-using Agilent.MassSpectrometry.DataAnalysis.Representation;
 #endregion
 
     /// <summary>
@@ -58,9 +57,13 @@ using Agilent.MassSpectrometry.DataAnalysis.Representation;
 
                 // we should override signal type because it is very important for further
                 // result reporting
-                if (data.NoiseResult != null &&
+                INoiseResult noise = data.NoiseResult;
+                if (noise != null &&
                     snrParameters.SignalType != ResultAttribute.General)
-                    data.NoiseResult.SignalType = snrParameters.SignalType;
+                {
+                    noise.SignalType = snrParameters.SignalType;
+                    data.NoiseResult = noise;
+                }
             }
             catch
             {

@@ -1,5 +1,4 @@
 using System;
-using Agilent.MassSpectrometry.DataAnalysis.Graphics;
 
 
 namespace Agilent.MassSpectrometry.DataAnalysis

@@ -192,6 +192,19 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     subEleList.Add(subEle);
                     titleEle = new TitleElement(elementType, " ", subEleList);
                     break;
+                case TitleElementType.ChromatogramType:
+                case TitleElementType.MassSpectrum:
+                case TitleElementType.SinceLastFileOps:
+                case TitleElementType.ConstantNeutralLossScanParams:
+                case TitleElementType.Function:
+                case TitleElementType.DataFilePath:
+                case TitleElementType.Date:
+                case TitleElementType.SpecTypes:
+                case TitleElementType.TotalIons:
+                    subEleList = new CoreList<ITitleSubElement>();
+                    subEleList.Add(new TitleSubElement(TitleSubElementType.Unknown, true, true));
+                    titleEle = new TitleElement(elementType, " ", subEleList);
+                    break;
                 case TitleElementType.TimeRange:
                     subElementType = TitleSubElementType.TimeRange;
                     optional = false;

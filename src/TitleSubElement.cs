@@ -1,7 +1,5 @@
 using System;
 
-using Agilent.MassSpectrometry.Compliance;
-using Agilent.MassSpectrometry.Globalization;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

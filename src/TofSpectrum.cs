@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Agilent.MassSpectrometry.DataAnalysis.AlgorithmNodes;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -52,17 +51,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
          FXArrayStore spectrumStore = new FXArrayStore();
          spectrumStore.OuterObject = this;
 
-         // set the data to default units Daltons and intensities
+         // set the data to default units Thomsons and intensities
          BaseXYStore = spectrumStore;
          DataUnits.XValueType = DataValueType.scalarMass;
-         DataUnits.XUnit = DataUnit.Dalton;
+         DataUnits.XUnit = DataUnit.Thomsons;
          DataUnits.YValueType = DataValueType.IonAbundance;
          DataUnits.YUnit = DataUnit.AbundanceCount;
 
          // clear the calibration
          m_calibration = null;
 
-         // New spectra hold masses in Daltons with a sampling period of 1.0 and no calibration, so
+         // New spectra hold masses in Thomsons with a sampling period of 1.0 and no calibration, so
          // any mass/time conversion fails until a calibration is set.
          SamplingPeriod = 1.0;
          
@@ -144,13 +143,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       }
 
       /// <summary>
-      /// Precision can only be produced for Dalton or MilliIntegerMass x units; any other unit
+      /// Precision can only be produced for Thomsons or MilliIntegerMass x units; any other unit
       /// throws.
       /// </summary>
       public override IPSetPrecision CreatePSetPrecision()
       {
          PSetPrecision precisionOut = new PSetPrecision();
-         if (DataUnits.XUnit == DataUnit.Dalton ||
+         if (DataUnits.XUnit == DataUnit.Thomsons ||
              DataUnits.XUnit == DataUnit.MilliIntegerMass)
          {
             precisionOut.XMsMzPrecisionType = this.PrecisionType;
@@ -402,11 +401,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             return;
          }
 
-         // Range conversion between Dalton and MilliIntegerMass uses the calibration; every other
+         // Range conversion between Thomsons and MilliIntegerMass uses the calibration; every other
          // pair of units goes to the base class.
-         if (currentUnit == DataUnit.Dalton || currentUnit == DataUnit.MilliIntegerMass)
+         if (currentUnit == DataUnit.Thomsons || currentUnit == DataUnit.MilliIntegerMass)
          {
-            if (newUnit == DataUnit.MilliIntegerMass || newUnit == DataUnit.Dalton)
+            if (newUnit == DataUnit.MilliIntegerMass || newUnit == DataUnit.Thomsons)
             {
                ConvertRangeCollectionBetweenMassTime(currentUnit, newUnit, theCollection);
                return;
@@ -424,9 +423,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             return;
          }
 
-         if (currentUnit == DataUnit.Dalton || currentUnit == DataUnit.MilliIntegerMass)
+         if (currentUnit == DataUnit.Thomsons || currentUnit == DataUnit.MilliIntegerMass)
          {
-            if (newUnit == DataUnit.MilliIntegerMass || newUnit == DataUnit.Dalton)
+            if (newUnit == DataUnit.MilliIntegerMass || newUnit == DataUnit.Thomsons)
             {
                ConvertRangeBetweenMassTime(currentUnit, newUnit, theRange);
                return;
@@ -438,10 +437,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
       public override void Convert(DataUnit oldUnit, DataUnit newUnit, double[] values)
       {
-         // In this class, Dalton to MilliIntegerMass means masses to flight times through the
+         // In this class, Thomsons to MilliIntegerMass means masses to flight times through the
          // calibration, and the reverse direction means times to masses. Results are written back
          // into the caller's array.
-         if (oldUnit == DataUnit.Dalton && newUnit == DataUnit.MilliIntegerMass)
+         if (oldUnit == DataUnit.Thomsons && newUnit == DataUnit.MilliIntegerMass)
          {
             // convert each element from old units to new ones
             ITofTimeMassConverter tempCalibration = m_calibration as ITofTimeMassConverter;
@@ -456,7 +455,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                throw new ArgumentNullException("PSetTofCalibration do not support TimeMass Converter");
             }
          }
-         else if (oldUnit == DataUnit.MilliIntegerMass && newUnit == DataUnit.Dalton)
+         else if (oldUnit == DataUnit.MilliIntegerMass && newUnit == DataUnit.Thomsons)
          {
             ITofTimeMassConverter tempCalibration = m_calibration as ITofTimeMassConverter;
             if (null != tempCalibration)
@@ -478,7 +477,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       public override double Convert(DataUnit oldUnit, DataUnit newUnit, double value)
       {
          double convertedValue = 0;
-         if (oldUnit == DataUnit.Dalton && newUnit == DataUnit.MilliIntegerMass)
+         if (oldUnit == DataUnit.Thomsons && newUnit == DataUnit.MilliIntegerMass)
          {
             ITofTimeMassConverter tempCalibration = m_calibration as ITofTimeMassConverter;
             if (null != tempCalibration)
@@ -490,7 +489,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                throw new ArgumentNullException("PSetTofCalibration do not support TimeMass Converter");
             }
          }
-         else if (oldUnit == DataUnit.MilliIntegerMass && newUnit == DataUnit.Dalton)
+         else if (oldUnit == DataUnit.MilliIntegerMass && newUnit == DataUnit.Thomsons)
          {
             ITofTimeMassConverter tempCalibration = m_calibration as ITofTimeMassConverter;
             if (null != tempCalibration)
@@ -552,11 +551,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       private void ConvertRangeBetweenMassTime(DataUnit currentUnit, DataUnit newUnit, IRange theRange)
       {
          // plain old conversion between two points for all types, no swapping
-         if (currentUnit != DataUnit.Dalton && currentUnit != DataUnit.MilliIntegerMass)
+         if (currentUnit != DataUnit.Thomsons && currentUnit != DataUnit.MilliIntegerMass)
          {
             throw new ArgumentException("Invalid units.");
          }
-         if (newUnit != DataUnit.Dalton && newUnit != DataUnit.MilliIntegerMass)
+         if (newUnit != DataUnit.Thomsons && newUnit != DataUnit.MilliIntegerMass)
          {
             throw new ArgumentException("Invalid units.");
          }

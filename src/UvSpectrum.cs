@@ -1,9 +1,5 @@
 using System;
 using System.Text;
-using Agilent.MassSpectrometry.DataAnalysis.Stores;
-using Agilent.MassSpectrometry.DataAnalysis.Titles;
-using Agilent.MassSpectrometry.DataAnalysis.ProcessingHistory;
-using Agilent.MassSpectrometry.ParameterSets;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

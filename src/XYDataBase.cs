@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Runtime.Serialization;
 using Agilent.MassSpectrometry.DataAnalysis;
-using Agilent.MassSpectrometry.DataAnalysis.Aggregation;
 using System.Xml;
 
 namespace Agilent.MassSpectrometry.DataAnalysis

@@ -5,7 +5,6 @@ using System.Runtime.Versioning;
 
 using Agilent.MassSpectrometry.DataAnalysis;
 using Agilent.MassSpectrometry;
-using Agilent.MassSpectrometry.DataAnalysis.Chromatography;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {

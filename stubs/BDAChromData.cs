@@ -53,5 +53,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         /// <inheritdoc/>
         public bool IsCycleSummed { get; set; }
+
+        /// <inheritdoc/>
+        public IRange[] MzOfInterest { get; set; }
+
+        /// <inheritdoc/>
+        public IonPolarity IonPolarity { get; set; }
+
+        /// <inheritdoc/>
+        public IonizationMode IonizationMode { get; set; }
+
+        /// <inheritdoc/>
+        public double FragmentorVoltage { get; set; }
+
+        /// <inheritdoc/>
+        public double CollisionEnergy { get; set; } = -1;
     }
 }

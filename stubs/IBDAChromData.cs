@@ -23,5 +23,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         /// <summary>True when the points are sums over scan cycles.</summary>
         bool IsCycleSummed { get; }
+
+        /// <summary>m/z ranges the chromatogram was extracted from.</summary>
+        IRange[] MzOfInterest { get; }
+
+        /// <summary>Ion polarity the chromatogram was extracted from.</summary>
+        IonPolarity IonPolarity { get; }
+
+        /// <summary>Ionization mode the chromatogram was extracted from.</summary>
+        IonizationMode IonizationMode { get; }
+
+        /// <summary>Fragmentor voltage; zero or less when not filtered on.</summary>
+        double FragmentorVoltage { get; }
+
+        /// <summary>Collision energy; below zero when not filtered on.</summary>
+        double CollisionEnergy { get; }
     }
 }
