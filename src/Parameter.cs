@@ -249,15 +249,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             return MakeClone();
         }
 
-        /// <summary>Compares the state held by this base class.</summary>
+        /// <summary>
+        /// Compares the state held by this base class; the usage key only names the parameter
+        /// within its set, so parameters stored under other keys can be equal.
+        /// </summary>
         public virtual bool Equals(IParameter other)
         {
             if (other == null)
             {
                 return false;
             }
-            return m_usageKey == other.UsageKey &&
-                m_minimumLimitType == other.MinimumLimitType &&
+            return m_minimumLimitType == other.MinimumLimitType &&
                 m_maximumLimitType == other.MaximumLimitType &&
                 m_conversionSupport == other.ConversionSupport;
         }
@@ -276,10 +278,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             return Equals(obj as IParameter);
         }
 
-        /// <summary>Hash of the usage key, which every equal parameter shares.</summary>
+        /// <summary>Hash of the type, which every equal parameter shares.</summary>
         public override int GetHashCode()
         {
-            return (m_usageKey == null) ? 0 : m_usageKey.GetHashCode();
+            return GetType().GetHashCode();
         }
 
         /// <summary>Copies the state held by this base class from the source.</summary>
