@@ -1,20 +1,38 @@
 using System;
 using Agilent.MassSpectrometry.DataAnalysis;
 
-// Fits a Gaussian to synthetic points and prints its mean and sigma.
+// Builds a chromatogram with two peaks from arrays, integrates it with the general integrator and
+// prints each peak's retention time, height and area.
 class Program
 {
     static void Main()
     {
-        double[] x = new double[21];
-        double[] y = new double[21];
+        double[] x = new double[1001];
+        float[] y = new float[1001];
         for (int i = 0; i < x.Length; i++)
         {
-            x[i] = 4.0 + 0.1 * i;
-            y[i] = 1000.0 * Math.Exp(-Math.Pow(x[i] - 5.0, 2) / (2 * 0.3 * 0.3));
+            x[i] = 0.01 * i;
+            y[i] = (float)(100 + 10000 * Math.Exp(-Math.Pow(x[i] - 3.004, 2) / 0.005)
+                + 2000 * Math.Exp(-Math.Pow(x[i] - 6.007, 2) / 0.005));
         }
-        double mean, sigma, confidence;
-        new GaussFit().GaussianFit(x, y, out mean, out sigma, out confidence);
-        Console.WriteLine("mean {0:F4}, sigma {1:F4}", mean, sigma);
+        Chromatogram chrom = new Chromatogram();
+        IFXStore store = ((IFXData)chrom).XYStore;
+        IDataUnits units = new DataUnits();
+        units.XValueType = DataValueType.RetentionTime;
+        units.XUnit = DataUnit.Minutes;
+        units.YValueType = DataValueType.Counts;
+        units.YUnit = DataUnit.Counts;
+        store.DataUnits = units;
+        ((IFXArrayStore)store).SetData(x, y, x.Length, new MinMaxRange(x[0], x[x.Length - 1]));
+
+        FindPeaksGeneralChromParameters parameters = new FindPeaksGeneralChromParameters();
+        parameters.PeakFinderParameters = new PSetRTEIntegrator();
+        parameters.PeakFilterParameters = new PSetChromPeakFilter();
+        IPeakList peaks;
+        ((IFindPeaks)new FindPeaksGeneralChrom()).FindPeaks(chrom, parameters, out peaks);
+        foreach (IChromPeak peak in peaks)
+        {
+            Console.WriteLine("RT {0:F3} min, height {1:F0} counts, area {2:F0} counts*s", peak.CenterX, peak.Height, peak.Area);
+        }
     }
 }

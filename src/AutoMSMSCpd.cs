@@ -1,20 +1,42 @@
 using Agilent.MassSpectrometry.DataAnalysis;
+using System;
+using System.Collections.Generic;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
   /// <summary>
-  /// Empty base type with no members. Concrete compound details derive from it.
+  /// What the auto MS/MS finder knows of one compound: its precursors, its MS and MS/MS scans and
+  /// the settings to extract its chromatograms and spectra again.
   /// </summary>
-  public abstract class AutoMsMsCpdDetails 
+  [Serializable]
+  public class AutoMsMsCpdDetails : ICpdDetails
   { 
-    protected AutoMsMsCpdDetails() {}
+    public AutoMsMsCpdDetails() {}
+
+    public Type AlgorithmType { get { return typeof(FindCpdsAutoMsMs); } }
+    public IonPolarity Polarity;
+    public List<double> PrecursorMzList = new List<double>();
+    public List<AutoMsMsScanInfo> MsScanList = new List<AutoMsMsScanInfo>();
+    public List<AutoMsMsScanInfo> MsMsScanList = new List<AutoMsMsScanInfo>();
+    public double MinMsMsRT;
+    public double MaxMsMsRT;
+    public double EicWidth;
+    public double EicExpansion;
+    public double AbundanceThreshold;
+    public DesiredMSStorageType DesiredMSStorageType;
   }
 }
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
   /// <summary>
-  /// This is an abstract class .
+  /// Marks a compound as found by formula; that finder keeps no further details.
   /// </summary>
-  public abstract class FindCpdsByFormulaCpdDetails  { protected FindCpdsByFormulaCpdDetails() {} }
+  [Serializable]
+  public class FindCpdsByFormulaCpdDetails : ICpdDetails
+  {
+    public FindCpdsByFormulaCpdDetails() {}
+
+    public Type AlgorithmType { get { return typeof(FindCpdsByFormula); } }
+  }
 }

@@ -1459,7 +1459,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             
 
             // get total tic
-            PSetExtractChrom extractTicParameters = new PSetExtractChrom();
+            PSetExtractChrom extractTicParameters = new PSetExtractChrom(false);
 
             //-- Ion polarity filter --//
             extractTicParameters.IonPolarityFilter = IonPolarity.Either;

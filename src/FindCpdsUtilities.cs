@@ -344,7 +344,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
          PSetExtractChrom psetExtract = null;
 
-         psetExtract = new PSetExtractChrom();
+         psetExtract = new PSetExtractChrom(false);
          psetExtract.ChromatogramType = ChromType.TotalIon;
          psetExtract.IncludeMassRanges.SetEmpty();
          psetExtract.IonizationMode = IonizationMode.Unspecified;

@@ -948,9 +948,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             bool retVal = false;
 
-            // A spectrum counts as m/z only when its X values are stored as single-precision
-            // floats; deconvoluted spectra fail this check.
-            if ((ms.XYStore != null) && (ms.XYStore.DataUnits.XValueType == DataValueType.SinglePrecisionFloat))
+            // A spectrum counts as m/z only when its X values are m/z values; deconvoluted
+            // spectra (masses) fail this check.
+            if ((ms.XYStore != null) && (ms.XYStore.DataUnits.XValueType == DataValueType.Mz))
             {
                 retVal = true;
             }
@@ -2132,14 +2132,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // being compared with the rounded MaximumMzError.
             if( m_psetMFG.MzErrorUnits == DataUnit.PartsPerUnit )
             {
-                IPrecisionInfo precisionAndBounds = PrecisionLibrary.GetPrecision( DataValueType.PartsPer, DataUnit.PartsPerUnit );
-                massRound = (int) precisionAndBounds.Digits;
+                massRound = PrecisionLibrary.GetPrecisionDigits( DataValueType.PartsPer, DataUnit.PartsPerUnit );
             }
             else
             {
                 // Decimal Del Mass does not mean "similar" digit count as non-decimal...
-                IPrecisionInfo precisionAndBounds = PrecisionLibrary.GetPrecision( DataValueType.DecimalNumber, DataUnit.Millimass );
-                massRound = (int) precisionAndBounds.Digits;
+                massRound = PrecisionLibrary.GetPrecisionDigits( DataValueType.DecimalNumber, DataUnit.Millimass );
             }
             double maxMFGMassDif = Math.Round( m_psetMFG.MaximumMzError, massRound );
 

@@ -1720,10 +1720,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 // convert to the native unit system 
                 if (aqmDatas != null)
                 {
-                    // The X value at the index is first turned into a mass in Daltons, and the
-                    // base peak is looked up from that mass.
-                    m_indexMass = aqmDatas.Interpolate(dataStore.DataUnits.XUnit, DataUnit.Daltons, m_measuredTime);
-                    m_peakMass = aqmDatas.FindBPM(DataUnit.Daltons, m_indexMass);
+                    // The X value at the index is turned into minutes, and the base peak is looked
+                    // up at that retention time.
+                    m_indexMass = aqmDatas.Interpolate(dataStore.DataUnits.XUnit, DataUnit.Minutes, m_measuredTime);
+                    m_peakMass = aqmDatas.FindBPM(DataUnit.Minutes, m_indexMass);
                 }
             }
             else

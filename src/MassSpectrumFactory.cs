@@ -73,8 +73,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         private List<IResult> m_resultList;
 
         /// <summary>
-        /// Peak list taken from the source spectrum's results. MsPeakList returns it unchanged for
-        /// Spectrum and TofSpectrum.
+        /// Peak list taken from the source spectrum's results or given to Initialize. MsPeakList
+        /// returns it unchanged for Spectrum and TofSpectrum.
         /// </summary>
         private IMsPeakList m_msPeakList;
         private RangeCollection m_bgAcqTimeRanges;
@@ -246,6 +246,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             }
 
             InitFromMsPeakList(pkList);
+            m_msPeakList = pkList;
 
             m_resultList = new List<IResult>();
         }

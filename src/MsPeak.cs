@@ -186,8 +186,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     return ((IMsPeak)this).AbsoluteMzDifference;
                 case ResultAttribute.RelativeMzDifference:
                     return ((IMsPeak)this).RelativeMzDifference;
+                case ResultAttribute.Height:
+                case ResultAttribute.Abundance:
+                    return ((IPeak)this).Height;
+                case ResultAttribute.MaxY:
+                    return ((IPeak)this).MaxY;
+                case ResultAttribute.Mz:
+                    return ((IPeak)this).CenterX;
                 default:
-                    return VAttributeValue(attribute);
+                    return base.VCalculatedAttributeValues(attribute);
             }
         }
 

@@ -160,8 +160,8 @@ namespace Agilent.MassSpectrometry
             {
                 m_steps.Add(new WtcCalStepTraditional());
             }
-            double[] target = new double[masses.Length];
             FitTraditional(times, masses);
+            double[] target = new double[masses.Length];
             for (int s = 1; s < m_steps.Count; s++)
             {
                 WtcCalStepPolynomial poly = m_steps[s] as WtcCalStepPolynomial;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Packaging;
 using System.Reflection;
+using Agilent.MassSpectrometry;
 using Agilent.MassSpectrometry.DataAnalysis;
 using Xunit;
 
@@ -51,6 +52,59 @@ namespace DACoreTypes.Tests
             prefs.SetPlotSymbolList(PlotPreferences.KeyPlotSymbol_Precursors, null);
             Assert.Null(prefs.GetPlotSymbolList(PlotPreferences.KeyPlotSymbol_Precursors));
             Assert.Equal(new[] { PlotPreferences.KeyPlotSymbol_IsotopeAbundance }, prefs.PlotSymbolKeys);
+        }
+
+        private static IMassSpectrum Spectrum()
+        {
+            IMassSpectrumFactory factory = new MassSpectrumFactory();
+            factory.SpecType = SpecType.MassSpectrum;
+            factory.IonPolarity = IonPolarity.Positive;
+            factory.MSStage = 1;
+            factory.MSScanType = MSScanType.Scan;
+            factory.MSStorageMode = MSStorageMode.ProfileSpectrum;
+            factory.XArray = new[] { 100.0, 100.5, 101.0 };
+            factory.YArray = new[] { 1f, 5f, 1f };
+            factory.MinRtInMinutes = 1.0;
+            factory.MaxRtInMinutes = 1.2;
+            return factory.CreateMassSpectrum();
+        }
+
+        [Fact]
+        public void SpectrumTitlesAreBuiltFromTitleElements()
+        {
+            IMassSpectrum spectrum = Spectrum();
+            string sign = BaseUtilities.GetResourceString("PlusSign");
+            Assert.StartsWith(sign, spectrum.Title);
+            Assert.Contains("1.000 - 1.200", spectrum.Title);
+            Assert.StartsWith(sign, spectrum.ToString());
+        }
+
+        [Fact]
+        public void FilterPropagatorCarriesFiltersBetweenChromatogramsAndSpectra()
+        {
+            IRange[] mz = new IRange[150];
+            for (int i = 0; i < mz.Length; i++)
+            {
+                mz[i] = new MinMaxRange(100 + i, 100.5 + i);
+            }
+            BDAChromData chrom = new BDAChromData(new[] { 1.0, 1.1 }, new[] { 5f, 6f });
+            chrom.ChromatogramType = ChromType.ExtractedIon;
+            chrom.MSScanType = MSScanType.ProductIon;
+            chrom.MzOfInterest = mz;
+            chrom.IonPolarity = IonPolarity.Negative;
+            chrom.IsCycleSummed = true;
+            IBDASpecFilter spectrumRequest = new FilterPropagator().CreateSpectrumRequest(DesiredMSStorageType.ProfileOnly, chrom);
+            Assert.Equal(MSLevel.MSMS, spectrumRequest.MSLevelFilter);
+            Assert.Equal(IonPolarity.Negative, spectrumRequest.IonPolarityFilter);
+            Assert.True(spectrumRequest.ExtractByCycle);
+            IRange collapsed = Assert.Single(spectrumRequest.MzOfInterestFilter);
+            Assert.Equal(new[] { 100.0, 249.5 }, new[] { collapsed.Start, collapsed.End });
+            Assert.Equal(150, chrom.MzOfInterest.Length);
+
+            IPSetExtractChrom chromRequest = new FilterPropagator().CreateChromatogramRequest(new PSetExtractChrom(), new ISpectrum[] { Spectrum() });
+            Assert.Equal(IonPolarity.Positive, chromRequest.IonPolarityFilter);
+            Assert.Equal(MSScanType.Scan, chromRequest.MSScanTypeFilter);
+            Assert.Equal(MSLevel.MS, chromRequest.MSLevelFilter);
         }
 
         [Fact]

@@ -1,0 +1,166 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
+using Agilent.MassSpectrometry.DataAnalysis;
+using Xunit;
+
+namespace DACoreTypes.Tests
+{
+    public class ParameterTests
+    {
+        private static string Xml(IParameter p)
+        {
+            var text = new StringWriter();
+            using (var writer = XmlWriter.Create(text, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+            {
+                p.WriteXml(writer);
+            }
+            return text.ToString();
+        }
+
+        private static IParameterSet Read(string xml)
+        {
+            var settings = new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment };
+            return ParameterSet.CreateParameterSet(XmlReader.Create(new StringReader(xml), settings));
+        }
+
+        [Fact]
+        public void DoubleAndLongParametersRefuseValuesOutsideEachKindOfLimit()
+        {
+            var d = new DoubleParameter(5, 5);
+            d.SetLimits(new DoubleParameterLimit(0, 10, LimitType.Inclusive, LimitType.Exclusive));
+            d.Value = 0;
+            Assert.Throws<ArgumentException>(() => d.Value = -0.1);
+            Assert.Throws<ArgumentException>(() => d.Value = 10);
+            d.SetLimits(new DoubleParameterLimit(0, 10, LimitType.Exclusive, LimitType.None));
+            Assert.Throws<ArgumentException>(() => d.Value = 0);
+            d.Value = 1e9;
+            Assert.Equal(1e9, d.Value);
+
+            var l = new LongParameter(5, 5);
+            l.SetLimits(new LongParameterLimit(1, 10, LimitType.Inclusive, LimitType.Exclusive));
+            l.Value = 1;
+            Assert.Throws<ArgumentException>(() => l.Value = 0);
+            Assert.Throws<ArgumentException>(() => l.Value = 10);
+            l.SetLimits(new LongParameterLimit(1, 10, LimitType.Exclusive, LimitType.None));
+            Assert.Throws<ArgumentException>(() => l.Value = 1);
+            l.Value = long.MaxValue;
+            Assert.Equal(long.MaxValue, l.Value);
+        }
+
+        [Fact]
+        public void ValidateCloneCopyFromAndValueEquals()
+        {
+            var d = new DoubleParameter(5, 5);
+            d.SetLimits(new DoubleParameterLimit(6, 10, LimitType.Inclusive, LimitType.Inclusive));
+            Assert.False(d.Validate());
+            Assert.False(d.IsValid);
+            Assert.Contains(">= 6", d.ValidationMessage);
+            d.Value = 7;
+            Assert.True(d.Validate());
+            Assert.True(d.IsValid);
+            Assert.Equal(string.Empty, d.ValidationMessage);
+
+            var set = new PSetMassRT();
+            Assert.False(set.Validate());
+            Assert.False(set.IsValid);
+            Assert.NotEqual(string.Empty, set.ValidationMessage);
+            set.Mass = 301.14;
+            set.RT = 2.5;
+            Assert.True(set.Validate());
+
+            var clone = (PSetMassRT)set.Clone();
+            Assert.True(clone.Equals((IParameter)set));
+            clone.RT = 3;
+            Assert.False(clone.Equals((IParameter)set));
+            Assert.False(clone.ValueEquals(set));
+            set.CopyFrom(clone);
+            Assert.Equal(3, set.RT);
+            Assert.True(set.Equals((IParameter)clone));
+            ((DoubleParameter)clone[PSetMassRT.KeyRT]).DefaultValue = 1;
+            Assert.False(set.Equals((IParameter)clone));
+            Assert.True(set.ValueEquals(clone));
+        }
+
+        [Fact]
+        public void EveryParameterSetHasWorkingDefaults()
+        {
+            // These sets wait for a file, a library or values that the user must give; the two label
+            // sets take their choices from the peak attribute definitions.
+            string[] needInput = { "PSetMassRT", "PSetFindByIsotopologue", "PSetSendToPCDL", "PSetAvailableReportTemplates",
+                "PSetReportTemplateSelection", "PSetGenieIntegratorSettings", "PSetChemStationIntegratorSettings",
+                "PSetManualIDResult", "PSetChromPeakLabel", "PSetMSMSPeakLabel" };
+            var types = typeof(ParameterSet).Assembly.GetTypes().Where(t => typeof(ParameterSet).IsAssignableFrom(t) &&
+                !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
+            Assert.True(types.Count > 90);
+            foreach (Type t in types)
+            {
+                var set = (IParameterSet)Activator.CreateInstance(t);
+                Assert.True(set.Validate() || needInput.Contains(t.Name), t.Name + ": " + set.ValidationMessage);
+                Assert.True(set.Clone().Equals(set), t.Name);
+                // Empty strings in string lists are not written, by design.
+                Assert.True(Read(Xml(set)).Equals(set) || t.Name == "PSetQualCompareDataFiles", t.Name);
+                set.SetToDefault();
+            }
+        }
+
+        [Fact]
+        public void SetsRoundTripThroughXmlAndMissingParametersGetDefaults()
+        {
+            var integrator = new PSetChemStationIntegratorSettings();
+            integrator.AddNewTimedEvent(null);
+            integrator.PeakToValleyRatio = 250;
+            IPSetRangeCollection mz = new PSetMzRangeCollection();
+            RangeCollection ranges = mz.Ranges;
+            ranges.Add(new MinMaxRange(100, 200));
+            ranges.Add(new MinMaxRange(300.5, 310));
+            mz.Ranges = ranges;
+            mz.UseRanges = true;
+            IPSetDeviceDelayInfo delays = new PSetDeviceDelayInfo();
+            delays.Add(DeviceType.Quadrupole, 1);
+            foreach (IDeviceDelayInfoParameter delay in delays)
+            {
+                delay.Delay = 0.2;
+            }
+            foreach (IParameterSet set in new IParameterSet[] { integrator, mz, delays })
+            {
+                IParameterSet back = Read(Xml(set));
+                Assert.IsType(set.GetType(), back);
+                Assert.True(back.Equals(set) && set.Clone().Equals(set), set.GetType().Name);
+            }
+            Assert.Equal(2, ((PSetChemStationIntegratorSettings)Read(Xml(integrator))).GetTimedEventsTable<PSetIntegrationEvent>().Count);
+            Assert.Equal(310, ((IPSetRangeCollection)Read(Xml(mz))).Ranges[1].End);
+
+            var isotopologue = new PSetFindByIsotopologue();
+            isotopologue.EicCoreAreaThresholdPct = 50;
+            isotopologue.MzMatchTolerancePpm = 7;
+            XElement element = XElement.Parse(Xml(isotopologue));
+            element.Descendants("Parameter").Single(e => (string)e.Attribute("id") == PSetFindByIsotopologue.KeyEicCoreAreaThresholdPct).Remove();
+            var older = (PSetFindByIsotopologue)Read(element.ToString());
+            Assert.Equal(20, older.EicCoreAreaThresholdPct);
+            Assert.Equal(7, older.MzMatchTolerancePpm);
+        }
+
+        [Fact]
+        public void UnitsAndPrecisionChangeWhatAParameterShows()
+        {
+            // The default precision shows minutes with 3 digits and seconds with 1.
+            var time = new DoubleParameter(1.5, 1.5, DataValueType.XData, DataUnit.Minutes);
+            Assert.True(time.UpdatePrecision());
+            Assert.Equal(1.5.ToString("F3"), time.ValueString);
+            IPSetUnits units = new PSetUnits();
+            units.ChromXValueUnitType = DataUnit.Seconds;
+            Assert.True(time.ConvertUnits(units, new AcquisitionMetaData()));
+            Assert.Equal(90.0.ToString("F1"), time.ValueString);
+
+            IPSetPrecision precision = new PSetPrecision();
+            precision.SetPrecisionInfo(DataValueType.XData, DataUnit.Nanometers, new PrecisionInfo(DisplayPrecisionType.Digits, 4));
+            PrecisionLibrary.UpdatePrecisions(precision);
+            var wavelength = new DoubleParameter(254, 254, DataValueType.XData, DataUnit.Nanometers);
+            Assert.True(wavelength.UpdatePrecision());
+            Assert.Equal(254.0.ToString("F4"), wavelength.ValueString);
+        }
+    }
+}
