@@ -324,14 +324,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <summary>
-        /// Takes the mass observed for the confirmed formula when the compound has none.
+        /// Takes the mass observed for the best confirmed formula when the compound has none.
         /// </summary>
         public void UpdateFromResults()
         {
-            IFormulaConfirmResults confirm = m_resultList.ResultOfType(typeof(IFormulaConfirmResults)) as IFormulaConfirmResults;
-            if (confirm != null && double.IsNaN(Mass) && !double.IsNaN(confirm.AverageObservedMass))
+            IFbfResultList confirm = m_resultList.ResultOfType(typeof(IFbfResultList)) as IFbfResultList;
+            IFbfResult best = (confirm == null) ? null : confirm.BestOrFirstHit;
+            if (best != null && double.IsNaN(Mass) && !double.IsNaN(best.AverageObservedMass))
             {
-                Mass = confirm.AverageObservedMass;
+                Mass = best.AverageObservedMass;
             }
         }
 

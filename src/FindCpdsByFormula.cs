@@ -442,7 +442,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 					if (cpdOverallMatch.Spectrum != null)
 					{
 						IResultList resultList = cpdOverallMatch.Spectrum.ResultList;
-						IFormulaConfirmResults formulaConfirmResult = resultList.ResultOfType(typeof(IFormulaConfirmResults)) as IFormulaConfirmResults;
+						// The spectrum keeps its formula confirmation as a find-by-formula result list.
+						IResult formulaConfirmResult = resultList.ResultOfType(typeof(IFbfResultList));
 						compound.ResultList.Add(formulaConfirmResult);
 						IMassSpectrum spectrum = cpdOverallMatch.Spectrum as IMassSpectrum;
 						AddProcessingInfoToSpectrum(spectrum, compound.CompoundNumber);

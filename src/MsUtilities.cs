@@ -613,6 +613,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         psetChargeState.MinimumChargeState = (long)Math.Abs(pkChargeState);
       }
       chargeStateAssigner.AssignChargeStates(psetChargeState, pkList);
+      // The cluster steps walk the peaks in m/z order, but the peak finders leave them in height order.
+      ((ISortByAttribute)pkList).Sort(ResultAttribute.MZ);
       return pkList;
     }
 
@@ -850,17 +852,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         IResultAttributes rAtts = peakOfInterest as IResultAttributes;
         // If the target peak has no cluster index, the cluster is that peak alone and all cluster
         // indices in the list are cleared.
-        if (!rAtts.HasValue(ResultAttribute.PeakClusterIndex))
+        if (!rAtts.HasValue(ResultAttribute.IsotopeCluster))
         {
           isotopeCluster.Add(peakOfInterest);
-          peakList.ClearValues(ResultAttribute.PeakClusterIndex);
+          peakList.ClearValues(ResultAttribute.IsotopeCluster);
         }
         else
         {
           int indexCluster = peakOfInterest.IsotopeCluster;
           foreach (IMsPeak peak in peakList)
           {
-            if (peak.HasValue(ResultAttribute.PeakClusterIndex)
+            if (peak.HasValue(ResultAttribute.IsotopeCluster)
               && (peak.IsotopeCluster == indexCluster))
             {
               isotopeCluster.Add(peak);
@@ -870,7 +872,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
               IResultAttributes rAts = peak as IResultAttributes;
               // Peaks outside the target cluster have their cluster index cleared, which mutates
               // the shared peak list.
-              rAts.ClearValues(ResultAttribute.PeakClusterIndex);
+              rAts.ClearValues(ResultAttribute.IsotopeCluster);
             }
           }
         }
