@@ -613,7 +613,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         psetChargeState.MinimumChargeState = (long)Math.Abs(pkChargeState);
       }
       chargeStateAssigner.AssignChargeStates(psetChargeState, pkList);
-      // The cluster steps walk the peaks in m/z order, but the peak finders leave them in height order.
+      // The cluster steps walk the peaks in m/z order; the peak finders leave them in height
+      // order.
       ((ISortByAttribute)pkList).Sort(ResultAttribute.MZ);
       return pkList;
     }

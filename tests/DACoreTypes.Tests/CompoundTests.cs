@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Agilent.MassSpectrometry;
+using Agilent.MassSpectrometry.DataAnalysis;
+using Xunit;
+
+namespace DACoreTypes.Tests
+{
+    public class CompoundTests
+    {
+        private static float Gauss(double rt, double apex, double height)
+        {
+            return (float)(height * Math.Exp(-0.5 * Math.Pow((rt - apex) / 0.02, 2)));
+        }
+
+        private static InMemoryScan Scan(double rt, MSLevel level, double precursor, params double[] mzHeights)
+        {
+            double[] mz = Enumerable.Range(0, mzHeights.Length / 2).Select(i => mzHeights[2 * i]).ToArray();
+            float[] heights = Enumerable.Range(0, mzHeights.Length / 2).Select(i => (float)mzHeights[2 * i + 1]).ToArray();
+            return new InMemoryScan(rt, level, IonPolarity.Positive, precursor, mz, heights);
+        }
+
+        private static Compound Cpd(double mass, double rt, double height)
+        {
+            Compound cpd = new Compound();
+            cpd.Mass = mass;
+            cpd.RetentionTime = rt;
+            cpd.Height = height;
+            return cpd;
+        }
+
+        private static List<IMassSpectrum> Spectra(ICpdResult result)
+        {
+            return result.FxDataList.OfType<IMassSpectrum>().ToList();
+        }
+
+        [Fact]
+        public void FindByFormulaFindsThePresentFormulaOnly()
+        {
+            // Caffeine's [M+H]+ (195.0877) elutes at 1.2 min over a steady background ion.
+            List<InMemoryScan> scans = new List<InMemoryScan>();
+            for (double rt = 0.5; rt < 2.0; rt += 0.02)
+            {
+                scans.Add(Scan(rt, MSLevel.MS, double.NaN, 150.0, 100, 195.0877, Gauss(rt, 1.2, 1e5) + 1, 196.0910, Gauss(rt, 1.2, 1e4) + 1));
+            }
+            PSetFindCpdsFormula pset = new PSetFindCpdsFormula();
+            pset.SpecifiedFormulas = new CoreList<string> { "C8H10N4O2", "C17H19NO3" };
+            FindCpdsByFormulaParameters parameters = new FindCpdsByFormulaParameters();
+            IFindCompoundsParameters common = parameters;
+            common.DataAccess = new InMemoryDataFile("formula.d", DeviceType.QTOF, MSStorageMode.PeakDetectedSpectrum, scans);
+            common.FirstCompoundNumber = 1;
+            parameters.PSetFindCpdsFormula = pset;
+            parameters.PositiveProbableSpecies = new PSetProbablePosSpecies();
+            parameters.NegativeProbableSpecies = new PSetProbableNegSpecies();
+            parameters.PSetIntegratorSelection = new PSetIntegratorSelection();
+            parameters.PSetIntegratorSelection.UseRTEIntegrator = true;
+            parameters.PSetRteIntegrator = new PSetRTEIntegrator();
+            parameters.PSetPeakFilterChromatogram = new PSetChromPeakFilter();
+            parameters.PSetPeakSpectrumExtraction = new PSetPeakSpectrumExtraction(PeakSpectrumDataType.MS);
+            parameters.IPSetTofPeakFinder = new PSetTofPeakFinder();
+            parameters.PSetPeakFilterMsSpectrum = new PSetMSPeakFilter();
+            parameters.PSetChargeStateAssignment = new PSetChargeStateAssignment();
+            parameters.PsetTimeRangeFilters = new PSetTimeRangeCollection();
+
+            ICoreList<ICpdResult> results = ((IFindCompounds)new FindCpdsByFormula()).FindCompounds(parameters).CpdResultList;
+
+            Assert.Equal(2, results.Count);
+            ICompound caffeine = results[0].Compound;
+            Assert.Equal(1.2, caffeine.RetentionTime, 1);
+            Assert.Equal(194.0804, caffeine.Mass, 3);
+            Assert.Single(Spectra(results[0]));
+            Assert.False(results[1].Compound.HasValue(ResultAttribute.RetentionTime));
+            Assert.Empty(Spectra(results[1]));
+        }
+
+        [Fact]
+        public void AutoMsMsMakesOneCompoundForEachPrecursor()
+        {
+            // Precursors 300.1 (apex 1.0 min) and 450.2 (apex 2.0 min), each fragmented while it elutes.
+            List<InMemoryScan> scans = new List<InMemoryScan>();
+            for (double rt = 0.5; rt < 2.5; rt += 0.02)
+            {
+                scans.Add(Scan(rt, MSLevel.MS, double.NaN, 150.0, 100, 300.1, Gauss(rt, 1.0, 1e5) + 1, 450.2, Gauss(rt, 2.0, 1e5) + 1));
+                if (Math.Abs(rt - 1.0) < 0.1)
+                {
+                    scans.Add(Scan(rt + 0.005, MSLevel.MSMS, 300.1, 120.05, 5000, 200.1, 2000));
+                }
+                if (Math.Abs(rt - 2.0) < 0.1)
+                {
+                    scans.Add(Scan(rt + 0.005, MSLevel.MSMS, 450.2, 180.0, 1000, 250.1, 6000));
+                }
+            }
+            FindCpdsAutoMsMsParameters parameters = new FindCpdsAutoMsMsParameters();
+            parameters.DataAccess = new InMemoryDataFile("auto.d", DeviceType.QTOF, MSStorageMode.PeakDetectedSpectrum, scans);
+            parameters.FindCpdParameters = new PSetFindCpdsAutoMsMs();
+
+            ICoreList<ICpdResult> results = ((IFindCompounds)new FindCpdsAutoMsMs()).FindCompounds(parameters).CpdResultList;
+
+            Assert.Equal(2, results.Count);
+            Assert.Equal(new[] { 300.1, 450.2 }, results.Select(r => Math.Round(r.Compound.SignificantIonMz, 1)));
+            Assert.Equal(new[] { 120.05, 250.1 }, results.Select(r => r.Compound.BasePeakMz));
+            Assert.All(results, r => Assert.Single(Spectra(r)));
+        }
+
+        [Fact]
+        public void TargetedMsMsFindsThePrecursorPeakAndItsSpectrum()
+        {
+            // One targeted precursor, 300.1, whose fragments peak at 1.0 min.
+            List<InMemoryScan> scans = new List<InMemoryScan>();
+            for (double rt = 0.5; rt < 1.5; rt += 0.01)
+            {
+                scans.Add(Scan(rt, MSLevel.MSMS, 300.1, 120.05, Gauss(rt, 1.0, 5000) + 1, 200.1, Gauss(rt, 1.0, 2000) + 1));
+            }
+            FindCpdsManualMsMsParameters parameters = new FindCpdsManualMsMsParameters();
+            parameters.DataAccess = new InMemoryDataFile("targeted.d", DeviceType.QTOF, MSStorageMode.PeakDetectedSpectrum, scans);
+            parameters.IntegratorAlgorithm = new FindPeaksGeneralChrom();
+            FindPeaksGeneralChromParameters integration = new FindPeaksGeneralChromParameters();
+            integration.PeakFinderParameters = new PSetRTEIntegrator();
+            integration.PeakFilterParameters = new PSetChromPeakFilter();
+            parameters.IntegratorParameters = integration;
+            parameters.MsMsPeakSpectrumExtractPSet = new PSetPeakSpectrumExtraction(PeakSpectrumDataType.MSMS);
+            parameters.FindCpdsPSet = new PSetFindCpdsTargetedMsMs();
+
+            ICoreList<ICpdResult> results = ((IFindCompounds)new FindCpdsManualMsMs()).FindCompounds(parameters).CpdResultList;
+
+            ICpdResult result = Assert.Single(results);
+            Assert.Equal(1.0, result.Compound.RetentionTime, 1);
+            Assert.Equal(300.1, result.Compound.SignificantIonMz, 3);
+            Assert.Equal(120.05, result.Compound.BasePeakMz);
+            Assert.Single(Spectra(result));
+        }
+
+        [Fact]
+        public void DifferentialCompoundComparesReferenceAndSample()
+        {
+            DifferentialCompound both = new DifferentialCompound(Cpd(300.1000, 5.0, 1000), Cpd(300.1003, 5.2, 3000),
+                ResultAttribute.Height, new UnitDictionary());
+            Assert.Equal(Found.Both, both.Found);
+            Assert.Equal(3.0, both.AbundanceRatio, 6);
+            Assert.Equal(FoldChangeDirection.Up, both.UpDownRegulation);
+            IResultAttributes values = both;
+            Assert.Equal(0.3, (double)values.Value(ResultAttribute.MzDifference), 3);
+            Assert.Equal(0.2, (double)values.Value(ResultAttribute.RtDifference), 6);
+
+            Assert.Equal(Found.Reference, new DifferentialCompound(Cpd(300.1, 5.0, 1000), null, ResultAttribute.Height, new UnitDictionary()).Found);
+            Assert.Equal(Found.Sample, new DifferentialCompound(null, Cpd(300.1, 5.0, 1000), ResultAttribute.Height, new UnitDictionary()).Found);
+        }
+
+        [Fact]
+        public void CompoundGroupAveragesItsCompounds()
+        {
+            CompoundGroup group = new CompoundGroup();
+            group.Add("a", Cpd(300.0, 5.0, 1000));
+            group.Add("b", Cpd(300.0003, 5.1, 2000));
+            group.Add("c", Cpd(300.0006, 5.2, 3000));
+            ICompoundGroup stats = group;
+
+            Assert.Equal(2000, stats.HeightAverage);
+            Assert.Equal(300.0003, stats.MassAverage, 6);
+            Assert.Equal(5.1, stats.RetentionTimeAverage, 6);
+            Assert.Equal(1.0, stats.MassPpmRSD, 3);
+        }
+    }
+}
