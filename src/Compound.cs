@@ -8,7 +8,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     /// attributes; times are in minutes, shifted by the device delay last applied to them.
     /// </summary>
     [Serializable]
-    public class Compound : ICompound, IUnitsConverter, ICloneable
+    public class Compound : ICompound, IUnitsConverter
     {
         /// <summary>
         /// Category of the identification attributes, which are shown whatever the configuration hides.
@@ -306,11 +306,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public ICompound Clone()
         {
             return new Compound(this);
-        }
-
-        object ICloneable.Clone()
-        {
-            return Clone();
         }
 
         #endregion

@@ -6,7 +6,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     public enum FormulaGenerationRules
     {
         GeneralFormula = 0,
-        ByElementLimits = 1,
+        ByElementLimits = GeneralFormula, // the general rules are the element limits
         TopN = 2
     }
 }

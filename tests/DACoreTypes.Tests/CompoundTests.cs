@@ -74,8 +74,7 @@ namespace DACoreTypes.Tests
             Assert.Empty(Spectra(results[1]));
         }
 
-        [Fact]
-        public void AutoMsMsMakesOneCompoundForEachPrecursor()
+        private static InMemoryDataFile AutoMsMsFile()
         {
             // Precursors 300.1 (apex 1.0 min) and 450.2 (apex 2.0 min), each fragmented while it elutes.
             List<InMemoryScan> scans = new List<InMemoryScan>();
@@ -91,8 +90,14 @@ namespace DACoreTypes.Tests
                     scans.Add(Scan(rt + 0.005, MSLevel.MSMS, 450.2, 180.0, 1000, 250.1, 6000));
                 }
             }
+            return new InMemoryDataFile("auto.d", DeviceType.QTOF, MSStorageMode.PeakDetectedSpectrum, scans);
+        }
+
+        [Fact]
+        public void AutoMsMsMakesOneCompoundForEachPrecursor()
+        {
             FindCpdsAutoMsMsParameters parameters = new FindCpdsAutoMsMsParameters();
-            parameters.DataAccess = new InMemoryDataFile("auto.d", DeviceType.QTOF, MSStorageMode.PeakDetectedSpectrum, scans);
+            parameters.DataAccess = AutoMsMsFile();
             parameters.FindCpdParameters = new PSetFindCpdsAutoMsMs();
 
             ICoreList<ICpdResult> results = ((IFindCompounds)new FindCpdsAutoMsMs()).FindCompounds(parameters).CpdResultList;
@@ -101,6 +106,24 @@ namespace DACoreTypes.Tests
             Assert.Equal(new[] { 300.1, 450.2 }, results.Select(r => Math.Round(r.Compound.SignificantIonMz, 1)));
             Assert.Equal(new[] { 120.05, 250.1 }, results.Select(r => r.Compound.BasePeakMz));
             Assert.All(results, r => Assert.Single(Spectra(r)));
+        }
+
+        [Fact]
+        public void MsMsExtractUtilsExtractsOneSpectrumForEachPrecursorFound()
+        {
+            IDataAccess file = AutoMsMsFile();
+            double[] precursors = { 300.1, 450.2, 600.3 };
+            IBdaMsScanRecordCollection records = null;
+            IMsMsScanInfo[][] scans = MsMsExtractUtils.GetDdeMsMsScanInfoArrays(file, ref records, 0.0, 3.0, precursors,
+                ToleranceWindowMzPpm.Ppm, 10.0, 0.0);
+            Assert.True(scans[0].Length > 1 && scans[1].Length > 1);
+            Assert.Empty(scans[2]);
+
+            List<IMassSpectrum> spectra = new List<IMassSpectrum>();
+            MsMsExtractUtils.ExtractMsMsSpectra(true, new[] { 1, 1, 1 }, precursors, scans, file, DesiredMSStorageType.Default,
+                new AlgorithmInfo("Extract", "MS/MS", "1.0", string.Empty, new List<IParameterSet>()), ref spectra);
+            Assert.Equal(new[] { 300.1, 450.2 }, spectra.Select(s => s.Description.MSDetails.MZOfInterest[0].Start));
+            Assert.Equal(new[] { 120.05, 180.0 }, spectra.Select(s => s.XYStore.GetX(0)));
         }
 
         [Fact]
@@ -134,8 +157,11 @@ namespace DACoreTypes.Tests
         [Fact]
         public void DifferentialCompoundComparesReferenceAndSample()
         {
+            DifferentialCompoundList list = new DifferentialCompoundList();
             DifferentialCompound both = new DifferentialCompound(Cpd(300.1000, 5.0, 1000), Cpd(300.1003, 5.2, 3000),
-                ResultAttribute.Height, new UnitDictionary());
+                ResultAttribute.Height, list.UnitDictionary);
+            ((IDifferentialCompoundList)list).Add(both);
+            Assert.Equal(1, both.CompoundID);
             Assert.Equal(Found.Both, both.Found);
             Assert.Equal(3.0, both.AbundanceRatio, 6);
             Assert.Equal(FoldChangeDirection.Up, both.UpDownRegulation);
@@ -143,8 +169,8 @@ namespace DACoreTypes.Tests
             Assert.Equal(0.3, (double)values.Value(ResultAttribute.MzDifference), 3);
             Assert.Equal(0.2, (double)values.Value(ResultAttribute.RtDifference), 6);
 
-            Assert.Equal(Found.Reference, new DifferentialCompound(Cpd(300.1, 5.0, 1000), null, ResultAttribute.Height, new UnitDictionary()).Found);
-            Assert.Equal(Found.Sample, new DifferentialCompound(null, Cpd(300.1, 5.0, 1000), ResultAttribute.Height, new UnitDictionary()).Found);
+            Assert.Equal(Found.Reference, new DifferentialCompound(Cpd(300.1, 5.0, 1000), null, ResultAttribute.Height, list.UnitDictionary).Found);
+            Assert.Equal(Found.Sample, new DifferentialCompound(null, Cpd(300.1, 5.0, 1000), ResultAttribute.Height, list.UnitDictionary).Found);
         }
 
         [Fact]
@@ -160,6 +186,12 @@ namespace DACoreTypes.Tests
             Assert.Equal(300.0003, stats.MassAverage, 6);
             Assert.Equal(5.1, stats.RetentionTimeAverage, 6);
             Assert.Equal(1.0, stats.MassPpmRSD, 3);
+
+            // The label policy keeps its own copy of the configuration it is given.
+            IPSetLabelConfiguration labels = new PSetLabelConfiguration();
+            CpdLabelPolicy.LabelConfiguration = labels;
+            Assert.NotSame(labels, CpdLabelPolicy.LabelConfiguration);
+            Assert.True(labels.Equals(CpdLabelPolicy.LabelConfiguration));
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Linq;
+using Agilent.MassSpectrometry;
 using Agilent.MassSpectrometry.DataAnalysis;
 using Xunit;
 
@@ -94,6 +96,58 @@ namespace DACoreTypes.Tests
             limits.RemoveAt(1);
             pset.ElementLimits = limits;
             Assert.Throws<MSDAApplicationException>(() => new FormulaCalculator().Calculate(pset, null));
+        }
+
+        private static IMassSpectrum Spectrum(SpecType type, MSStorageMode mode, XSamplingType sampling, int stage, double[] x, float[] y)
+        {
+            IMassSpectrumFactory factory = new MassSpectrumFactory();
+            factory.SpecType = type;
+            factory.MSStorageMode = mode;
+            factory.XSamplingType = sampling;
+            factory.IonPolarity = IonPolarity.Positive;
+            factory.MSStage = stage;
+            factory.XArray = x;
+            factory.YArray = y;
+            IMassSpectrum spectrum = factory.CreateMassSpectrum();
+            IPeakList peaks;
+            ((IFindPeaks)new FindPeaksMS()).FindPeaks(spectrum, null, out peaks);
+            spectrum.PeakList = peaks;
+            return spectrum;
+        }
+
+        [Fact]
+        public void FindFormulasRanksIsotopePatternFormulaFirstAndExplainsFragments()
+        {
+            // TOF profile of the [M+H]+ isotope peaks of C6H12O6
+            double[] centers = { 181.07066, 182.07411, 183.07529 };
+            double[] heights = { 100000, 6868, 1434 };
+            double[] x = Enumerable.Range(0, 3000).Select(i => 179.5 + 0.002 * i).ToArray();
+            float[] y = x.Select(v => (float)Enumerable.Range(0, 3).Sum(k => heights[k] * Math.Exp(-0.5 * Math.Pow((v - centers[k]) / 0.004, 2)))).ToArray();
+            IMassSpectrum ms = Spectrum(SpecType.TofSpectrum, MSStorageMode.ProfileSpectrum, XSamplingType.NonUniform, 1, x, y);
+            FormulaCalculator calculator = new FormulaCalculator();
+
+            IFormulaCalculatorResults results = calculator.FindFormulas(ms, new[] { 181.0707 }, FormulaCalculator.PeaksInterpretation.EachIsACompound,
+                new PSetFormulaCalculator(), new PSetIdentityScoring(), new PSetTofPeakFinder(), new PSetChargeStateAssignment());
+            IFormula best = results[0].BestFormula;
+            Assert.Equal("C6 H12 O6", best.MolecularFormula);
+            Assert.Equal(centers, best.Select(d => Math.Round(d.CalculatedMz, 5)));
+            Assert.True(best.IsotopeAbundanceMatch > 95);
+            Assert.True(results[0].Count(f => f.IsotopeAbundanceMatch > 95) < results[0].Count);
+
+            IMassSpectrum msms = Spectrum(SpecType.Spectrum, MSStorageMode.PeakDetectedSpectrum, XSamplingType.Discrete, 2,
+                new[] { 127.03897, 145.04954, 163.06010 }, new[] { 3000f, 8000f, 5000f });
+            results = calculator.FindFormulas(181.0707, 1, ms, msms, new PSetFormulaCalculator(), new PSetIdentityScoring(),
+                new PSetTofPeakFinder(), new PSetChargeStateAssignment(), new PSetChargeStateAssignment());
+            best = results[0].BestFormula;
+            Assert.Equal("C6 H12 O6", best.MolecularFormula);
+            Assert.Equal(100, best.Coverage, 1);
+            Assert.Equal(new[] { "C6 H7 O3", "C6 H9 O4", "C6 H11 O5" }, best.MsMsDetails.Select(d => d.IonFormula));
+            Assert.Equal(new[] { "H6 O3", "H4 O2", "H2 O" }, best.MsMsDetails.Select(d => d.FormulaDifference));
+            Assert.True(results[0].Where(f => f != best).All(f => f.FragmentMatchScore < best.FragmentMatchScore));
+
+            IFragmentFormulaCalculatorResults fragments = calculator.FindFragmentFormulas(msms, new PSetFormulaCalculator(), "C6H12O6",
+                new PSetIdentityScoring(), new PSetTofPeakFinder(), new PSetChargeStateAssignment(), new PSetMSPeakFilter(), false);
+            Assert.Equal(new[] { "C6 H7 O3", "C6 H9 O4", "C6 H11 O5" }, fragments.OrderBy(l => l.Mz).Select(l => l.BestFormula.MolecularFormula));
         }
     }
 }
