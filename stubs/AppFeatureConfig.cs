@@ -21,14 +21,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         public const string Key_LcMsMassCalRules = "LcMsMassCalRules";
 
-        private const string c_bioconfirm = "Bioconfirm";
-        private const string c_qual = "Qual";
-        private const string c_compliant = "Compliant";
-        private const string c_openLab = "OpenLAB";
-        private const string c_navigationMode = "NavigationMode";
-        private const string c_sequenceManager = "SequenceManager";
-        private const string c_idBrowser = "IDBrowser";
-
         private static readonly AppFeatureConfig s_configuration = new AppFeatureConfig();
 
         private readonly HashSet<string> m_enabledFeatures = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -43,59 +35,59 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <summary>
-        /// True in the BioConfirm edition.
+        /// True when running in the biologics edition; no edition is configured here, so false.
         /// </summary>
         public static bool IsBioconfirm()
         {
-            return s_configuration.IsApplicable(c_bioconfirm);
+            return false;
         }
 
         /// <summary>
-        /// True in the qualitative analysis edition.
+        /// True when running in the qualitative analysis edition; no edition is configured here, so false.
         /// </summary>
         public static bool IsQual()
         {
-            return s_configuration.IsApplicable(c_qual);
+            return false;
         }
 
         /// <summary>
-        /// True in the compliant edition.
+        /// True when running in the compliant edition; no edition is configured here, so false.
         /// </summary>
         public static bool IsCompliant()
         {
-            return s_configuration.IsApplicable(c_compliant);
+            return false;
         }
 
         /// <summary>
-        /// True when running inside the lab data system.
+        /// True when running in the lab data system; no edition is configured here, so false.
         /// </summary>
         public static bool IsOpenLAB()
         {
-            return s_configuration.IsApplicable(c_openLab);
+            return false;
         }
 
         /// <summary>
-        /// True in navigation mode.
+        /// True when running in navigation mode; no edition is configured here, so false.
         /// </summary>
         public static bool IsNavigationMode()
         {
-            return s_configuration.IsApplicable(c_navigationMode);
+            return false;
         }
 
         /// <summary>
-        /// True in the sequence manager.
+        /// True when running in the sequence manager; no edition is configured here, so false.
         /// </summary>
         public static bool IsSequenceManager()
         {
-            return s_configuration.IsApplicable(c_sequenceManager);
+            return false;
         }
 
         /// <summary>
-        /// True in the ID browser.
+        /// True when running in the ID browser; no edition is configured here, so false.
         /// </summary>
         public static bool IsIDBrowser()
         {
-            return s_configuration.IsApplicable(c_idBrowser);
+            return false;
         }
 
         /// <summary>
