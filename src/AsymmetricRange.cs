@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Xml;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -8,16 +7,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     /// A range given by its center and separate spans below and above it.
     /// </summary>
     [Serializable]
-    public class AsymmetricRange : UnitsAndPrecision, IAsymmetricRange
+    public class AsymmetricRange : RangeBase, IAsymmetricRange
     {
-        private double m_center = double.NaN;
-        private double m_lowSpan = double.NaN;
-        private double m_highSpan = double.NaN;
+        private static readonly string[] m_s_names = { "Center", "LowSpan", "HighSpan" };
 
         /// <summary>
         /// Creates an empty range.
         /// </summary>
         public AsymmetricRange()
+            : this(double.NaN, double.NaN, double.NaN)
         {
         }
 
@@ -25,16 +23,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Creates a range from its center and spans.
         /// </summary>
         public AsymmetricRange(double center, double lowSpan, double highSpan)
+            : base(m_s_names, center, lowSpan, highSpan)
         {
-            m_center = center;
-            m_lowSpan = lowSpan;
-            m_highSpan = highSpan;
         }
 
         /// <summary>
         /// Copies the source range.
         /// </summary>
         public AsymmetricRange(AsymmetricRange source)
+            : this()
         {
             CopyFrom(source);
         }
@@ -44,12 +41,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         public double Center
         {
-            get { return m_center; }
-            set
-            {
-                m_center = value;
-                MarkAsChanged();
-            }
+            get { return GetValue(0); }
+            set { SetValue(0, value); }
         }
 
         /// <summary>
@@ -57,12 +50,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         public double LowSpan
         {
-            get { return m_lowSpan; }
-            set
-            {
-                m_lowSpan = value;
-                MarkAsChanged();
-            }
+            get { return GetValue(1); }
+            set { SetValue(1, value); }
         }
 
         /// <summary>
@@ -70,122 +59,40 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         public double HighSpan
         {
-            get { return m_highSpan; }
-            set
-            {
-                m_highSpan = value;
-                MarkAsChanged();
-            }
+            get { return GetValue(2); }
+            set { SetValue(2, value); }
         }
 
         /// <summary>
         /// Lowest value of the range.
         /// </summary>
-        public double Start
+        public override double Start
         {
-            get { return m_center - m_lowSpan; }
+            get { return Center - LowSpan; }
         }
 
         /// <summary>
         /// Highest value of the range.
         /// </summary>
-        public double End
+        public override double End
         {
-            get { return m_center + m_highSpan; }
-        }
-
-        /// <summary>
-        /// True when a value of the range is not set.
-        /// </summary>
-        public bool IsEmpty()
-        {
-            return double.IsNaN(m_center) || double.IsNaN(m_lowSpan) || double.IsNaN(m_highSpan);
-        }
-
-        /// <summary>
-        /// Empties the range.
-        /// </summary>
-        public void SetEmpty()
-        {
-            m_center = double.NaN;
-            m_lowSpan = double.NaN;
-            m_highSpan = double.NaN;
-            MarkAsChanged();
-        }
-
-        /// <summary>
-        /// True when the value lies between Start and End.
-        /// </summary>
-        public bool IsValueWithinRange(double value)
-        {
-            return !IsEmpty() && value >= Start && value <= End;
+            get { return Center + HighSpan; }
         }
 
         /// <summary>
         /// Returns a copy.
         /// </summary>
-        public IRange Clone()
+        public override IRange Clone()
         {
             return new AsymmetricRange(this);
         }
 
         /// <summary>
-        /// Copies units and precision, and the values when the source is a range of this type.
+        /// Text of the center and spans.
         /// </summary>
-        public override void CopyFrom(IUnitsAndPrecision source)
+        protected override string FormatValues()
         {
-            base.CopyFrom(source);
-            AsymmetricRange other = source as AsymmetricRange;
-            if (other != null)
-            {
-                m_center = other.m_center;
-                m_lowSpan = other.m_lowSpan;
-                m_highSpan = other.m_highSpan;
-            }
-        }
-
-        /// <summary>
-        /// Text of the range at its display precision.
-        /// </summary>
-        public string ValueString(bool withUnits, out int digits)
-        {
-            digits = (int)PrecisionDigits;
-            if (IsEmpty())
-            {
-                return string.Empty;
-            }
-            return string.Format(CultureInfo.CurrentCulture, "{0} (-{1} +{2})", FormatValue(m_center), FormatValue(m_lowSpan), FormatValue(m_highSpan)) + UnitSuffix(withUnits);
-        }
-
-        /// <summary>
-        /// Writes the values, units and precision as elements.
-        /// </summary>
-        public void WriteXml(XmlWriter writer)
-        {
-            writer.WriteElementString("Center", m_center.ToString("R", CultureInfo.InvariantCulture));
-            writer.WriteElementString("LowSpan", m_lowSpan.ToString("R", CultureInfo.InvariantCulture));
-            writer.WriteElementString("HighSpan", m_highSpan.ToString("R", CultureInfo.InvariantCulture));
-            writer.WriteElementString("DataUnit", DataUnit.ToString());
-            writer.WriteElementString("DataValueType", DataValueType.ToString());
-            writer.WriteElementString("PrecisionType", PrecisionType.ToString());
-            writer.WriteElementString("PrecisionDigits", PrecisionDigits.ToString(CultureInfo.InvariantCulture));
-        }
-
-        /// <summary>
-        /// True for a range of the same type with the same values and units.
-        /// </summary>
-        public override bool Equals(object obj)
-        {
-            AsymmetricRange other = obj as AsymmetricRange;
-            return other != null && other.GetType() == GetType() && m_center.Equals(other.m_center) && m_lowSpan.Equals(other.m_lowSpan) && m_highSpan.Equals(other.m_highSpan) && UnitsEqual(other);
-        }
-
-        /// <summary>
-        /// Hash of the values.
-        /// </summary>
-        public override int GetHashCode()
-        {
-            return m_center.GetHashCode() ^ m_lowSpan.GetHashCode() ^ m_highSpan.GetHashCode();
+            return string.Format(CultureInfo.CurrentCulture, "{0} (-{1} +{2})", FormatValue(Center), FormatValue(LowSpan), FormatValue(HighSpan));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Xml;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -8,15 +7,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     /// A range given by its center and full width.
     /// </summary>
     [Serializable]
-    public class CenterWidthRange : UnitsAndPrecision, ICenterWidthRange
+    public class CenterWidthRange : RangeBase, ICenterWidthRange
     {
-        private double m_center = double.NaN;
-        private double m_width = double.NaN;
+        private static readonly string[] m_s_names = { "Center", "Width" };
 
         /// <summary>
         /// Creates an empty range.
         /// </summary>
         public CenterWidthRange()
+            : this(double.NaN, double.NaN)
         {
         }
 
@@ -24,15 +23,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Creates a range from its center and full width.
         /// </summary>
         public CenterWidthRange(double center, double width)
+            : base(m_s_names, center, width)
         {
-            m_center = center;
-            m_width = width;
         }
 
         /// <summary>
         /// Copies the source range.
         /// </summary>
         public CenterWidthRange(CenterWidthRange source)
+            : this()
         {
             CopyFrom(source);
         }
@@ -42,12 +41,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         public double Center
         {
-            get { return m_center; }
-            set
-            {
-                m_center = value;
-                MarkAsChanged();
-            }
+            get { return GetValue(0); }
+            set { SetValue(0, value); }
         }
 
         /// <summary>
@@ -55,119 +50,40 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         public double Width
         {
-            get { return m_width; }
-            set
-            {
-                m_width = value;
-                MarkAsChanged();
-            }
+            get { return GetValue(1); }
+            set { SetValue(1, value); }
         }
 
         /// <summary>
         /// Lowest value of the range.
         /// </summary>
-        public double Start
+        public override double Start
         {
-            get { return m_center - m_width / 2.0; }
+            get { return Center - Width / 2.0; }
         }
 
         /// <summary>
         /// Highest value of the range.
         /// </summary>
-        public double End
+        public override double End
         {
-            get { return m_center + m_width / 2.0; }
-        }
-
-        /// <summary>
-        /// True when a value of the range is not set.
-        /// </summary>
-        public bool IsEmpty()
-        {
-            return double.IsNaN(m_center) || double.IsNaN(m_width);
-        }
-
-        /// <summary>
-        /// Empties the range.
-        /// </summary>
-        public void SetEmpty()
-        {
-            m_center = double.NaN;
-            m_width = double.NaN;
-            MarkAsChanged();
-        }
-
-        /// <summary>
-        /// True when the value lies between Start and End.
-        /// </summary>
-        public bool IsValueWithinRange(double value)
-        {
-            return !IsEmpty() && value >= Start && value <= End;
+            get { return Center + Width / 2.0; }
         }
 
         /// <summary>
         /// Returns a copy.
         /// </summary>
-        public IRange Clone()
+        public override IRange Clone()
         {
             return new CenterWidthRange(this);
         }
 
         /// <summary>
-        /// Copies units and precision, and the values when the source is a range of this type.
+        /// Text of the center and half width.
         /// </summary>
-        public override void CopyFrom(IUnitsAndPrecision source)
+        protected override string FormatValues()
         {
-            base.CopyFrom(source);
-            CenterWidthRange other = source as CenterWidthRange;
-            if (other != null)
-            {
-                m_center = other.m_center;
-                m_width = other.m_width;
-            }
-        }
-
-        /// <summary>
-        /// Text of the range at its display precision.
-        /// </summary>
-        public string ValueString(bool withUnits, out int digits)
-        {
-            digits = (int)PrecisionDigits;
-            if (IsEmpty())
-            {
-                return string.Empty;
-            }
-            return string.Format(CultureInfo.CurrentCulture, "{0} (+/-{1})", FormatValue(m_center), FormatValue(m_width / 2.0)) + UnitSuffix(withUnits);
-        }
-
-        /// <summary>
-        /// Writes the values, units and precision as elements.
-        /// </summary>
-        public void WriteXml(XmlWriter writer)
-        {
-            writer.WriteElementString("Center", m_center.ToString("R", CultureInfo.InvariantCulture));
-            writer.WriteElementString("Width", m_width.ToString("R", CultureInfo.InvariantCulture));
-            writer.WriteElementString("DataUnit", DataUnit.ToString());
-            writer.WriteElementString("DataValueType", DataValueType.ToString());
-            writer.WriteElementString("PrecisionType", PrecisionType.ToString());
-            writer.WriteElementString("PrecisionDigits", PrecisionDigits.ToString(CultureInfo.InvariantCulture));
-        }
-
-        /// <summary>
-        /// True for a range of the same type with the same values and units.
-        /// </summary>
-        public override bool Equals(object obj)
-        {
-            CenterWidthRange other = obj as CenterWidthRange;
-            return other != null && other.GetType() == GetType() && m_center.Equals(other.m_center) && m_width.Equals(other.m_width) && UnitsEqual(other);
-        }
-
-        /// <summary>
-        /// Hash of the values.
-        /// </summary>
-        public override int GetHashCode()
-        {
-            return m_center.GetHashCode() ^ m_width.GetHashCode();
+            return string.Format(CultureInfo.CurrentCulture, "{0} (+/-{1})", FormatValue(Center), FormatValue(Width / 2.0));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -14,12 +13,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         static IsotopologueMsPeak()
         {
-            m_s_attrDefs = new AttributeDefinitions("IsotopologueMsPeak");
-            foreach (KeyValuePair<ResultAttribute, ResultAttributeInfo> kvp in MfeMsPeakAttributeDefinitions.Dictionary)
-            {
-                ResultAttributeInfo info = kvp.Value;
-                m_s_attrDefs.Add(kvp.Key, String.Empty, info.Type, info.DataValueType, info.SuitableForObjectLabel, info.IsAKey, info.SuitableForTable, info.IsComputed);
-            }
+            m_s_attrDefs = CopyOfDefinitions("IsotopologueMsPeak", MfeMsPeakAttributeDefinitions);
             m_s_attrDefs.Add(ResultAttribute.CorrectedHeight, typeof(double), DataValueType.Abundance, true, false);
         }
 

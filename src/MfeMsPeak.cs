@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
 {
@@ -22,12 +21,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         static MfeMsPeak()
         {
-            m_s_attrDefs = new AttributeDefinitions("MfeMsPeak");
-            foreach (KeyValuePair<ResultAttribute, ResultAttributeInfo> kvp in MSPeakAttributeDefinitions.Dictionary)
-            {
-                ResultAttributeInfo info = kvp.Value;
-                m_s_attrDefs.Add(kvp.Key, String.Empty, info.Type, info.DataValueType, info.SuitableForObjectLabel, info.IsAKey, info.SuitableForTable, info.IsComputed);
-            }
+            m_s_attrDefs = CopyOfDefinitions("MfeMsPeak", MSPeakAttributeDefinitions);
             m_s_attrDefs.Add(ResultAttribute.Center2D, typeof(double), DataValueType.AcqTime, true, false);
             m_s_attrDefs.Add(ResultAttribute.Width2D, typeof(double), DataValueType.AcqTime, true, false);
             m_s_attrDefs.Add(ResultAttribute.LowestIsotopeMz, typeof(double), DataValueType.Mz, false, false);

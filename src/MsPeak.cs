@@ -36,12 +36,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         static MsPeak()
         {
-            m_s_attrDefs = new AttributeDefinitions("MsPeak");
-            foreach (KeyValuePair<ResultAttribute, ResultAttributeInfo> kvp in PeakBaseAttributeDefinitions.Dictionary)
-            {
-                ResultAttributeInfo info = kvp.Value;
-                m_s_attrDefs.Add(kvp.Key, String.Empty, info.Type, info.DataValueType, info.SuitableForObjectLabel, info.IsAKey, info.SuitableForTable, info.IsComputed);
-            }
+            m_s_attrDefs = CopyOfDefinitions("MsPeak", PeakBaseAttributeDefinitions);
             m_s_attrDefs.Add(ResultAttribute.CenterX, typeof(double), DataValueType.Mz, true, true);
             m_s_attrDefs.Add(ResultAttribute.YValue, typeof(double), DataValueType.Abundance, false, false, false);
             m_s_attrDefs.Add(ResultAttribute.YValueMax, typeof(double), DataValueType.Abundance, false, false, false);
@@ -76,6 +71,21 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 bool forTable = computed[i] == ResultAttribute.Height || i > 3;
                 m_s_attrDefs.Add(computed[i], String.Empty, types[i], dvTypes[i], forTable, false, forTable, true);
             }
+        }
+
+        /// <summary>
+        /// New definitions under the resource prefix, holding every definition of the source
+        /// with no category.
+        /// </summary>
+        protected static AttributeDefinitions CopyOfDefinitions(string resourcePrefix, AttributeDefinitions source)
+        {
+            AttributeDefinitions defs = new AttributeDefinitions(resourcePrefix);
+            foreach (KeyValuePair<ResultAttribute, ResultAttributeInfo> kvp in source.Dictionary)
+            {
+                ResultAttributeInfo info = kvp.Value;
+                defs.Add(kvp.Key, String.Empty, info.Type, info.DataValueType, info.SuitableForObjectLabel, info.IsAKey, info.SuitableForTable, info.IsComputed);
+            }
+            return defs;
         }
 
         /// <summary>

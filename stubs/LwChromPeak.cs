@@ -17,31 +17,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <inheritdoc/>
-        public double ApexY
-        {
-            get { return Get<double>(LwPeakAttribute.ApexY); }
-            set { Set(LwPeakAttribute.ApexY, value); }
-        }
-
-        /// <inheritdoc/>
         public double Area
         {
             get { return Get<double>(LwPeakAttribute.Area); }
             set { Set(LwPeakAttribute.Area, value); }
-        }
-
-        /// <inheritdoc/>
-        public double Height
-        {
-            get { return Get<double>(LwPeakAttribute.Height); }
-            set { Set(LwPeakAttribute.Height, value); }
-        }
-
-        /// <inheritdoc/>
-        public double CenterX
-        {
-            get { return Get<double>(LwPeakAttribute.CenterX); }
-            set { Set(LwPeakAttribute.CenterX, value); }
         }
 
         /// <inheritdoc/>
@@ -70,20 +49,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get { return Get<double>(LwPeakAttribute.EndY); }
             set { Set(LwPeakAttribute.EndY, value); }
-        }
-
-        /// <inheritdoc/>
-        public int StartIndex
-        {
-            get { return Get<int>(LwPeakAttribute.StartIndex); }
-            set { Set(LwPeakAttribute.StartIndex, value); }
-        }
-
-        /// <inheritdoc/>
-        public int EndIndex
-        {
-            get { return Get<int>(LwPeakAttribute.EndIndex); }
-            set { Set(LwPeakAttribute.EndIndex, value); }
         }
 
         /// <inheritdoc/>
@@ -119,13 +84,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get { return Get<LwPeakEndFlags>(LwPeakAttribute.BaseEndFlag); }
             set { Set(LwPeakAttribute.BaseEndFlag, value); }
-        }
-
-        /// <inheritdoc/>
-        public LwPeakWarning Warning
-        {
-            get { return Get<LwPeakWarning>(LwPeakAttribute.Warning); }
-            set { Set(LwPeakAttribute.Warning, value); }
         }
 
         /// <inheritdoc/>

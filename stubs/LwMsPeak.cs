@@ -27,41 +27,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <inheritdoc/>
-        public double CenterX
-        {
-            get { return Get<double>(LwPeakAttribute.CenterX); }
-            set { Set(LwPeakAttribute.CenterX, value); }
-        }
-
-        /// <inheritdoc/>
-        public double Height
-        {
-            get { return Get<double>(LwPeakAttribute.Height); }
-            set { Set(LwPeakAttribute.Height, value); }
-        }
-
-        /// <inheritdoc/>
-        public double ApexY
-        {
-            get { return Get<double>(LwPeakAttribute.ApexY); }
-            set { Set(LwPeakAttribute.ApexY, value); }
-        }
-
-        /// <inheritdoc/>
-        public int StartIndex
-        {
-            get { return Get<int>(LwPeakAttribute.StartIndex); }
-            set { Set(LwPeakAttribute.StartIndex, value); }
-        }
-
-        /// <inheritdoc/>
-        public int EndIndex
-        {
-            get { return Get<int>(LwPeakAttribute.EndIndex); }
-            set { Set(LwPeakAttribute.EndIndex, value); }
-        }
-
-        /// <inheritdoc/>
         public short Z
         {
             get { return Get<short>(LwPeakAttribute.Charge); }
@@ -80,13 +45,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get { return Get<string>(LwPeakAttribute.kIonSpecies) ?? string.Empty; }
             set { Set(LwPeakAttribute.kIonSpecies, value); }
-        }
-
-        /// <inheritdoc/>
-        public LwPeakWarning Warning
-        {
-            get { return Get<LwPeakWarning>(LwPeakAttribute.Warning); }
-            set { Set(LwPeakAttribute.Warning, value); }
         }
 
         /// <inheritdoc/>

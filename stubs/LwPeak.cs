@@ -62,5 +62,47 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             m_values[attribute] = value;
         }
+
+        /// <summary>Y at the apex.</summary>
+        public double ApexY
+        {
+            get { return Get<double>(LwPeakAttribute.ApexY); }
+            set { Set(LwPeakAttribute.ApexY, value); }
+        }
+
+        /// <summary>Height of the peak.</summary>
+        public double Height
+        {
+            get { return Get<double>(LwPeakAttribute.Height); }
+            set { Set(LwPeakAttribute.Height, value); }
+        }
+
+        /// <summary>X at the center.</summary>
+        public double CenterX
+        {
+            get { return Get<double>(LwPeakAttribute.CenterX); }
+            set { Set(LwPeakAttribute.CenterX, value); }
+        }
+
+        /// <summary>Index of the first point.</summary>
+        public int StartIndex
+        {
+            get { return Get<int>(LwPeakAttribute.StartIndex); }
+            set { Set(LwPeakAttribute.StartIndex, value); }
+        }
+
+        /// <summary>Index of the last point.</summary>
+        public int EndIndex
+        {
+            get { return Get<int>(LwPeakAttribute.EndIndex); }
+            set { Set(LwPeakAttribute.EndIndex, value); }
+        }
+
+        /// <summary>Warnings about the peak.</summary>
+        public LwPeakWarning Warning
+        {
+            get { return Get<LwPeakWarning>(LwPeakAttribute.Warning); }
+            set { Set(LwPeakAttribute.Warning, value); }
+        }
     }
 }
