@@ -243,6 +243,22 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             return true;
         }
+
+        /// <summary>
+        /// Equal to another IDeviceDelayInfo as Equals(IDeviceDelayInfo) decides.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as IDeviceDelayInfo);
+        }
+
+        /// <summary>
+        /// Hash of the device type and ordinal number.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return m_devType.GetHashCode() ^ m_ordinalNumber;
+        }
         #endregion
 
 

@@ -93,10 +93,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis {
         }
 
         public override void SetToDefault( ) {
-            // After this assignment m_value and m_defaultValue are one object, not a copy. Later
-            // edits to the value also alter the default, and a further handler is added each time
-            // this runs.
-            this.m_value = m_defaultValue;
+            this.m_value = m_defaultValue.Clone();
             (this.m_value as IntegrationEventInfo).ValueChangedEvent += new ValueChangeEventHandler( IntegrationEventParameter_ValueChangedEvent );
             return;
         }

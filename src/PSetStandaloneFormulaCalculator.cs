@@ -229,7 +229,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 (pSetFormulaCalculator[Agilent.MassSpectrometry.DataAnalysis.PSetFormulaCalculator.KeyObservedMz] as IDoubleParameter).DefaultValue = 286.0239;
 
                 // Set the default value of the element limits as well
-                (pSetFormulaCalculator[Agilent.MassSpectrometry.DataAnalysis.PSetFormulaCalculator.KeyElementLimits] as ElementLimitListParameter).DefaultValue = defaultElementLimitList;
+                (pSetFormulaCalculator[Agilent.MassSpectrometry.DataAnalysis.PSetFormulaCalculator.KeyElementLimits] as ElementLimitListParameter).DefaultValue = defaultElementLimitList.Clone();
             }
         }
 

@@ -32,9 +32,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             SetParameter(KeyRanges, parameterRanges);
             parameterRanges = GetParameter(KeyRanges) as RangeCollectionParameter;
 
-            // Both range limits are built with (0, 0).
-            DoubleParameterLimit doubleParamLimit = new DoubleParameterLimit(0, 0);
-            DoubleParameterLimit doubleParamLimit2 = new DoubleParameterLimit(0, 0);
+            // Times and widths from 0 up, with no upper bound.
+            DoubleParameterLimit doubleParamLimit = new DoubleParameterLimit(0, 0, LimitType.MinimumInclusive, LimitType.Continuous);
+            DoubleParameterLimit doubleParamLimit2 = new DoubleParameterLimit(0, 0, LimitType.MinimumInclusive, LimitType.Continuous);
             RangeCollectionParameterLimit limits = new RangeCollectionParameterLimit(doubleParamLimit, doubleParamLimit2);
             parameterRanges.SetLimits(limits);
 

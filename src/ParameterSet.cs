@@ -320,10 +320,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             foreach (IParameter parameter in m_order)
             {
                 IConvertibleValueContainer container = parameter as IConvertibleValueContainer;
-                if (container != null && parameter.ConversionSupport != ConversionSupport.None &&
-                    container.ConvertUnits(units, converter))
+                try
                 {
-                    changed = true;
+                    if (container != null && parameter.ConversionSupport != ConversionSupport.None &&
+                        container.ConvertUnits(units, converter))
+                    {
+                        changed = true;
+                    }
+                }
+                catch (ArgumentException e) when (!(e is ArgumentNullException))
+                {
+                    // A parameter whose value type or unit is unspecified has nothing to convert.
                 }
             }
             return changed;
@@ -336,10 +343,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             foreach (IParameter parameter in m_order)
             {
                 IConvertibleValueContainer container = parameter as IConvertibleValueContainer;
-                if (container != null && parameter.ConversionSupport != ConversionSupport.None &&
-                    container.UpdatePrecision())
+                try
                 {
-                    changed = true;
+                    if (container != null && parameter.ConversionSupport != ConversionSupport.None &&
+                        container.UpdatePrecision())
+                    {
+                        changed = true;
+                    }
+                }
+                catch (ArgumentException)
+                {
+                    // A parameter whose value type or unit is unspecified has no precision to update.
                 }
             }
             return changed;

@@ -246,9 +246,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         public override void SetToDefault()
         {
-            // After this the value and the default are the same object, so a change to one also
-            // shows in the other.
-            this.m_value = this.m_defaultValue;
+            this.m_value = this.m_defaultValue.Clone();
         }
 
         #region IPrecisionParameter Members

@@ -558,9 +558,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Sets the Value equal to the Default Value.
         /// </summary>
         public override void SetToDefault() {
-            // After this call the value and the default are the same object, so later changes to
-            // one affect the other.
-            m_value = m_defaultValue;
+            m_value = m_defaultValue.Clone();
         }
 
         /// <summary>

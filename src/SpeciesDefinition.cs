@@ -239,12 +239,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             else
             {
                 int lastIdx = speciesFormula.Length - 1;
-                // Trailing signs, digits and '*' belong to the charge, e.g. "M+NH4+" yields the
-                // modifier "+NH4" and leaves "+" at idx.
+                // Trailing digits, then the signs and '*' before them, belong to the charge, e.g.
+                // "M+NH4+" yields the modifier "+NH4" and leaves "+" at idx.
                 string insignificantChars = "*+-0123456789";
                 for (; lastIdx > idx; lastIdx--)
                 {
                     if (!insignificantChars.Contains(speciesFormula.Substring(lastIdx, 1))) { break; }
+                    if (char.IsDigit(speciesFormula[lastIdx - 1]) && !char.IsDigit(speciesFormula[lastIdx])) { lastIdx--; break; }
                 }
 
                 if (lastIdx > idx)

@@ -72,6 +72,13 @@ namespace DACoreTypes.Tests
             Assert.Single(Spectra(results[0]));
             Assert.False(results[1].Compound.HasValue(ResultAttribute.RetentionTime));
             Assert.Empty(Spectra(results[1]));
+
+            IPSetRangeCollection late = parameters.PsetTimeRangeFilters;
+            RangeCollection ranges = late.Ranges;
+            ranges.Add(new MinMaxRange(1.5, 2.0));
+            late.Ranges = ranges;
+            late.UseRanges = true;
+            Assert.False(((IFindCompounds)new FindCpdsByFormula()).FindCompounds(parameters).CpdResultList[0].Compound.HasValue(ResultAttribute.RetentionTime));
         }
 
         private static InMemoryDataFile AutoMsMsFile()

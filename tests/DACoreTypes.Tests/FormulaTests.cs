@@ -30,6 +30,7 @@ namespace DACoreTypes.Tests
             Assert.Equal("C6H9O5", loss.MolecularFormula("C6H12O6"));
             Assert.Equal(180.06339, loss.NeutralMassOfM(161.045547), 5);
 
+            Assert.Equal("(M+NH4)+", ((ISpeciesDefinition)SpeciesDefinition.Parse("M+NH4+")).ShorthandSpeciesFormula);
             Assert.Throws<ArgumentException>(() => SpeciesDefinition.Parse("H+"));
             Assert.False(((IElementLimit)new ElementLimit("Xx", 0, 3)).IsValid());
             Assert.False(((IElementLimit)new ElementLimit("C", 5, 2)).IsValid());

@@ -15,7 +15,7 @@ namespace DACoreTypes.Tests
         {
             public TestMethod()
             {
-                AddMethodSubGroup("Processing", new Dictionary<string, Type> { { "Smoothing", typeof(PSetSmoothing) }, { "Units", typeof(PSetUnits) } });
+                AddMethodSubGroup("Processing", new Dictionary<string, Type> { { "Smoothing", typeof(PSetSmoothing) }, { "Units", typeof(PSetUnits) }, { "Filter", typeof(PSetChromPeakFilter) } });
                 AddMethodSubGroup("Display", new Dictionary<string, Type> { { "Panes", typeof(PSetPaneCount) } });
             }
 
@@ -70,6 +70,9 @@ namespace DACoreTypes.Tests
                 var panes = (PSetPaneCount)method["Panes"];
                 panes.ChromResultsPlots = 5;
                 method["Panes"] = panes;
+                var filter = (PSetChromPeakFilter)method["Filter"];
+                filter.MaximumPeakCount = 3;
+                method["Filter"] = filter;
                 method.WriteMethod(dir);
 
                 var read = new TestMethod();
@@ -78,6 +81,7 @@ namespace DACoreTypes.Tests
                 Assert.Equal("Screening.m", read.MethodName);
                 Assert.Equal(11, ((PSetSmoothing)read["Smoothing"]).FunctionWidth);
                 Assert.Equal(5, ((PSetPaneCount)read["Panes"]).ChromResultsPlots);
+                Assert.Equal(3, ((PSetChromPeakFilter)read["Filter"]).MaximumPeakCount);
 
                 var text = new StringWriter();
                 using (var writer = XmlWriter.Create(text, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment }))

@@ -103,6 +103,7 @@ namespace DACoreTypes.Tests
                 // Empty strings in string lists are not written, by design.
                 Assert.True(Read(Xml(set)).Equals(set) || t.Name == "PSetQualCompareDataFiles", t.Name);
                 set.SetToDefault();
+                Assert.True(set.Validate() || needInput.Contains(t.Name), t.Name);
             }
         }
 
@@ -128,7 +129,7 @@ namespace DACoreTypes.Tests
             {
                 IParameterSet back = Read(Xml(set));
                 Assert.IsType(set.GetType(), back);
-                Assert.True(back.Equals(set) && set.Clone().Equals(set), set.GetType().Name);
+                Assert.True(back.Equals(set) && set.Clone().Equals(set) && ((ParameterSet)back).ValueEquals(set), set.GetType().Name);
             }
             Assert.Equal(2, ((PSetChemStationIntegratorSettings)Read(Xml(integrator))).GetTimedEventsTable<PSetIntegrationEvent>().Count);
             Assert.Equal(310, ((IPSetRangeCollection)Read(Xml(mz))).Ranges[1].End);
@@ -144,6 +145,28 @@ namespace DACoreTypes.Tests
         }
 
         [Fact]
+        public void SetToDefaultLeavesTheDefaultsUntouched()
+        {
+            IPSetPrecision precision = new PSetPrecision();
+            ((IParameterSet)precision).SetToDefault();
+            precision.SetPrecisionInfo(DataValueType.XData, DataUnit.Minutes, new PrecisionInfo(DisplayPrecisionType.Digits, 6));
+            ((IParameterSet)precision).SetToDefault();
+            Assert.True(((IParameterSet)precision).Equals(new PSetPrecision()));
+
+            var integrationEvent = new PSetIntegrationEvent();
+            integrationEvent.SetToDefault();
+            integrationEvent.IntegrationEvent.IsTimeEvent = !integrationEvent.IntegrationEvent.IsTimeEvent;
+            integrationEvent.SetToDefault();
+            Assert.True(integrationEvent.Equals(new PSetIntegrationEvent()));
+
+            // Plot limits of 2 - 10 seconds, converted to minutes once.
+            var report = new PSetCommonReportSettings();
+            report.SetToDefault();
+            Assert.True(report.ConvertUnits(new PSetUnits(), new AcquisitionMetaData()));
+            Assert.Equal(10 / 60.0, ((IRangeParameter)report[PSetCommonReportSettings.KeyUserChromPlotLimits]).Value.End, 9);
+        }
+
+        [Fact]
         public void UnitsAndPrecisionChangeWhatAParameterShows()
         {
             // The default precision shows minutes with 3 digits and seconds with 1.
@@ -154,6 +177,7 @@ namespace DACoreTypes.Tests
             units.ChromXValueUnitType = DataUnit.Seconds;
             Assert.True(time.ConvertUnits(units, new AcquisitionMetaData()));
             Assert.Equal(90.0.ToString("F1"), time.ValueString);
+            Assert.False(new PSetChromPeakFilter().ConvertUnits(units, new AcquisitionMetaData()));
 
             IPSetPrecision precision = new PSetPrecision();
             precision.SetPrecisionInfo(DataValueType.XData, DataUnit.Nanometers, new PrecisionInfo(DisplayPrecisionType.Digits, 4));
