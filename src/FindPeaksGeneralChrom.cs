@@ -917,9 +917,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				yOffset = -y1;
 			
 			// Scales Y toward the widest range that still fits the algorithm's integers, capped at
-			// 1e6 and then 1000. Example: YMax 2e15 gives Int64.MaxValue/2e15 ≈ 4611, so 1000 is
-			// returned; YMax 1e17 gives ≈ 92, so 1.0 is returned.
-			double yScaleFactor = Int64.MaxValue/y2;
+			// 1e6 and then 1000. Example: YMax 2e5 gives Int32.MaxValue/2e5 ≈ 10737, so 1000 is
+			// returned; YMax 1e7 gives ≈ 214, so 1.0 is returned.
+			double yScaleFactor = Int32.MaxValue/y2;
 			if(yScaleFactor > 1000000.0)
 				return 1000000.0;
 			else if ( yScaleFactor > 1000.0 )

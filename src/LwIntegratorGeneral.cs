@@ -637,8 +637,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				yOffset = -(double)yMin;
 			}
 			// The scale is the largest of 1e6, 1e3 or 1 that keeps yMax times the scale within
-			// long.MaxValue.
-			double scaleFactor = (double)(long.MaxValue / yMax);
+			// int.MaxValue.
+			double scaleFactor = (double)(int.MaxValue / yMax);
 			if (scaleFactor > 1000000.0)
 			{
 				return 1000000.0;

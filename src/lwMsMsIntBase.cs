@@ -209,10 +209,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 }
             }
             // also save for use in result processing
+            m_rtRangeLimits = null;
             if (m_rangeParams != null && m_rangeParams.UseRanges)
             {
-                // m_rtRangeLimits is set only when ranges are enabled and is never cleared here. A
-                // later call without ranges on the same instance keeps the earlier limits.
                 m_rtRangeLimits = m_rangeParams.Ranges;
             }
         }

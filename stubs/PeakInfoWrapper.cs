@@ -10,7 +10,7 @@ namespace Agilent.MassSpectrometry
         /// <summary>Center, in X units.</summary>
         public double Center;
 
-        /// <summary>Full width at half height, in X units.</summary>
+        /// <summary>Full width at half height, in X units (in points when a sampling period is given).</summary>
         public double Width;
 
         /// <summary>Area above the baseline, in height times points.</summary>

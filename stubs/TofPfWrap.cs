@@ -72,13 +72,16 @@ namespace Agilent.MassSpectrometry
 
         /// <summary>
         /// Finds the peaks of evenly sampled data between xMin and xMax; nsPerPoint is the
-        /// sampling period, by which the caller scales the areas (given in height times points).
-        /// Centers are centroids when centroid is set, else interpolated apexes.
+        /// sampling period, by which the caller scales the widths (given in points) and the areas
+        /// (given in height times points). Centers are centroids when centroid is set, else
+        /// interpolated apexes.
         /// </summary>
         public PeakInfoWrapper[] FindPeaks(double[] x, float[] y, double saturationLimit, double nsPerPoint,
             double xMin, double xMax, bool centroid, bool doWidth, bool doArea)
         {
-            return Locate(x, y, saturationLimit, xMin, xMax, centroid, doWidth, doArea, true).ToArray();
+            List<PeakInfoWrapper> found = Locate(x, y, saturationLimit, xMin, xMax, centroid, doWidth, doArea, true);
+            found.ForEach(p => p.Width /= nsPerPoint);
+            return found.ToArray();
         }
 
         /// <summary>

@@ -166,6 +166,42 @@ namespace DACoreTypes.Tests
         }
 
         [Fact]
+        public void PeakOnAHighBaselineKeepsItsAreaInBothIntegrators()
+        {
+            double[] x = new double[1001];
+            float[] y = new float[1001];
+            for (int i = 0; i < x.Length; i++)
+            {
+                x[i] = 0.01 * i;
+                y[i] = (float)(3000 + Gauss(x[i], 3.004, 30000, 0.03));
+            }
+            double area = 30000 * 0.03 * 60 * Math.Sqrt(2 * Math.PI);
+            IPeakList peaks = Integrate(Chrom(x, y), GeneralParameters());
+            Assert.Single(peaks);
+            Assert.InRange(((IChromPeak)peaks[0]).Area / area, 0.99, 1.01);
+            ILwChromPeakList lw = ((ILwIntegrator)new LwIntegratorGeneral()).FindChromPeaks(GeneralParameters(), new BDAChromData(x, y));
+            Assert.InRange(Assert.Single(lw.Peaks).Area / area, 0.99, 1.01);
+        }
+
+        [Fact]
+        public void ReusedLightweightMsMsIntegratorDropsTheEarlierTimeRange()
+        {
+            double[] x; float[] y;
+            TwoPeaks(out x, out y);
+            BDAChromData chrom = new BDAChromData(x, y);
+            FindPeaksMsMsChromParameters parameters = new FindPeaksMsMsChromParameters();
+            parameters.PeakFilterParameters = new PSetChromPeakFilter();
+            parameters.TimeRangeRestrictions = new PSetTimeRangeCollection();
+            parameters.TimeRangeRestrictions.UseRanges = true;
+            RangeCollection ranges = new RangeCollection();
+            ranges.Add(new MinMaxRange(2.5, 3.5));
+            parameters.TimeRangeRestrictions.Ranges = ranges;
+            ILwIntegrator integrator = new LwOriginalMsMsInt();
+            Assert.Single(integrator.FindChromPeaks(parameters, chrom).Peaks);
+            Assert.Equal(2, new List<ILwChromPeak>(integrator.FindChromPeaks(null, chrom).Peaks).Count);
+        }
+
+        [Fact]
         public void MsMsIntegratorFindsThePeakAndFlagsTheSpike()
         {
             // An MRM-like trace: 0.01 min sampling, baseline 200 with noise of standard deviation
