@@ -31,7 +31,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Copies the source range.
         /// </summary>
         public AsymmetricRange(AsymmetricRange source)
-            : this()
+            : this(source.Center, source.LowSpan, source.HighSpan)
         {
             CopyFrom(source);
         }

@@ -31,7 +31,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Copies the source range.
         /// </summary>
         public CenterWidthPctRange(CenterWidthPctRange source)
-            : this()
+            : this(source.Center, source.WidthPct)
         {
             CopyFrom(source);
         }

@@ -31,7 +31,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Copies the source range.
         /// </summary>
         public CenterWidthPpmRange(CenterWidthPpmRange source)
-            : this()
+            : this(source.Center, source.WidthPpm)
         {
             CopyFrom(source);
         }

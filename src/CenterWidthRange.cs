@@ -31,7 +31,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Copies the source range.
         /// </summary>
         public CenterWidthRange(CenterWidthRange source)
-            : this()
+            : this(source.Center, source.Width)
         {
             CopyFrom(source);
         }

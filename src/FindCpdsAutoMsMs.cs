@@ -1811,8 +1811,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                         // we need to update rt range over which we are integrating this EIC
                         for (int j = 0; j < grpCpds.Count; j++)
                         {
-                            // Every compound in the group gets the signal range the reader
-                            // actually returned, so the Equals match below succeeds.
+                            // Every compound in the group takes the units and precision of the
+                            // signal range the reader returned, so the Equals match below succeeds.
                             grpCpds[j].PrecursorMzRange.CopyFrom(newRange);
                         }
                     }

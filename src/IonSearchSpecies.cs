@@ -317,9 +317,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                         {
                             IonSearchSpecies newss = new IonSearchSpecies();
                             newss.SpeciesString = String.Format(CultureInfo.InvariantCulture, "{0}[-{1}]", ss.SpeciesString, nlFormula);
-                            // The loss mass is subtracted from m/z without dividing by charge, so
-                            // the shift is the full loss mass whatever Z is.
-                            newss.LowestMz = ss.LowestMz - mol.MonoisotopicMass;
+                            // A loss of mass L moves an ion of charge Z by L/|Z| in m/z.
+                            newss.LowestMz = ss.LowestMz - mol.MonoisotopicMass / Math.Abs(ss.Z);
                             newss.BaseMz = newss.LowestMz;
                             newss.AbsMzToleranceMultiplier = ss.AbsMzToleranceMultiplier;
                             newss.Z = ss.Z;

@@ -31,7 +31,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Copies the source range.
         /// </summary>
         public MinMaxRange(MinMaxRange source)
-            : this()
+            : this(source.Min, source.Max)
         {
             CopyFrom(source);
         }

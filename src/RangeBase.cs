@@ -7,7 +7,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 {
     /// <summary>
     /// What the ranges share: named values, empty while one of them is NaN, written as XML
-    /// elements under their names and compared, copied and hashed together.
+    /// elements under their names and compared and hashed together.
     /// </summary>
     [Serializable]
     public abstract class RangeBase : UnitsAndPrecision, IRange
@@ -87,20 +87,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public bool IsValueWithinRange(double value)
         {
             return !IsEmpty() && value >= Start && value <= End;
-        }
-
-        /// <summary>
-        /// Copies units and precision, and the values when the source is a range of this kind
-        /// (one holding values of the same names).
-        /// </summary>
-        public override void CopyFrom(IUnitsAndPrecision source)
-        {
-            base.CopyFrom(source);
-            RangeBase other = source as RangeBase;
-            if (other != null && other.m_names.SequenceEqual(m_names))
-            {
-                other.m_values.CopyTo(m_values, 0);
-            }
         }
 
         /// <summary>

@@ -113,6 +113,26 @@ namespace DACoreTypes.Tests
             Assert.Equal(new[] { 300.1, 450.2 }, results.Select(r => Math.Round(r.Compound.SignificantIonMz, 1)));
             Assert.Equal(new[] { 120.05, 250.1 }, results.Select(r => r.Compound.BasePeakMz));
             Assert.All(results, r => Assert.Single(Spectra(r)));
+            Assert.All(results, r => Assert.Contains(r.FxDataList.OfType<IChromatogram>().Where(c => c.PeakList != null)
+                .SelectMany(c => c.PeakList.Cast<IPeak>()), p => Math.Abs(p.CenterX - r.Compound.RetentionTime) < 0.02));
+        }
+
+        [Fact]
+        public void WaterLossOfDoublyChargedIonsMovesByHalfTheWaterMass()
+        {
+            PSetProbablePosSpecies pset = new PSetProbablePosSpecies();
+            IMinMaxRange charges = (IMinMaxRange)pset.ChargeStateRange.Clone();
+            charges.Max = 2;
+            pset.ChargeStateRange = charges;
+            pset.IncludeDimers = true;
+            ICoreList<ISpeciesDefinition> losses = pset.NeutralLosses;
+            losses[0].Active = true;
+            pset.NeutralLosses = losses;
+
+            List<IonSearchSpecies> species = IonSearchSpecies.FormSearchSpeciesList("C11H12N2O2", pset);
+            Assert.Equal(18, species.Count);
+            Assert.Equal(new[] { 94.0469, 116.0289, 111.0735 }, new[] { "H", "Na", "NH4" }
+                .Select(c => Math.Round(species.Single(s => s.SpeciesString == "(M+2" + c + ")+2[-H2O]").LowestMz, 4)));
         }
 
         [Fact]
