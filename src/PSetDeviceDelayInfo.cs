@@ -81,7 +81,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             DeviceDelayInfoParameter p = new DeviceDelayInfoParameter();
             DeviceDelayInfo info = new DeviceDelayInfo(devType, ordinalNumber);
             p.Value = info;
-            p.DefaultValue = info;
+            p.DefaultValue = info.Clone();
             p.UpdatePrecision();
             string key = CreateUsageKey(devType, ordinalNumber);
 

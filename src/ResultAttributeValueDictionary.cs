@@ -853,19 +853,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                             else if (dvKey == DataValueType.MassError)
                             {
                                 double vday = (double)obj;
-                                double value = vday;
+                                // The value goes through Daltons: ppm times resolution (0.0005 with
+                                // resolution 10000 becomes 5), mDa divided by 1000.
+                                double value = (curUnit == DataUnit.PartsPerMillion) ? vday * resolutionValue :
+                                    (curUnit == DataUnit.MilliDaltons) ? vday / 1000 : vday;
                                  // interpolate does not work for these ratio units, so handle them here
                                 if (newUnit == DataUnit.ParticlesPerMillion)
                                 {
                                     // Divides by resolution; e.g. 5 with resolution 10000 becomes
                                     // 0.0005. A resolution of 0 gives infinity or NaN.
-                                    value = vday / resolutionValue;
+                                    value = value / resolutionValue;
                                 }
-                                else if (newUnit == DataUnit.AbsoluteMass || newUnit == DataUnit.MilliDaltons)
+                                else if (newUnit == DataUnit.MilliDaltons)
                                 {
-                                    // Multiplies by resolution; e.g. 0.0005 with resolution 10000
-                                    // becomes 5.
-                                    value = vday * resolutionValue;
+                                    value = value * 1000;
                                 }
                                 toPut = value;
                             }

@@ -43,9 +43,13 @@ namespace DACoreTypes.Tests
             Assert.Equal(2.46912, (double)values[ResultAttribute.Difference], 10);
             Assert.Equal(DataUnit.PartsPerMillion, units[DataValueType.MzDifference]);
 
+            Assert.True(values.ConvertUnitsWithExceptions(new PSetUnits(), new AcquisitionMetaData(), false, null));
+            Assert.Equal(1.23456, (double)values[ResultAttribute.Difference], 10);
+            Assert.Equal(DataUnit.Daltons, units[DataValueType.MzDifference]);
+
             newUnits.MzDifferenceUnitType = DataUnit.MilliDaltons;
             Assert.True(values.ConvertUnitsWithExceptions(newUnits, new AcquisitionMetaData(), false, null));
-            Assert.Equal(1.23456, (double)values[ResultAttribute.Difference], 10);
+            Assert.Equal(1234.56, (double)values[ResultAttribute.Difference], 9);
             Assert.Equal(DataUnit.MilliDaltons, units[DataValueType.MzDifference]);
         }
 

@@ -159,6 +159,16 @@ namespace DACoreTypes.Tests
             integrationEvent.SetToDefault();
             Assert.True(integrationEvent.Equals(new PSetIntegrationEvent()));
 
+            IPSetDeviceDelayInfo delays = new PSetDeviceDelayInfo();
+            delays.Add(DeviceType.QTOF, 1);
+            var qtof = delays.Cast<IDeviceDelayInfoParameter>().Single(p => p.DeviceType == DeviceType.QTOF);
+            qtof.Delay = 0.35;
+            qtof.SetToDefault();
+            Assert.Equal(0, qtof.Delay);
+            qtof.Delay = 0.35;
+            delays.SetToDefault();
+            Assert.Equal(0, qtof.Delay);
+
             // Plot limits of 2 - 10 seconds, converted to minutes once.
             var report = new PSetCommonReportSettings();
             report.SetToDefault();
