@@ -236,11 +236,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     return;
                 }
 
-                DataValueType dvType = theCollection[0].DataValueType;
-                // The unit type is taken from the first range only, so the whole collection is
-                // treated as holding that one value type.
-                IPSetUnits pSetUnits = UnitPSet(dvType, newUnit);
-                theCollection.ConvertUnits(pSetUnits, this);
+                // Each range is converted between the units given, whatever kind of value the
+                // collection holds.
+                foreach (IRange range in theCollection)
+                {
+                    if (range != null)
+                    {
+                        Convert(currentUnit, newUnit, m_currentDelay, range);
+                    }
+                }
+                theCollection.DataUnit = newUnit;
+                theCollection.UpdatePrecision();
             }
             catch
             {

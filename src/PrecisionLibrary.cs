@@ -69,16 +69,32 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <summary>
-        /// The precision of the kind of value in the unit, or null when none is set.
+        /// The precision of the kind of value in the unit, or null when none is set. A pair without
+        /// an entry of its own takes the first entry of its kind of value (m/z in Daltons takes the
+        /// m/z digits), else the first entry in its unit, when it has one (a time held as Float takes
+        /// the digits of times in that unit).
         /// </summary>
         public static IPrecisionInfo GetPrecision(DataValueType dvType, DataUnit unit)
         {
+            Dictionary<string, IPrecisionInfo> precisions = Precisions;
             IPrecisionInfo info;
-            if (Precisions.TryGetValue(PSetPrecision.Key(dvType, unit), out info))
+            if (precisions.TryGetValue(PSetPrecision.Key(dvType, unit), out info))
             {
                 return info.Clone();
             }
-            return null;
+            info = null;
+            foreach (KeyValuePair<string, IPrecisionInfo> entry in precisions)
+            {
+                if (entry.Key.StartsWith("Key_" + dvType + "_", StringComparison.Ordinal))
+                {
+                    return entry.Value.Clone();
+                }
+                if (info == null && unit != DataUnit.None && entry.Key.EndsWith("_" + unit, StringComparison.Ordinal))
+                {
+                    info = entry.Value;
+                }
+            }
+            return info == null ? null : info.Clone();
         }
 
         /// <summary>

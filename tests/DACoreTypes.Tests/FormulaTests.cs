@@ -63,6 +63,7 @@ namespace DACoreTypes.Tests
             DataTable table = results.DataSet.Tables[0];
             Assert.Equal(2, table.Rows.Count);
             Assert.Equal(3.0, (double)table.Rows[0][ResultAttribute.RelativeDifference.ToString()], 0.5);
+            Assert.Equal(181.0707, (double)table.Rows[0][ResultAttribute.Mz.ToString()], 4);
             Assert.Throws<SystemException>(() => pset.BaseFormula = "C6Xx");
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Agilent.MassSpectrometry;
 using Agilent.MassSpectrometry.DataAnalysis;
 using Xunit;
@@ -269,6 +270,26 @@ namespace DACoreTypes.Tests
             Assert.Equal(10.0, chrom.NoiseResult.NoiseValue, 2);
             IRange auto = chrom.NoiseResult.NoiseRegions[0];
             Assert.True(auto.End < pk.StartX);
+        }
+
+        [Fact]
+        public void NoiseRegionsConvertToSecondsAndTakeTheirPrecision()
+        {
+            NoiseResult noise = new NoiseResult();
+            RangeCollection regions = noise.NoiseRegions;
+            regions.DataUnit = DataUnit.Minutes;
+            regions.Add(new MinMaxRange(0.2, 0.6));
+            regions.Add(new MinMaxRange(1.0, 1.4));
+            noise.NoiseRegions = regions;
+            IConvertibleValueContainer container = noise;
+            IPSetUnits units = new PSetUnits();
+            units.ChromXValueUnitType = DataUnit.Seconds;
+            Assert.True(container.ConvertUnits(units, new AcquisitionMetaData()));
+            container.UpdatePrecision();
+            regions = noise.NoiseRegions;
+            Assert.Equal(DataUnit.Seconds, regions.DataUnit);
+            Assert.Equal(new[] { 12.0, 36.0, 60.0, 84.0 }, regions.SelectMany(r => new[] { r.Start, r.End }).Select(v => Math.Round(v, 9)));
+            Assert.Equal(new PSetPrecision().XChromSecondsPrecisionDigits, regions.PrecisionDigits);
         }
 
         [Fact]
