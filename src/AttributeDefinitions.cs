@@ -330,14 +330,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             debugString = string.Empty;
             string stringVal = null;
 
-            // Look for the attribute name in the resx of the assembly in which
-            // this object was constructed.
-            string resourceBase = "ResultAttribute_" + attribute.ToString();
-
             string assemblyUsed = string.Empty;
-            // The first lookup uses the resx of the assembly that built this object.
-            stringVal = BaseUtilities.GetResourceStringForAssemblyEx(m_callingAssembly, resourceBase, m_prefix,
-                strType, StringCasing.Camel, true, ref assemblyUsed);
+            // The first lookup uses the resx of the assembly that built this object, under each
+            // name of the attribute in turn, since ToString gives any one of a value's names.
+            foreach (string name in Enum.GetNames(typeof(ResultAttribute)))
+            {
+                if (stringVal == null && Enum.Parse<ResultAttribute>(name) == attribute)
+                    stringVal = BaseUtilities.GetResourceStringForAssemblyEx(m_callingAssembly, "ResultAttribute_" + name, m_prefix,
+                        strType, StringCasing.Camel, true, ref assemblyUsed);
+            }
 
             // Throws if the calling assembly is null, so a deserialized instance needs an Add call
             // before lookups work.

@@ -120,9 +120,21 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             return ApplyCasing(text, casing);
         }
 
+        /// <summary>
+        /// "EnumType_Name" under the first name of the value that has a resource text, since
+        /// ToString gives any one of a value's names; its ToString name when none has.
+        /// </summary>
         private static string EnumKey(object enumValue)
         {
-            return enumValue.GetType().Name + "_" + Convert.ToString(enumValue, CultureInfo.InvariantCulture);
+            Type type = enumValue.GetType();
+            foreach (string name in Enum.GetNames(type))
+            {
+                if (Enum.Parse(type, name).Equals(enumValue) && Lookup(type.Name + "_" + name, false) != null)
+                {
+                    return type.Name + "_" + name;
+                }
+            }
+            return type.Name + "_" + Convert.ToString(enumValue, CultureInfo.InvariantCulture);
         }
 
         private static string Prefixed(string prefix, string key)

@@ -58,6 +58,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             m_s_attrDefs.Add(ResultAttribute.TargetMolecularFormula, typeof(string), DataValueType.None, true, false);
             m_s_attrDefs.Add(ResultAttribute.SignalToNoise, typeof(double), DataValueType.Ratio, true, false);
             m_s_attrDefs.Add(ResultAttribute.RetentionTime, typeof(double), DataValueType.AcqTime, false, false);
+            m_s_attrDefs.Add(ResultAttribute.ChargedMonoisotopicMass, typeof(double), DataValueType.Mass, true, false);
+            m_s_attrDefs.Add(ResultAttribute.NeutralMonoisotopicMass, typeof(double), DataValueType.NeutralMonoisotopicMass, true, false);
 
             // Computed views: stored under another attribute, read under these names.
             ResultAttribute[] computed = new ResultAttribute[] { ResultAttribute.Height, ResultAttribute.MaxY,

@@ -22,6 +22,18 @@ namespace DACoreTypes.Tests
         }
 
         [Fact]
+        public void AttributeWithSeveralSpellingsGetsItsResourceName()
+        {
+            AttributeDefinitions defs = new AttributeDefinitions("Cpd");
+            defs.Add(ResultAttribute.RetentionTime, typeof(double), DataValueType.AcqTime);
+            defs.Add(ResultAttribute.Width, typeof(double), DataValueType.AcqTime);
+            IResultAttributeDefinitions names = defs;
+
+            Assert.Equal("Retention time", names.DisplayName(ResultAttribute.RetentionTime, StringCasing.Unchanged));
+            Assert.Equal("Peak width at base", names.DisplayName(ResultAttribute.Width, StringCasing.Unchanged));
+        }
+
+        [Fact]
         public void ValueDictionaryFormatsRoundsAndConvertsMassError()
         {
             AttributeDefinitions defs = new AttributeDefinitions("MsPeak");

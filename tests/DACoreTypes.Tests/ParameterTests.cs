@@ -87,11 +87,11 @@ namespace DACoreTypes.Tests
         [Fact]
         public void EveryParameterSetHasWorkingDefaults()
         {
-            // These sets wait for a file, a library or values that the user must give; the two label
-            // sets take their choices from the peak attribute definitions.
+            // These sets wait for a file, a library or values that the user must give; the chromatogram
+            // label set takes its choices from the peak attribute definitions.
             string[] needInput = { "PSetMassRT", "PSetFindByIsotopologue", "PSetSendToPCDL", "PSetAvailableReportTemplates",
                 "PSetReportTemplateSelection", "PSetGenieIntegratorSettings", "PSetChemStationIntegratorSettings",
-                "PSetManualIDResult", "PSetChromPeakLabel", "PSetMSMSPeakLabel" };
+                "PSetManualIDResult", "PSetChromPeakLabel" };
             var types = typeof(ParameterSet).Assembly.GetTypes().Where(t => typeof(ParameterSet).IsAssignableFrom(t) &&
                 !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
             Assert.True(types.Count > 90);
