@@ -152,8 +152,8 @@ namespace DACoreTypes.Tests
             }
             string summary, shortSummary;
             ms.XYProcessingHistory.GetHistorySummary(out summary, out shortSummary);
-            Assert.Equal("AddSubSmoCount", shortSummary);
-            Assert.Equal("AddLongSubtractSmoothCount", summary);
+            Assert.Equal("AddSubSmoCount 2", shortSummary);
+            Assert.Equal("AddLong Subtract SmoothCount 2", summary);
         }
 
         [Fact]

@@ -145,6 +145,15 @@ namespace DACoreTypes.Tests
         }
 
         [Fact]
+        public void MsDeviceDelayIsFoundUnderMs1()
+        {
+            IPSetDeviceDelayInfo delays = new PSetDeviceDelayInfo(DeviceType.QTOF, 1, 0.3);
+            IDeviceDelayInfoParameter ms1 = delays["MS1"] as IDeviceDelayInfoParameter;
+            Assert.NotNull(ms1);
+            Assert.Equal(0.3, ms1.Delay);
+        }
+
+        [Fact]
         public void SetToDefaultLeavesTheDefaultsUntouched()
         {
             IPSetPrecision precision = new PSetPrecision();
