@@ -243,6 +243,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     if (range != null)
                     {
                         Convert(currentUnit, newUnit, m_currentDelay, range);
+                        range.DataUnit = newUnit;
                     }
                 }
                 theCollection.DataUnit = newUnit;
