@@ -22,11 +22,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// Not serialized, so after deserialization the delay is 0 until it is set again.
         /// </summary>
         [NonSerialized] double m_currentDelay;
-        /// <summary>
-        /// Cached on first use by UnitPSet and not serialized, so it is rebuilt after
-        /// deserialization.
-        /// </summary>
-        [NonSerialized] private IPSetUnits m_psetUnits;  
         private object m_myLock = new object();
         private int m_version = 3;  //Current version number of AcquisitionMetaData object
         #endregion
@@ -236,18 +231,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     return;
                 }
 
-                // Each range is converted between the units given, whatever kind of value the
-                // collection holds.
-                foreach (IRange range in theCollection)
-                {
-                    if (range != null)
-                    {
-                        Convert(currentUnit, newUnit, m_currentDelay, range);
-                        range.DataUnit = newUnit;
-                    }
-                }
-                theCollection.DataUnit = newUnit;
-                theCollection.UpdatePrecision();
+                // Converted between the units given, whatever kind of value the collection holds.
+                theCollection.ConvertUnits(currentUnit, newUnit, this);
             }
             catch
             {
@@ -362,43 +347,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             throw new NotImplementedException(Resources.AcquisitionMetada_Method_Not_Impl);
         }
         #endregion
-
-        /// <summary>
-        /// Returns the single cached PSetUnits with only the slot for dvType changed. Slots set by
-        /// earlier calls keep their units.
-        /// </summary>
-        private IPSetUnits UnitPSet(DataValueType dvType, DataUnit unit)
-        {
-            if (m_psetUnits == null)
-            {
-                m_psetUnits = new PSetUnits();
-            }
-
-            switch (dvType)
-            {
-                case DataValueType.ChromatogramXValue:
-                    m_psetUnits.ChromXValueUnitType = unit;
-                    break;
-
-                case DataValueType.AcquisitionTimeDifference:
-                    m_psetUnits.AcqTimeDifferenceUnitType = unit;
-                    break;
-
-                case DataValueType.MassSpectrumXValue:
-                    m_psetUnits.MsXValueUnitType = unit;
-                    break;
-
-                case DataValueType.MassFragmentDifference:
-                    m_psetUnits.MzDifferenceUnitType = unit;
-                    break;
-
-                case DataValueType.IonAbundance:
-                    m_psetUnits.IonAbundanceUnitType = unit;
-                    break;
-            }
-
-            return (IPSetUnits)m_psetUnits;
-        }
 
         private void Convert(DataUnit currentUnit, DataUnit newUnit, double delay, RangeCollection theCollection)
         {

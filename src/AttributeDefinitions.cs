@@ -333,11 +333,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             string assemblyUsed = string.Empty;
             // The first lookup uses the resx of the assembly that built this object, under each
             // name of the attribute in turn, since ToString gives any one of a value's names.
-            foreach (string name in Enum.GetNames(typeof(ResultAttribute)))
+            foreach (string name in BaseUtilities.EnumNames(attribute))
             {
-                if (stringVal == null && Enum.Parse<ResultAttribute>(name) == attribute)
-                    stringVal = BaseUtilities.GetResourceStringForAssemblyEx(m_callingAssembly, "ResultAttribute_" + name, m_prefix,
-                        strType, StringCasing.Camel, true, ref assemblyUsed);
+                stringVal = BaseUtilities.GetResourceStringForAssemblyEx(m_callingAssembly, "ResultAttribute_" + name, m_prefix,
+                    strType, StringCasing.Camel, true, ref assemblyUsed);
+                if (stringVal != null)
+                    break;
             }
 
             // Throws if the calling assembly is null, so a deserialized instance needs an Add call

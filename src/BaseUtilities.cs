@@ -121,20 +121,35 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <summary>
-        /// "EnumType_Name" under the first name of the value that has a resource text, since
-        /// ToString gives any one of a value's names; its ToString name when none has.
+        /// The names of an enum value in declaration order; ToString gives any one of them.
         /// </summary>
-        private static string EnumKey(object enumValue)
+        internal static IEnumerable<string> EnumNames(object enumValue)
         {
             Type type = enumValue.GetType();
             foreach (string name in Enum.GetNames(type))
             {
-                if (Enum.Parse(type, name).Equals(enumValue) && Lookup(type.Name + "_" + name, false) != null)
+                if (Enum.Parse(type, name).Equals(enumValue))
                 {
-                    return type.Name + "_" + name;
+                    yield return name;
                 }
             }
-            return type.Name + "_" + Convert.ToString(enumValue, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// "EnumType_Name" under the first name of the value that has a resource text; its
+        /// ToString name when none has.
+        /// </summary>
+        private static string EnumKey(object enumValue)
+        {
+            string typeName = enumValue.GetType().Name;
+            foreach (string name in EnumNames(enumValue))
+            {
+                if (Lookup(typeName + "_" + name, false) != null)
+                {
+                    return typeName + "_" + name;
+                }
+            }
+            return typeName + "_" + Convert.ToString(enumValue, CultureInfo.InvariantCulture);
         }
 
         private static string Prefixed(string prefix, string key)

@@ -258,12 +258,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             {
                 throw new ArgumentNullException();
             }
-            DataUnit currentUnit = DataUnit;
             DataUnit newUnit = units.GetUnits(DataValueType);
-            if (newUnit == DataUnit.Unspecified || newUnit == currentUnit)
+            if (newUnit == DataUnit.Unspecified || newUnit == DataUnit)
             {
                 return false;
             }
+            ConvertUnits(DataUnit, newUnit, converter);
+            return true;
+        }
+
+        /// <summary>
+        /// Converts the ranges from currentUnit to newUnit, whatever kind of value they hold.
+        /// </summary>
+        internal void ConvertUnits(DataUnit currentUnit, DataUnit newUnit, IUnitsConverter converter)
+        {
             foreach (IRange range in this)
             {
                 if (range != null)
@@ -274,7 +282,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             }
             DataUnit = newUnit;
             UpdatePrecision();
-            return true;
         }
 
         /// <summary>
