@@ -499,6 +499,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 {
                     minMaxRange.Min = InterpolateDouble(currentUnit, newUnit, delay, minMaxRange.Min);
                     minMaxRange.Max = InterpolateDouble(currentUnit, newUnit, delay, minMaxRange.Max);
+                    theRange.DataUnit = newUnit;
                     return;
                 }
             }
@@ -510,6 +511,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     asymRange.Center = InterpolateDouble(currentUnit, newUnit, delay, asymRange.Center);
                     asymRange.LowSpan = InterpolateDouble(currentUnit, newUnit, delay, asymRange.LowSpan);
                     asymRange.HighSpan = InterpolateDouble(currentUnit, newUnit, delay, asymRange.HighSpan);
+                    theRange.DataUnit = newUnit;
                     return;
                 }
             }
@@ -531,6 +533,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     }
 
                     cenWidRange.Center = InterpolateDouble(currentUnit, newUnit, delay, cenWidRange.Center);
+                    theRange.DataUnit = newUnit;
                     return;
                 }
             }
@@ -540,6 +543,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 if (cenWidPctRange != null && !cenWidPctRange.IsEmpty())
                 {
                     cenWidPctRange.Center = InterpolateDouble(currentUnit, newUnit, delay, cenWidPctRange.Center);
+                    theRange.DataUnit = newUnit;
                     return;
                 }
             }
@@ -549,6 +553,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 if (cenWidPpmRange != null && !cenWidPpmRange.IsEmpty())
                 {
                     cenWidPpmRange.Center = InterpolateDouble(currentUnit, newUnit, delay, cenWidPpmRange.Center);
+                    theRange.DataUnit = newUnit;
                     return;
                 }
             }
