@@ -103,7 +103,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             info.AddValue(sPrefix + "m_version", m_version);
 
-            info.AddValue(sPrefix + "m_hasValues", m_hasValues);
+            info.AddValue(sPrefix + "m_hasValues", HasValuesDict);
             info.AddValue(sPrefix + "m_unitDict", m_unitDict);
 
             // Only attributes whose has-value flag is set are written. The deserializing
@@ -259,9 +259,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 {
                     m_msMsNeedsV1ToV2Conversion = false;
 
-                    // This is true only for version 3, so missing has-value entries are added for
-                    // it. Version 2 data is not topped up here.
-                    m_mustUpdateOldHasValues = (iVersion > 2);
+                    // Missing has-value entries are added for every version read here, including
+                    // version 2 data saved before later attributes existed.
+                    m_mustUpdateOldHasValues = true;
                     m_mustConvertOldHasValues = false;
 
                     m_hasValues_V0 = null;
@@ -439,7 +439,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (source != null)
             {
                 m_hasValues = new ResultAttributeBoolDictionary();
-                foreach (KeyValuePair<ResultAttribute, bool> entry in source.m_hasValues)
+                foreach (KeyValuePair<ResultAttribute, bool> entry in source.HasValuesDict)
                 {
                     m_hasValues.Add(entry.Key, entry.Value);
                 }
