@@ -94,6 +94,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             Dictionary<ResultAttribute, ResultAttributeInfo> source)
         {
             this.Initialize(resourcePrefix);
+            m_callingAssembly = System.Reflection.Assembly.GetCallingAssembly();
             foreach (KeyValuePair<ResultAttribute, ResultAttributeInfo> kvp in source)
             {
                 ResultAttribute key = kvp.Key;
@@ -101,7 +102,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 this.Add(key, attrInfo.Type, attrInfo.DataValueType, attrInfo.SuitableForObjectLabel,
                     attrInfo.IsAKey);
             }
-            m_callingAssembly = System.Reflection.Assembly.GetCallingAssembly();
             m_attributeOrder = AttributDefinitionOrder.CategoryAndDisplayName;
         }
 
@@ -484,12 +484,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             List<ResultAttribute> rv = new List<ResultAttribute>();
 
-            // An empty category returns every attribute unsorted, so the entries with empty
+            // An empty category returns its attributes unsorted, so the entries with empty
             // category that ProfileMsPeak adds come out in dictionary order, not by display name.
             if (category == "" || category == string.Empty)
             {
                 foreach (KeyValuePair<ResultAttribute, ResultAttributeInfo> kvp in m_attrDict)
-                    rv.Add(kvp.Key);
+                    if (kvp.Value.Category == category)
+                        rv.Add(kvp.Key);
                 return rv;
             }
 
@@ -758,8 +759,16 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             m_none = string.Empty;
             m_lastAppConfigUpdate = DateTime.MinValue;
 
-            // Fields added later are read only when the stored version has them.
-            byte version = info.GetByte("m_version");
+            // Fields added later are read only when the stored version has them. Data stored
+            // without a version field predates the table flags and is read as version 1.
+            byte version = 1;
+            try
+            {
+                version = info.GetByte("m_version");
+            }
+            catch (SerializationException)
+            {
+            }
 
             string prefix = info.GetString("m_prefix");
             this.Initialize(prefix);

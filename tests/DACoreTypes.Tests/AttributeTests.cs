@@ -19,6 +19,9 @@ namespace DACoreTypes.Tests
             Assert.Equal(ResultAttribute.AreaMax, names.AttributeFromDisplayName("Max area across individual compounds"));
             Assert.Throws<ArgumentException>(() => names.AttributeFromDisplayName("no such name"));
             Assert.Throws<ArgumentOutOfRangeException>(() => names.DisplayName(ResultAttribute.Area, StringCasing.Unchanged));
+
+            defs.Add(ResultAttribute.RetentionTime, "Time", typeof(double), DataValueType.AcqTime, false, false, true);
+            Assert.Equal(new[] { ResultAttribute.AreaMax, ResultAttribute.RetentionTime }, names.SupportedAttributes);
         }
 
         [Fact]
