@@ -394,14 +394,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			{
 				SetLimits(forceYMin);
 
-				// Forced limits are stored only when both are numbers and the X array is empty;
+				// Forced limits are stored only when both are numbers and no point is counted;
 				// otherwise the computed limits stand and nothing is remembered.
-				if (!Double.IsNaN(xMinForce) && !Double.IsNaN(xMaxForce) && this.BaseGetXArray().Length == 0)
+				if (!Double.IsNaN(xMinForce) && !Double.IsNaN(xMaxForce) && m_FXLimits.Count == 0)
 				{
 					// Only use and store the forced limits in the instance of zero data:
 					//
 					// It is important that we DON'T do this unless we previously had a zero
-					// length array; otherwise, we have run into the scenario where someone does a 
+					// point count; otherwise, we have run into the scenario where someone does a 
 					// setdata with (10.83, 14.99, xarray, yarray) and then setdata again with (xarray, yarray)
 					// and the resulting call to setlimits (which only calls setlimits()) doesn't use the forced
 					// limits (10.83, 14.99) naturally since we don't store those, but then the result is
@@ -1652,25 +1652,28 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				throw new ArgumentException(Resources.AcquisitionMetadata_Invalid_Delay_Time);
 			}
 							
-			// There is no lock here, even though the summary says this method is thread safe. XMin
-			// and XMax are recomputed from the shifted X values the next time they are read, after
-			// MarkAsChanged.
-			DataUnit xUnits = m_xUnitsAndPrecision.DataUnit;
-			DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_X);
-			DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_ContiguousXRanges);
-
-			m_FXLimits.MeasuredXMax = DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_FXLimits.MeasuredXMax);
-			m_FXLimits.MeasuredXMin = DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_FXLimits.MeasuredXMin);
-
-			if(!double.IsNaN(m_forcedXMax))
+			// The lock is held for the whole adjustment, as the summary says this method is thread
+			// safe. XMin and XMax are recomputed from the shifted X values the next time they are
+			// read, after MarkAsChanged.
+			lock(this.m_myLock)
 			{
-				m_forcedXMax = DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_forcedXMax);
-				m_forcedXMin = DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_forcedXMin);
+				DataUnit xUnits = m_xUnitsAndPrecision.DataUnit;
+				DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_X);
+				DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_ContiguousXRanges);
+
+				m_FXLimits.MeasuredXMax = DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_FXLimits.MeasuredXMax);
+				m_FXLimits.MeasuredXMin = DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_FXLimits.MeasuredXMin);
+
+				if(!double.IsNaN(m_forcedXMax))
+				{
+					m_forcedXMax = DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_forcedXMax);
+					m_forcedXMin = DelayCalculator.Adjust(oldDelay, newDelay, xUnits, m_forcedXMin);
+				}
+
+				m_delayTime = newDelay;
+
+				MarkAsChanged();
 			}
-
-			m_delayTime = newDelay;
-
-			MarkAsChanged();
 		}
 	}
 }
