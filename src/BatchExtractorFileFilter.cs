@@ -33,7 +33,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public BatchExtractorFileFilter()
             : base(LimitType.NoLimit, LimitType.NoLimit, "{0}")
         {
-            // Both lists start empty, not null. SetToDefault and IsValueValid depend on non-null
+            // Both lists start empty, not null. SetToDefault and IsValueValid also handle null
             // lists.
             m_value = new CoreList<IBatchExtractorFileSelect>();
             m_defaultValue = new CoreList<IBatchExtractorFileSelect>();
@@ -276,11 +276,16 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             // clearing the value.
             ICoreList<IBatchExtractorFileSelect> val = m_value;
+            if (val == null)
+            {
+                m_value = val = new CoreList<IBatchExtractorFileSelect>();
+                RegisterForListChange();
+            }
             val.Clear();
 
             // updating the list with the default value.
             ICoreList<IBatchExtractorFileSelect> defVal = m_defaultValue;
-            for (int nIndx = 0; nIndx < defVal.Count; nIndx++)
+            for (int nIndx = 0; defVal != null && nIndx < defVal.Count; nIndx++)
             {
                 m_value.Add(defVal[nIndx].Clone());
             }
@@ -431,9 +436,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <returns>true if the objects are equal; otherwise false.</returns>
         public bool Equals(IBatchExtractorFileFilter other)
         {
-            // Lists are compared with their own Equals. This needs both lists of this instance to
-            // be non-null.
-            if ((base.Equals(other)) && (m_value.Equals(other.Value)) && (m_defaultValue.Equals(other.DefaultValue)))
+            // Lists are compared with their own Equals. Null lists are equal only to null lists.
+            if ((base.Equals(other)) && (object.Equals(m_value, other.Value)) && (object.Equals(m_defaultValue, other.DefaultValue)))
             {
                 return true;
             }
@@ -485,7 +489,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             errorMessage = string.Empty;
             StringBuilder strBuild = new StringBuilder();
             bool ret = true;
-            for (int nIndx = 0; nIndx < value.Count; nIndx++)
+            for (int nIndx = 0; value != null && nIndx < value.Count; nIndx++)
             {
                 if (value[nIndx].FileName == null)
                 {
