@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace Agilent.MassSpectrometry.DataAnalysis
@@ -67,9 +68,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             
             m_IsChecked = source.m_IsChecked;
             m_FileName = source.m_FileName;
-            // The sample group list is shared with the source, so Clone gives a copy whose groups
-            // change along with the original's.
-            m_SmapleGroup = source.m_SmapleGroup;
+            // The sample group list is copied, so Clone gives a copy whose groups
+            // change independently of the original's.
+            m_SmapleGroup = source.m_SmapleGroup == null ? null : new List<string>(source.m_SmapleGroup);
         }
 
         /// <summary>
@@ -133,9 +134,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 return false;
             }
 
-            // Sample groups are compared by reference. Two selections with equal but separate
-            // group lists count as different, while clones of each other count as equal.
-            if (m_FileName != extnFile.m_FileName || m_IsChecked != extnFile.m_IsChecked || m_SmapleGroup != extnFile.m_SmapleGroup)
+            // Sample groups are compared by contents. Two selections with equal but separate
+            // group lists count as equal, as do clones of each other.
+            if (m_FileName != extnFile.m_FileName || m_IsChecked != extnFile.m_IsChecked ||
+                !(m_SmapleGroup == extnFile.m_SmapleGroup ||
+                  (m_SmapleGroup != null && extnFile.m_SmapleGroup != null && m_SmapleGroup.SequenceEqual(extnFile.m_SmapleGroup))))
             {
                 return false;
             }
