@@ -776,9 +776,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       Dictionary<ResultAttribute, ResultAttributeInfo> defaultAttrs = DefaultAttributes();
       foreach (KeyValuePair<ResultAttribute, ResultAttributeInfo> kvp in defaultAttrs)
       {
-        // This compares against DisplayName, not AbbreviatedName, and returns Empty instead of
-        // throwing when nothing matches.
-        if (kvp.Value.DisplayName == name)
+        // This compares against AbbreviatedName and returns Empty instead of throwing when
+        // nothing matches.
+        if (kvp.Value.AbbreviatedName == name)
         {
           return kvp.Key;
         }
