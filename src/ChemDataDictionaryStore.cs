@@ -28,19 +28,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <summary>
-        /// Returns true, and advances the stored stamp, when the dictionary on disk is newer than
-        /// the stored stamp or than the given time. The caller then rebuilds the dictionary.
+        /// Returns true when the dictionary on disk is newer than the stored stamp or than the
+        /// given time. The next read of the dictionary then rebuilds it.
         /// </summary>
         public static bool CheckTimeStamp(DateTime lastWriteTime)
         {  
-            DateTime trackedTime = ChemDataDictionary.GetLatestDictionaryWriteTime();
- 
-            if ((timeStamp < trackedTime) || (lastWriteTime < trackedTime))
+            lock (threadLock)
             {
-                timeStamp = trackedTime;
-                return true;
+                DateTime trackedTime = ChemDataDictionary.GetLatestDictionaryWriteTime();
+ 
+                return (timeStamp < trackedTime) || (lastWriteTime < trackedTime);
             }
-            return false;
         }
 
         /// <summary>
@@ -74,6 +72,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     // overrides of the old one are carried over.
                     if (CheckTimeStamp(ChemDataDictionary.GetLatestDictionaryWriteTime()))
                     {
+                        timeStamp = ChemDataDictionary.GetLatestDictionaryWriteTime();
                         IChemDataDictionaryOverrides iDD = m_Dictionary as IChemDataDictionaryOverrides;
                         IMethodCDD iMethodCDD = iDD.MethodCDDInformation;  // keep the method CDD only
                         m_Dictionary = new ChemDataDictionary();

@@ -163,6 +163,7 @@ namespace DACoreTypes.Tests
 
             File.WriteAllText(file, "a=2");
             File.SetLastWriteTimeUtc(file, DateTime.UtcNow);
+            Assert.True(ChemDataDictionaryStore.CheckTimeStamp(DateTime.MinValue));
             ChemDataDictionary second = (ChemDataDictionary)ChemDataDictionaryStore.Dictionary;
             Assert.NotSame(first, second);
             Assert.Equal("2", second.Entries["a"]);
