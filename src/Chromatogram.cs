@@ -881,7 +881,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     throw new InvalidCastException(Resources.Invalid_ChromDescription);
                 }
 
-                if ((desc.DataSource as IAcqDataSource) is AcqDataSource)
+                if ((desc != null) && ((desc.DataSource as IAcqDataSource) is AcqDataSource))
                 {
                     hasAcqDataSource = true;
                 }
