@@ -329,9 +329,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
        
         public bool Equals(ICollectionParameter<T> other)
         {
-            // Equality also requires the default lists to be equal.
+            // Equality also requires the default lists to be equal; a null default equals only a
+            // null default.
             return (RelaxedEquals(other)
-                && this.m_DefaultValue.Equals(other.DefaultValue));
+                && object.Equals(this.m_DefaultValue, other.DefaultValue));
         }
 
 		public override bool Equals(IParameter other)
@@ -365,7 +366,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             bool valid = true;
 
             // verify that all of the data elements are valid
-            for (int i = 0; i < value.Count; i++)
+            for (int i = 0; value != null && i < value.Count; i++)
             {
                 if (!value[i].IsCollectionElementValid())
                 {
