@@ -147,6 +147,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         private void CopyFrom(IDescription source)
         {
             DataDescription ddSource = source as DataDescription;
+            if (ddSource != null && ddSource.m_isReadOnly)
+                ddSource = ddSource.m_WriteableObject as DataDescription;
 
             if (ddSource != null)
             {
@@ -297,9 +299,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             {
                 if (m_isReadOnly)
                 {
-                    // A wrapper returns the source's writable DataSource, not the read-only one
-                    // stored when the wrapper was built.
-                    return m_WriteableObject.DataSource;
+                    // A wrapper returns the read-only DataSource stored when the wrapper was built.
+                    return m_dataSource;
                 }
                 //Check state and make consistent if necessary.
                 if (this.VHasChanged)
