@@ -36,7 +36,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <summary>
         /// Lock Object
         /// </summary>
-        protected object m_myLock = new object();
+        protected object m_myLock = new object[0];
 
         /// <summary>
         /// No Argument Constructor
