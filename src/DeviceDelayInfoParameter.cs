@@ -236,8 +236,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <param name="writer">The XmlWriter used to write the output.</param>
         protected override void WriteSubClassXml(XmlWriter writer)
         {
-            // Value and DefaultValue are dereferenced without a null check, so both must be
-            // non-null before saving.
+            // Value is dereferenced without a null check, so it must be non-null before saving;
+            // a null DefaultValue is not written.
             writer.WriteStartElement("Value");
             writer.WriteElementString("DeviceType", m_value.DeviceType.ToString());
             writer.WriteElementString("OrdinalNumber", m_value.OrdinalNumber.ToString(CultureInfo.InvariantCulture));
@@ -247,13 +247,16 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             writer.WriteElementString("Used", m_value.Used.ToString(CultureInfo.InvariantCulture));
             writer.WriteEndElement();
 
-            writer.WriteStartElement("DefaultValue");
-            writer.WriteElementString("DeviceType", m_defaultValue.DeviceType.ToString());
-            writer.WriteElementString("OrdinalNumber", m_defaultValue.OrdinalNumber.ToString(CultureInfo.InvariantCulture));
-            writer.WriteElementString("Delay", m_defaultValue.Delay.ToString(CultureInfo.InvariantCulture));
-            writer.WriteElementString("RetentionTime", m_defaultValue.RT.ToString(CultureInfo.InvariantCulture));
-            writer.WriteElementString("Used", m_defaultValue.Used.ToString(CultureInfo.InvariantCulture));
-            writer.WriteEndElement();
+            if (m_defaultValue != null)
+            {
+                writer.WriteStartElement("DefaultValue");
+                writer.WriteElementString("DeviceType", m_defaultValue.DeviceType.ToString());
+                writer.WriteElementString("OrdinalNumber", m_defaultValue.OrdinalNumber.ToString(CultureInfo.InvariantCulture));
+                writer.WriteElementString("Delay", m_defaultValue.Delay.ToString(CultureInfo.InvariantCulture));
+                writer.WriteElementString("RetentionTime", m_defaultValue.RT.ToString(CultureInfo.InvariantCulture));
+                writer.WriteElementString("Used", m_defaultValue.Used.ToString(CultureInfo.InvariantCulture));
+                writer.WriteEndElement();
+            }
 
             writer.WriteElementString("XUnits", m_xUnits.ToString());
             writer.WriteElementString("DataValueType", this.m_dataValueType.ToString());
@@ -545,12 +548,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (other == null)
                 return false;
 
-            // Throws if m_value or m_defaultValue is null, because they are dereferenced before
-            // comparison.
+            // Throws if m_value is null, because it is dereferenced before comparison; a null
+            // default value equals only another null default value.
             if (!m_value.Equals(other.Value))
                 return false;
 
-            if (!m_defaultValue.Equals(other.DefaultValue))
+            if (m_defaultValue == null ? other.DefaultValue != null : !m_defaultValue.Equals(other.DefaultValue))
                 return false;
 
             if (!base.Equals(other as IParameter))
