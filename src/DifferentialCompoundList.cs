@@ -9,7 +9,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 	/// Stores a list of differential compounds.
 	/// </summary>
 	[Serializable]
-	public class DifferentialCompoundList : IDifferentialCompoundList, ISerializable
+	public class DifferentialCompoundList : IDifferentialCompoundList, ISerializable, IDeserializationCallback
 	{
 		private int m_version = 1;
 		/// <summary>
@@ -35,6 +35,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			// The copy shares the source list's unit dictionary instance rather than building a
 			// new one.
 			m_unitDict = list.UnitDictionary;
+			m_nextID = list.m_nextID;
 			m_cpds = new List<IDifferentialCompound>();
 			foreach (var obj in list)
 			{
@@ -71,6 +72,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			// the one shared list instance again.
 			foreach (var c in m_cpds)
 				((DifferentialCompound)c).UnitDictionary = m_unitDict;
+		}
+
+		/// <summary>
+		/// Runs once the whole graph is read, so every item's values are there; the next Id
+		/// follows the largest Id loaded. An item that never got an Id is skipped.
+		/// </summary>
+		void IDeserializationCallback.OnDeserialization(object sender)
+		{
+			foreach (IResultAttributes c in m_cpds)
+			{
+				object id = c.Value(ResultAttribute.CompoundId);
+				if (id is int && (int)id >= m_nextID)
+					m_nextID = (int)id + 1;
+			}
 		}
 
 		/// <summary>

@@ -198,6 +198,11 @@ namespace DACoreTypes.Tests
 
             Assert.Equal(Found.Reference, new DifferentialCompound(Cpd(300.1, 5.0, 1000), null, ResultAttribute.Height, list.UnitDictionary).Found);
             Assert.Equal(Found.Sample, new DifferentialCompound(null, Cpd(300.1, 5.0, 1000), ResultAttribute.Height, list.UnitDictionary).Found);
+
+            DifferentialCompoundList copy = (DifferentialCompoundList)((ICloneable)list).Clone();
+            DifferentialCompound added = new DifferentialCompound(Cpd(400.2, 6.0, 500), null, ResultAttribute.Height, copy.UnitDictionary);
+            ((IDifferentialCompoundList)copy).Add(added);
+            Assert.Equal(2, added.CompoundID);
         }
 
         [Fact]
