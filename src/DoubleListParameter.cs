@@ -106,10 +106,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <param name="source">An instance of this class to copy</param>
         public DoubleListParameter(DoubleListParameter source)
         {
-            // Does not call a base constructor with limit types and does not attach
-            // OnLimitTypeChanged. Everything here comes from CopyFrom, which throws
+            // Does not call a base constructor with limit types. Everything except the
+            // OnLimitTypeChanged handler comes from CopyFrom, which throws
             // ArgumentException if source is not a DoubleListParameter.
             CopyFrom(source);
+            LimitTypeChanged = new LimitTypeChangedEvent(OnLimitTypeChanged);
         }
         /// <summary>
         /// Maintains coherency between the base and sub class when MinimumLimitType or MaximumLimitType is changed. 
@@ -294,11 +295,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             // Clears the current list in place instead of replacing it, so anyone holding a
             // reference to Value sees the reset. The doubles are copied by value, so later edits
-            // do not affect the default.
+            // do not affect the default. The defaults are read from a copy, since the value may be
+            // the default list itself.
+            if (m_Value == null)
+                m_Value = new CoreList<double>();
+            ICoreList<double> defaultValue = m_DefaultValue.Clone();
             ICoreList<double> currentValue = m_Value;
-            // Throws NullReferenceException if Value was set to null.
             currentValue.Clear();
-            ICoreList<double> defaultValue = m_DefaultValue;
             for (int ii = 0; ii < defaultValue.Count; ii++)
             {
                 m_Value.Add(defaultValue[ii]);
@@ -581,7 +584,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             // First compare all the local stuff
             if (!m_Value.Equals(other.Value) ||
-                !m_DefaultValue.Equals(other.DefaultValue) ||
+                !object.Equals(m_DefaultValue, other.DefaultValue) ||
                 !m_limits.Equals(other.Limits) ||
                 !base.Equals(other))
                 return false;
@@ -638,7 +641,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             StringBuilder tempString = new StringBuilder();
             bool validDouble = true;
 
-            for(int i =0; i < value.Count; i++)
+            for(int i =0; value != null && i < value.Count; i++)
             {
 
                 bool rangeOK = true;
