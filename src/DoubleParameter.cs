@@ -139,6 +139,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			// The base constructor runs without limit types, and CopyFrom then fills every field
 			// from the source.
 			CopyFrom(source);
+			this.LimitTypeChanged = new LimitTypeChangedEvent(OnLimitTypeChanged);
 		}
 
 
