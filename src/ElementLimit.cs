@@ -177,9 +177,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
     public override int GetHashCode()
     {
-      // Equals compares by value but the hash stays per instance, so equal limits can hash
-      // differently.
-      return base.GetHashCode();
+      // The hash is built from the same fields Equals compares, so equal limits hash alike.
+      unchecked
+      {
+        int hash = (m_element == null) ? 0 : m_element.GetHashCode();
+        hash = hash * 31 + m_minimumNo.GetHashCode();
+        hash = hash * 31 + m_maximumNo.GetHashCode();
+        return hash;
+      }
     }
 
     #endregion
