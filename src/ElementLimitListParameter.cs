@@ -210,14 +210,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     public override void SetToDefault()
     {
       // The existing value list is cleared in place, so anyone holding a reference to it sees the
-      // change.
+      // change. The defaults are read from a copy, since the value may be the default list itself.
+      if (this.m_Value == null)
+        this.m_Value = new CoreList<IElementLimit>();
+      ICoreList<IElementLimit> defaultValue = this.m_DefaultValue.Clone();
       ICoreList<IElementLimit> temp = this.m_Value;
       temp.Clear();
 
-      for (int i = 0; i < m_DefaultValue.Count; i++)
+      for (int i = 0; i < defaultValue.Count; i++)
       {
         // Each default entry is cloned so editing the value does not alter the defaults.
-        m_Value.Add(m_DefaultValue[i].Clone());
+        m_Value.Add(defaultValue[i].Clone());
       }
 
     }
@@ -326,7 +329,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     {
       if ((base.Equals(other)) &&
            m_Value.Equals(other.Value) &&
-           m_DefaultValue.Equals(other.DefaultValue))
+           object.Equals(m_DefaultValue, other.DefaultValue))
         return true;
       else
         return false;
@@ -359,7 +362,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
       // The scan stops at the first invalid entry and reports only that index; an empty list is
       // valid.
-      for (int i = 0; i < value.Count; i++)
+      for (int i = 0; value != null && i < value.Count; i++)
       {
         IElementLimit current = value[i];
         if (!current.IsValid())
