@@ -579,6 +579,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				m_value = sourceParameter.m_value;
 				m_defaultValue = sourceParameter.m_defaultValue;
 				m_restrictValueChoices = sourceParameter.RestrictValueToChoices;
+				m_legalSingleValueChoices = null;
+				m_legalComboValueChoices = null;
 				if (sourceParameter.ValueChoices != null)
 				{
 					m_valueChoices = new T[sourceParameter.ValueChoices.Length];
