@@ -71,7 +71,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // no way to reach the document properties.
             IPropertySetStorage setStorage = pnameStorage as IPropertySetStorage;
             if (setStorage == null)
+            {
+                Marshal.ReleaseComObject(pnameStorage);
                 return null;
+            }
 
             try
             {
@@ -79,10 +82,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 // from being passed by reference.
                 Guid fmtid = FMTID_UserDefinedProperties;
                 IPropertyStorage propertyStorage;
-                // The HRESULT from Open is ignored; if the user-defined section is absent, the
-                // null propertyStorage makes ReadMultiple throw, and that exception is not a
-                // COMException, so it is not caught here.
-                setStorage.Open(ref fmtid, STGM.SHARE_EXCLUSIVE, out propertyStorage);
+                // A failed Open, such as when the user-defined section is absent, means there is
+                // no property to read, so null is returned.
+                if (setStorage.Open(ref fmtid, STGM.SHARE_EXCLUSIVE, out propertyStorage) != 0 || propertyStorage == null)
+                    return null;
                 PropertySpec[] rgpspec = new PropertySpec[1];
                 PropertyVariant[] rgpvar = new PropertyVariant[1];
                 try
@@ -107,6 +110,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 finally
                 {
                     Marshal.FreeHGlobal(rgpspec[0].data.name);
+                    Marshal.ReleaseComObject(propertyStorage);
                 }
             }
             catch (COMException ce)
@@ -114,6 +118,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 // A COMException is traced and swallowed, so callers see the same null as for any
                 // file without the tag.
                 Trace.WriteLineIf(ts.TraceError, String.Format("GetStorageProperty can't find report type for {0}: {1}", filePath, ce.Message));
+            }
+            finally
+            {
+                Marshal.ReleaseComObject(pnameStorage);
             }
             return null;
         }
