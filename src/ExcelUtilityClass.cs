@@ -66,9 +66,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             string result = string.Empty;
             try
             {
-                // FileMode.Open on Package.Open also asks for read-write access, so a read-only
-                // template fails here and is logged with an empty type.
-                using (Package package = Package.Open(templateFullPath, FileMode.Open))
+                // The package is opened for reading only, so a read-only template can be read;
+                // other failures are logged with an empty type.
+                using (Package package = Package.Open(templateFullPath, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     PackagePart packagePart = package.GetPart(
                         new Uri("/docProps/custom.xml", UriKind.Relative));
