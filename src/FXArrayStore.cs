@@ -312,7 +312,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // With no points, the limits would have nothing to be computed from. When forced, they
             // are taken from the measured range's Start and End instead. In every other case they
             // come from the data as usual.
-            if (xarray.Length == 0 && forceMeasuredRange && measuredRange != null && !measuredRange.IsEmpty())
+            if (BaseCount == 0 && forceMeasuredRange && measuredRange != null && !measuredRange.IsEmpty())
             {
                 BaseRefreshLimits(measuredRange.Start, measuredRange.End);
             }
