@@ -920,7 +920,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             {
                 if (m_resultList != null && m_resultList.Count > 0)
                 {
-                    for (int i = 0; i < m_resultList.Count; i++)
+                    for (int i = m_resultList.Count - 1; i >= 0; i--)
                     {
                         if (m_resultList[i] is IPeakList)
                         {
@@ -956,8 +956,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 // per resultlist.
                 if (m_resultList != null)
                 {
-                    // Adds without removing a previous peak list; PeakList returns whichever
-                    // ResultOfType finds first.
+                    // Any previous peak list is removed first, so PeakList returns this one.
+                    for (int i = m_resultList.Count - 1; i >= 0; i--)
+                    {
+                        if (m_resultList[i] is IPeakList)
+                        {
+                            m_resultList.RemoveAt(i);
+                        }
+                    }
                     m_resultList.Add(peakList);
                 }
             }
@@ -1375,6 +1381,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <param name="delimiter">the deliiter character or string to use</param>
         public void WriteFile(string filePath, string delimiter, bool appendData)
         {
+            if (delimiter == null)
+            {
+                delimiter = "\t";
+            }
             using (Stream stream = BaseCompliance.GetWriteStream(filePath, appendData))
             {
                 StringBuilder builder = new StringBuilder();

@@ -167,6 +167,9 @@ namespace DACoreTypes.Tests
             Assert.Equal(7, lines.Length);
             Assert.StartsWith("#Point,X(", lines[1]);
             Assert.Equal("2,101.00,200", lines[4]);
+            ms.WriteFile(path, null, false);
+            Assert.Equal("2\t101.00\t200", File.ReadAllLines(path)[4]);
+            File.Delete(path);
 
             StringWriter text = new StringWriter();
             using (XmlWriter w = XmlWriter.Create(text))
