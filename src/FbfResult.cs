@@ -127,20 +127,21 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     readonly private int s_hasIonSpeciesScores = 256;
 
     /// <summary>
-    /// Fields whose bit is clear are never read and keep their type default (0 for doubles, not
-    /// NaN), because Initialize is not called on this path.
+    /// Fields whose bit is clear are never read and keep the values set by Initialize (NaN for
+    /// doubles, null for references).
     /// </summary>
     protected FbfResult(System.Runtime.Serialization.SerializationInfo info,
       System.Runtime.Serialization.StreamingContext context)
       : base()
     {
+      Initialize();
       try
       {
         string pre = "FbfResult+";
 
         // A missing version entry is meant to stand for version 0. Any other stored version is
         // rejected with an exception rather than read with the wrong layout.
-        int value = -1;
+        int value = 0;
         try
         {
           value = info.GetInt32 (pre + "m_version");
@@ -1071,6 +1072,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         Rt = src.Rt;
         CompoundId = src.CompoundId;
         Structure = src.Structure;
+        SwissProtId = src.SwissProtId;
         m_acqTimeDataUnit = src.m_acqTimeDataUnit;
         DigestEnzyme = src.DigestEnzyme;
         Links = src.Links;
