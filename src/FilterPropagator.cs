@@ -579,8 +579,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                      // snapped to those points so the request names times that exist in the
                      // processed chromatogram.
                      double[] xVals = (chrom.XYStore as IFXArrayStore).GetXArray();
-                     specRequest.ScanRange = SnapToNearestRT(xVals, retentionTimeRange);
-                     scanRangeSet = true;
+                     if (retentionTimeRange != null)
+                     {
+                        specRequest.ScanRange = SnapToNearestRT(xVals, retentionTimeRange);
+                        scanRangeSet = true;
+                     }
 
                      // The mass range is copied only when there is exactly one signal range,
                      // because one request can hold only one mass range.
@@ -871,9 +874,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (sourceSpectra[i] != null)
             {
                ISpectrum currSpectrum = sourceSpectra[i];
-               // Later spectra are assumed to be mass spectra; their descriptions are cast without
-               // a check.
+               // Later spectra that are not mass spectra carry no MS filters to merge and are
+               // skipped.
                IMassSpecDescription specDesc = currSpectrum.Description as IMassSpecDescription;
+               if (specDesc == null)
+                  continue;
                _ = currSpectrum.XYStore;
                // These lines write the normalised scan type and polarity back into the source
                // spectrum's own description, not into a copy.
