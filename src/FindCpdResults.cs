@@ -75,6 +75,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       public void AddFxData(IFXData fxData)
       {
          // Adds to the shared list, so the list passed to the constructor also changes.
+         if (m_fxDataList == null)
+            m_fxDataList = new CoreList<IFXData>();
          m_fxDataList.Add(fxData);
       }
       #endregion
