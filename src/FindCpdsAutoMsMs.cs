@@ -379,6 +379,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             }
 
 
+            m_BackgroundSpectra = null;
             if (m_PSetAutoMSMS.BackgroundSource == BackgroundSourceType.File && autoMsMsParameters.BackgroundSpectrum != null)
             {
                 m_BackgroundSpectra = autoMsMsParameters.BackgroundSpectrum;
@@ -1635,7 +1636,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             extractParamPos.ScanRange.SetEmpty();
 
             IMinMaxRange timeRange;
-            if (m_timeRangeisValid)
+            if (m_timeRangeisValid && m_UserSelectedTimeRanges != null)
             {
                 timeRange = GetSingleOverallRange(m_UserSelectedTimeRanges);
                 extractParamPos.ScanRange = timeRange;

@@ -115,6 +115,15 @@ namespace DACoreTypes.Tests
             Assert.All(results, r => Assert.Single(Spectra(r)));
             Assert.All(results, r => Assert.Contains(r.FxDataList.OfType<IChromatogram>().Where(c => c.PeakList != null)
                 .SelectMany(c => c.PeakList.Cast<IPeak>()), p => Math.Abs(p.CenterX - r.Compound.RetentionTime) < 0.02));
+
+            // A time range that is given but switched off keeps both compounds.
+            IPSetRangeCollection off = new PSetTimeRangeCollection();
+            RangeCollection ranges = off.Ranges;
+            ranges.Add(new MinMaxRange(1.5, 2.5));
+            off.Ranges = ranges;
+            off.UseRanges = false;
+            parameters.TimeRangeFilters = off;
+            Assert.Equal(2, ((IFindCompounds)new FindCpdsAutoMsMs()).FindCompounds(parameters).CpdResultList.Count);
         }
 
         [Fact]
