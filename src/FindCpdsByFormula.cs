@@ -55,6 +55,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
 			ICoreList<string> formulaeToSearchList = null;
 			ICoreList<double> rtList = null;
+			m_useRTExpansionWidth = false;
 			// Check user's formula source choice
 			if (m_psetFindCpdsFormula.FormulaSourceToConfirm == FormulaSource.SpecifiedFormulas)
 			{
@@ -140,7 +141,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 					double rt=double.NaN;
 					// rtList is filled only on the database path, in step with the formula list,
 					// so formulaCount-1 indexes the same entry. Other sources leave
-					// m_useRTExpansionWidth unchanged from its last value, so the short-circuit is
+					// m_useRTExpansionWidth false, so the short-circuit is
 					// what keeps a null rtList from being indexed.
 					if (m_useRTExpansionWidth && !double.IsNaN(rtList[formulaCount-1]))
 					{
