@@ -1175,10 +1175,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                             endValue = tempVal;
                         }
                     }
-                    // The start scan begins at index 0, not at the found start, and stops at the
-                    // first value not below the current start value; it can move the start earlier
-                    // but stops as soon as the trace climbs.
-                    for (int ix = 0; ix < endIx; ix++)
+                    // The start is walked forward towards the end while values keep falling, so the
+                    // baseline starts at the local minimum nearest the apex side.
+                    for (int ix = (startIx + 1); ix < endIx; ix++)
                     {
                         double tempVal = yData[ix];
                         if (tempVal >= startValue)
