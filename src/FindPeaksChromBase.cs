@@ -266,10 +266,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				if (m_appDelayTime!=m_stdDelayTime)
 					((IAdjustDelayTime)peakList).AdjustDelayTime(m_stdDelayTime,m_appDelayTime);
 
-				// The check is against Minutes, not the standard unit, so peaks are assumed to be
-				// in minutes here; when the application unit is Minutes and only delay differs, no
+				// The check is against the standard unit, so peaks are taken to be in the
+				// standard unit here; when the units match and only delay differs, no
 				// unit step runs.
-				if (m_appDataUnit!=DataUnit.Minutes)
+				if (m_appDataUnit!=m_stdDataUnit)
 				{
 					IPSetUnits prms = new PSetUnits();
 					prms.ChromXValueUnitType = m_appDataUnit;
