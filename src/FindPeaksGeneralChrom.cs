@@ -177,6 +177,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 m_filterParams  = new PSetChromPeakFilter();
 				m_rangeParams   = new PSetTimeRangeCollection();
 				m_rangeParams.UseRanges = false;
+				RtRangeLimits_AppUnits = null;
 				return;
 			}
 
