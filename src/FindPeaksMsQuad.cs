@@ -135,12 +135,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 double currStepSize = System.Math.Abs(xArray[i] - xArray[i - 1]);               
                 // Any gap wider than the step means the points are not evenly spaced, so the data
                 // must be placed on a grid.
-                if (currStepSize > upperStepSize)
+                if (currStepSize > upperStepSize && stepSize > 0.0)
                 {
                     profileDataFound = true;
 
                 }
-                else if (currStepSize < lowerStepSize)
+                else if (currStepSize > 0.0 && (currStepSize < lowerStepSize || stepSize <= 0.0))
                 {
                     //Oops! We were wrong - there are smaller x spacings than we thought!
                     profileDataFound = true;   //figure this check is probably not necessary, but no harm done
@@ -153,9 +153,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             }
             if (profileDataFound)
             {//re-sample our data for more even spacing (better for profile data input like this thing is doing, and likely same for CD raw data)
-                // Rounding to 4 places can make the step zero, and then the divisions below give
-                // infinity or NaN before the cast.
-                stepSize = BaseUtilities.Round(4, stepSize);     // Let's drop the crazy high number of sig figs for efficiency
+                // Rounding to 4 places is skipped when it would make the step zero, so the
+                // divisions below stay finite.
+                stepSize = BaseUtilities.Round(4, stepSize) > 0.0 ? BaseUtilities.Round(4, stepSize) : stepSize;     // Let's drop the crazy high number of sig figs for efficiency
                 // The number of grid cells is the X span divided by the step, rounded, plus one. A
                 // span of 0 to 10 with a step of 0.05 gives 201 cells.
                 int numCenterXValues = 1 + (int)(0.5 + (xArray[xArray.Length - 1] - xArray[0]) / stepSize);
