@@ -137,6 +137,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 // Integrate
                 //
                 intAlgorithm.FindPeaks(cgram2, iFindPeaksParameters, out peakL);
+                if (peakL == null)
+                {
+                    peakL = new ChromPeakList<MsChromPeak>();
+                }
 
 
                 // adjust peak boundaries
