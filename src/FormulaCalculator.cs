@@ -295,6 +295,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // PositiveAssumedChargeCarrierCollection; if that property returns the stored list
             // rather than a copy, the parameter set itself grows.
             ICoreList<string> assumedChargeCarriers = psetGeneralMFG.PositiveAssumedChargeCarrierCollection;
+            int positiveCarrierCount = assumedChargeCarriers.Count;
             foreach(string s in psetGeneralMFG.NegativeAssumedChargeCarrierCollection)
                 assumedChargeCarriers.Add(s);
             IFragmentFormulaCalculatorResults allFragFormulaResults = new FragmentFormulaCalculatorResults();
@@ -302,16 +303,23 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             IonPolarity polarity = msSpectrum.Description.MSDetails.IonPolarity;
             FormulaCalculator formCalc = new FormulaCalculator();
-            // Every carrier, positive and negative, is tried, but only the carrier matching the
-            // spectrum polarity is set. Carriers of the other polarity therefore rerun the search
-            // with the last value set for the matching polarity.
+            // Only carriers matching the spectrum polarity are tried; carriers of the other
+            // polarity are skipped.
             for (int i = 0; i < assumedChargeCarriers.Count; i++)
             {
                 IFragmentFormulaCalculatorResults fragFormulaResults = null;
                 if (polarity == IonPolarity.Positive)
+                {
+                    if (i >= positiveCarrierCount)
+                        continue;
                     psetTemp.PositiveAssumedChargeCarrier = assumedChargeCarriers[i];
+                }
                 else if (polarity == IonPolarity.Negative)
+                {
+                    if (i < positiveCarrierCount)
+                        continue;
                     psetTemp.NegativeAssumedChargeCarrier = assumedChargeCarriers[i];
+                }
                 fragFormulaResults = formCalc.FindFragmentFormulas(msSpectrum, psetTemp, bestIDMolecularFormula, psetIdScoring, psetTofPeakFinder, psetChargeState, psetPeakFilter, false);
                 if (fragFormulaResults != null)
                 {

@@ -150,6 +150,19 @@ namespace DACoreTypes.Tests
             IFragmentFormulaCalculatorResults fragments = calculator.FindFragmentFormulas(msms, new PSetFormulaCalculator(), "C6H12O6",
                 new PSetIdentityScoring(), new PSetTofPeakFinder(), new PSetChargeStateAssignment(), new PSetMSPeakFilter(), false);
             Assert.Equal(new[] { "C6 H7 O3", "C6 H9 O4", "C6 H11 O5" }, fragments.OrderBy(l => l.Mz).Select(l => l.BestFormula.MolecularFormula));
+
+            // With one positive carrier active, a positive spectrum gets each fragment once.
+            PSetFormulaCalculator onlyH = new PSetFormulaCalculator();
+            ICoreList<ISpeciesDefinition> carriers = onlyH.PositiveSpeciesCollection;
+            foreach (ISpeciesDefinition sd in carriers)
+            {
+                sd.Active = sd.ModifierFormula == "H";
+            }
+            onlyH.PositiveSpeciesCollection = carriers;
+            calculator.FindAllFragIonsFromMassSpectrum(msms, onlyH, "C6H12O6", new PSetIdentityScoring(), new PSetTofPeakFinder(),
+                new PSetChargeStateAssignment(), new PSetMSPeakFilter());
+            Assert.Equal(new[] { "C6 H7 O3", "C6 H9 O4", "C6 H11 O5" }, msms.ResultList.OfType<IFragmentFormulaCalculatorResults>().Single()
+                .OrderBy(l => l.Mz).Select(l => l.BestFormula.MolecularFormula));
         }
     }
 }
