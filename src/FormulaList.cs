@@ -168,7 +168,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             info.AddValue(keyCode + "m_version", m_version);
 
-            info.AddValue(keyCode + "m_hasValues", m_hasValues);
+            info.AddValue(keyCode + "m_hasValues", HasValuesDict);
 
             info.AddValue(keyCode + "m_unitDict", m_unitDict);
 
@@ -378,7 +378,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             // Member var cloning - perform none for classes with only built-in types or Structs that contain only built-in types
                 m_hasValues = new ResultAttributeBoolDictionary();
-                foreach (KeyValuePair<ResultAttribute, bool> element in source.m_hasValues)
+                foreach (KeyValuePair<ResultAttribute, bool> element in source.HasValuesDict)
                 {
                     m_hasValues.Add(element.Key, element.Value);
                 }
