@@ -107,7 +107,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             string pfx = "FormulaMsMsDetail+";
             info.AddValue(pfx + "m_version", m_version);
-            info.AddValue(pfx + "m_hasValues", m_hasValues);
+            info.AddValue(pfx + "m_hasValues", HasValuesDict);
             info.AddValue(pfx + "m_unitDict", m_unitDict);
 
             if (ValueExists(ResultAttribute.ChargeState))
@@ -320,10 +320,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                             Molecule molecule = Molecule.Parse(molModFormula);
                             double lowestIsotopeMass = molecule.LowestIsotopeMass;
                             // This subtracts charge times electron mass from the lowest-isotope
-                            // mass; there is no division by charge. For example, a lowest-isotope
+                            // mass and divides by a nonzero charge magnitude. For example, a lowest-isotope
                             // mass of 100.0 at charge 1 gives about 100.0 - 0.000549 = 99.999451.
                             double monoMass = lowestIsotopeMass - chargeState * ELECTRON_MASS;
-                            fragment.CalculatedMz = monoMass;
+                            fragment.CalculatedMz = chargeState != 0 ? monoMass / Math.Abs(chargeState) : monoMass;
                         }
                     }
                     catch { /* Ignore */}
@@ -358,7 +358,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (source != null)
             {
                 m_hasValues = new ResultAttributeBoolDictionary();
-                foreach (KeyValuePair<ResultAttribute, bool> hasValue in source.m_hasValues)
+                foreach (KeyValuePair<ResultAttribute, bool> hasValue in source.HasValuesDict)
                 {
                     m_hasValues.Add(hasValue.Key, hasValue.Value);
                 }
