@@ -28,8 +28,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         private System.DateTime m_lastPrecisionUpdate = System.DateTime.MinValue;
 
         /// <summary>
-        /// Shared by all instances. Every value dictionary points at these same definition and unit
-        /// tables rather than holding copies of its own.
+        /// Shared by all instances. Every value dictionary starts out pointing at these same definition
+        /// and unit tables; a unit conversion gives that instance a unit table of its own.
         /// </summary>
         private static AttributeDefinitions s_attrDefs = null;
         private static UnitDictionary s_unitDict = null;
@@ -813,8 +813,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             }
             bool changed = false;
             DataValueType dvt = DataValueType.RetentionTime;
-            // Only retention time is converted. DbRTDev shares the RetentionTime value type but is
-            // left unconverted here, even though the unit entry changes.
+            // Only retention time values are converted. DbRTDev shares the RetentionTime value type
+            // and is converted together with RetentionTime.
             DataUnit currentUnit = m_valueDict.UnitDictionary[dvt];
             DataUnit newUnit = units.GetUnits(dvt);
             // An undefined target unit, or a target equal to the current unit, is a no-op and
@@ -851,7 +851,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     newValue = convertedVal;
                 }
                 m_valueDict[attrToConvert] = newValue;
-                m_valueDict.UnitDictionary[dvt] = newUnit;
+                if (m_valueDict.ContainsKey(ResultAttribute.DbRTDev))
+                {
+                    double devVal = (double)m_valueDict[ResultAttribute.DbRTDev];
+                    m_valueDict[ResultAttribute.DbRTDev] = converter.Convert(currentUnit, newUnit, devVal);
+                }
+                UnitDictionary ownUnits = CreateUnitDictionary();
+                ownUnits[DataValueType.UnitsPerMass] = m_valueDict.UnitDictionary[DataValueType.UnitsPerMass];
+                ownUnits[dvt] = newUnit;
+                m_valueDict.UnitDictionary = ownUnits;
                 changed = true;
             }
 
