@@ -159,8 +159,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			xArray = new double[0];
 			yArray = new double[0];
 
-			// The stream and reader are not disposed here, so the file stays open until they are
-			// collected.
+			// The reader, and with it the stream, is closed once all lines have been read.
 			System.IO.FileStream FS = new System.IO.FileStream(strCSVFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 			System.IO.TextReader TR = new System.IO.StreamReader(FS);
 			string line;
@@ -212,6 +211,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 					}
 				}
 			}
+			TR.Close();
 
 			// Load the arrays with the more interesting comma-separated data.
 			int xcolumn = 0;
@@ -251,11 +251,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				// x, y). Shorter rows are not removed, so their x and y stay 0.0 in the arrays.
 				if (ycolumn2 <= parts.Length)
 				{
-					// Numbers are parsed with the current UI culture, so a decimal comma culture
-					// will misread "1.5"; the comma separator also rules out decimal commas in
-					// fields.
-					xArray[num] = Convert.ToDouble(parts[xcolumn], CultureInfo.CurrentUICulture);
-					yArray[num] = Convert.ToDouble(parts[ycolumn1], CultureInfo.CurrentUICulture);
+					// Numbers are parsed with the invariant culture, so "1.5" reads the same
+					// everywhere; the comma separator also rules out decimal commas in fields.
+					xArray[num] = Convert.ToDouble(parts[xcolumn], CultureInfo.InvariantCulture);
+					yArray[num] = Convert.ToDouble(parts[ycolumn1], CultureInfo.InvariantCulture);
 				}
 			}
 		}
