@@ -223,7 +223,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		}
 
 		/// <summary>
-		/// These device types return true; YScaleFactor then keeps a scale of 1 for them.
+		/// MS device types return true; YScaleFactor then keeps a scale of 1 for them.
 		/// </summary>
 		private bool IsMsData(IBDAChromData chromData)
 		{
@@ -231,11 +231,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			switch (dvType)
 			{
 				case DeviceType.MSD:
+					return true;
 				case DeviceType.DAD:
 				case DeviceType.FLD:
 				case DeviceType.VWD:
 				case DeviceType.ELSD:
-					return true;
 				default:
 					return false;
 			}
@@ -700,10 +700,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				msip.bunch = (short)-msip.bunch;
 			}
 			msip.digital_filter = (byte)rteParams.DetectionFiltering;
-			// Thresholds are divided by the Y scale, not multiplied, and msip.scale_factor stays
-			// 1.
-			msip.start_dthresh = rteParams.StartThreshold / yScaleFactor;
-			msip.stop_dthresh = rteParams.StopThreshold / yScaleFactor;
+			// Thresholds are not scaled: the integrator compares the slope with the threshold
+			// times the height above the minimum, and both scale with the data. msip.scale_factor
+			// stays 1.
+			msip.start_dthresh = rteParams.StartThreshold;
+			msip.stop_dthresh = rteParams.StopThreshold;
 			msip.peak_location = (byte)rteParams.PeakLocation;
 			msip.bline_reset = (short)rteParams.BaselineReset;
 			msip.valley = rteParams.BaselineValley;

@@ -164,6 +164,14 @@ namespace DACoreTypes.Tests
             Assert.Equal(100.0, list[0].BaseStartY, 3);
             IChromPeakList converted = LwIntegratorGeneral.ConvertToHwChromPeakList(peaks);
             Assert.Equal(list[1].Area, ((IChromPeak)converted[1]).Area);
+
+            // The same peaks from a diode-array detector, in absorbance units and with noise.
+            Random random = new Random(3);
+            BDAChromData dad = new BDAChromData(x, y.Select(v => (float)(v * 1e-4 + 0.002 * (random.NextDouble() - 0.5))).ToArray());
+            dad.DeviceType = DeviceType.DAD;
+            List<ILwChromPeak> uv = new List<ILwChromPeak>(((ILwIntegrator)new LwIntegratorGeneral()).FindChromPeaks(GeneralParameters(), dad).Peaks);
+            Assert.Equal(2, uv.Count);
+            Assert.Equal(1.0, uv[0].Area / (Area1 * 1e-4), 2);
         }
 
         [Fact]
