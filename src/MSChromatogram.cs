@@ -388,15 +388,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (XYProcessingHistory != null)
             {
                 MSChromDescription chromDesc = XYProcessingHistory.Description as MSChromDescription;
-                // A history description of another type throws. A null description goes on and
-                // fails when DataSource is read on the null cast result.
+                // A history description of another type throws. A null description gets the
+                // placeholder titles.
                 if ((XYProcessingHistory.Description != null) && (chromDesc == null))
                 {
                     throw new InvalidCastException("Description should be the type of MSChromDescription!");
                 }
 
+                if (chromDesc == null)
+                {
+                    this.BaseSetTitles("MSChromatogram", "MSChromatogram");
+                    proceed = false;
+                }
                 //The source chroamtogram is an import one.
-                if (chromDesc.DataSource is IImpDataSource)
+                else if (chromDesc.DataSource is IImpDataSource)
                 {
                     BaseSetTitles(chromDesc.DataSource.SourceTitle, "Imp: " + this.Description.DataSource.SourceTitle);
                     proceed = false;
