@@ -1757,7 +1757,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     throw new InvalidCastException("Description should be the type of MassSpecDescription!");
                 }
 
-                if (desc.DataSource is IImpDataSource)
+                if (desc == null)
+                {
+                    BaseSetTitles("MassSpectrum", "MassSpectrum");
+                    updateTitle = false;
+                }
+                else if (desc.DataSource is IImpDataSource)
                 {
                     // Let's provide some default titles for the spectra they can tell apart.
                     BaseSetTitles(desc.DataSource.SourceTitle, "Imp: " + Description.DataSource.SourceTitle);
