@@ -153,8 +153,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             m_calcMzArray = null;
             m_xyRtWidthArray = null;
             m_xySpeciesIdxArray = null;
+            m_chargeStateArray = null;
             m_calcMzArray = null;
             m_xySpecialFlagsArray = null;
+            m_msPeakList = null;
 
             m_ionSpeciesList = new List<String>();
             m_resultList = null;
@@ -988,6 +990,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
                     m_xySpeciesIdxArray[i] = idx;
                 }
+                else
+                {
+                    m_xySpeciesIdxArray[i] = -1;
+                }
 
                 if (attrSrc.HasValue(ResultAttribute.ChargeState))
                 {
@@ -1698,7 +1704,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 {
                     if (ionSpeciesIdxs != null &&
                         ptNum < ionSpeciesIdxs.Length &&
-                        ionSpeciesIdxs[ptNum] >= 0)
+                        ionSpeciesIdxs[ptNum] >= 0 &&
+                        ionSpecies != null &&
+                        ionSpecies.Count > 0)
                     {
                         int speciesIdx = ionSpeciesIdxs[ptNum];
                         if (speciesIdx >= 0)

@@ -83,6 +83,13 @@ namespace DACoreTypes.Tests
                     Assert.True(back.IsValid);
                 }
             }
+            // A factory reused for a spectrum without peaks keeps none of the earlier one's peaks.
+            IMassSpectrum withPeaks = Spectrum(Heights);
+            withPeaks.PeakList = new MsPeakList<MsPeak>();
+            IMassSpectrumFactory reused = new MassSpectrumFactory();
+            reused.Initialize(withPeaks);
+            reused.Initialize(Spectrum(Heights));
+            Assert.Null(reused.CreateMassSpectrum().PeakList);
         }
         static IChromatogram Tic(params float[] heights)
         {
