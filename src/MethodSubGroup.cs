@@ -95,13 +95,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     if (pSet != null)
                     {
                         pSet.UsageKey = key;
-                        // The set is cached and the event is raised before the copy is made, so
-                        // subscribers work on the stored instance and the caller receives a
-                        // separate clone of it. Later reads of a loaded key return the stored
+                        // The set is cached and the event is raised before it is returned, so
+                        // subscribers and the caller work on the stored instance. Later reads of
+                        // a loaded key also return the stored
                         // instance itself, not a clone.
                         m_parameterSets.Add(key, pSet);
                         EventHelper.FireEventSynchronously(this.CreatedPSetEvent, this, new CreatedPSetEventArgs(pSet));
-                        return pSet.Clone() as IParameterSet;
+                        return pSet;
                     }
                     else
                     {
