@@ -54,7 +54,18 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
       public void WriteToXml(XmlWriter writer)
       {
-         this.DoXmlExport(writer);
+         // The file's numbers are read back with the invariant culture, so they are written with
+         // it as well, whatever the culture of the caller.
+         CultureInfo culture = CultureInfo.CurrentCulture;
+         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+         try
+         {
+            this.DoXmlExport(writer);
+         }
+         finally
+         {
+            CultureInfo.CurrentCulture = culture;
+         }
       }
 
       public int ItemsInXmlFile(string xmlFilePath)
@@ -295,8 +306,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
          {
             writer.WriteStartElement("RTRanges");
             writer.WriteStartElement("RTRange");
-            writer.WriteAttributeString("min", string.Format(CultureInfo.CurrentUICulture, "{0:F3}", m_factory.MinRtInMinutes));
-            writer.WriteAttributeString("max", string.Format(CultureInfo.CurrentUICulture, "{0:F3}", m_factory.MaxRtInMinutes));
+            writer.WriteAttributeString("min", string.Format(CultureInfo.InvariantCulture, "{0:F3}", m_factory.MinRtInMinutes));
+            writer.WriteAttributeString("max", string.Format(CultureInfo.InvariantCulture, "{0:F3}", m_factory.MaxRtInMinutes));
             writer.WriteEndElement();
             writer.WriteEndElement();
          }
@@ -394,7 +405,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             for (int q = 0; q < cStep.CoefficientCount; q++)
             {
                string name = string.Format(CultureInfo.CurrentUICulture, "C_{0}", q);
-               string value = string.Format(CultureInfo.CurrentUICulture, "{0:R}", cStep.GetCoefficient(q));
+               string value = string.Format(CultureInfo.InvariantCulture, "{0:R}", cStep.GetCoefficient(q));
                writer.WriteElementString(name, value);
             }
             writer.WriteEndElement();
@@ -1116,7 +1127,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                   case "s":
                      if (!mfePk.HasValue(ResultAttribute.ChargeState))
                      {
-                        mfePk.ChargeState = (m_factory.IonPolarity == IonPolarity.Positive) ? +1 : -1;
+                        mfePk.ChargeState = 1;
                      }
                      // The species parser needs a signed charge, so a negative polarity flips the
                      // stored magnitude: z = 2 in negative mode passes -2.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -215,6 +216,23 @@ namespace DACoreTypes.Tests
             IMsPeakList backPeaks = (IMsPeakList)back.PeakList;
             Assert.Equal(Mz, backPeaks.Cast<IMsPeak>().Select(p => p.CenterX));
             Assert.Equal(y.Select(v => (double)v), backPeaks.Cast<IMsPeak>().Select(p => p.Height));
+            Assert.Equal(1.0, back.Calibration.TimeToMass(1201.8 + 1.0 / 0.0005771), 9);
+
+            // A file written under a culture with a decimal comma reads back the same.
+            CultureInfo culture = CultureInfo.CurrentCulture, uiCulture = CultureInfo.CurrentUICulture;
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+            try
+            {
+                new MsExImAdapter(ms).WriteToXml(path);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                CultureInfo.CurrentUICulture = uiCulture;
+            }
+            back = (ITofSpectrum)FxDataImport.ReadSingleObjectFromFile(path);
+            File.Delete(path);
+            Assert.Equal(Mz, ((IMsPeakList)back.PeakList).Cast<IMsPeak>().Select(p => p.CenterX));
             Assert.Equal(1.0, back.Calibration.TimeToMass(1201.8 + 1.0 / 0.0005771), 9);
         }
         static string TempFile(string extension, string content)
