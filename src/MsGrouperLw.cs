@@ -107,7 +107,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             for (int i = 0; i < peakList.Count; ++i)
             {
-                ILwMsPeak peak = peakList[i];
+                ILwMsPeak peak = outputPeaks[i];
                 index[i] = i;
                 zStates[i] = 0;
                 clusterIds[i] = 0;
@@ -590,6 +590,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             // Need to see if the settings should be adjusted
             m_parametersHaveChanged |= m_parameters.AdjustPeakFindParameters(iSpecData);
+            spectrum = m_parameters.Spectrum;
 
             // Transfer parameters to peak finder
             if (m_parametersHaveChanged)
