@@ -507,9 +507,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 for (int sindex = 0; sindex < spikeArray.Length; sindex++)
                 {
                     Spike s = new Spike();
-                    // maxloc is copied as it is, with no INDEX_ADJUSTMENT, unlike the peak
+                    // maxloc is 1-based, so INDEX_ADJUSTMENT is subtracted, as for the peak
                     // indices.
-                    s.PointNumber = spikeArray[sindex].maxloc;
+                    s.PointNumber = spikeArray[sindex].maxloc - INDEX_ADJUSTMENT;
                     s.OriginalYValue = spikeArray[sindex].maxht;
                     s.ReplaceYValue = spikeArray[sindex].corrht;
                     spikeList.Add(s);

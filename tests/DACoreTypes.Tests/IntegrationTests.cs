@@ -237,7 +237,7 @@ namespace DACoreTypes.Tests
             Assert.Equal(2.3548 * 0.03, pk.Width, 2);
             Assert.Equal(PeakStatus.Valid, pk.PeakStatus);
             Spike spike = Assert.Single(list.SpikeList);
-            Assert.Equal(151, spike.PointNumber);
+            Assert.Equal(150, spike.PointNumber);
             Assert.InRange(spike.OriginalYValue, 8190, 8210);
             Assert.InRange(spike.ReplaceYValue, 190, 210);
             Assert.InRange(list.BaselineStdDev, 8, 12);
