@@ -347,12 +347,21 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <summary>
         /// Replaces the whole initial table, then applies the choice filter and change
         /// subscriptions to the new rows. A list that is not an
-        /// ICoreList&lt;PSetIntegrationEvent&gt; is stored as null.
+        /// ICoreList&lt;PSetIntegrationEvent&gt; is copied into a new list of its rows.
         /// </summary>
         public void SetInitialEventsTable<T>(ICoreList<T> eventTable) where T : IPSetIntegrationEvent
         {
             CollectionParameter<PSetIntegrationEvent> paramVar = this[KeyInitialEventsTable] as CollectionParameter<PSetIntegrationEvent>;
-            paramVar.Value = eventTable as ICoreList<PSetIntegrationEvent>;
+            ICoreList<PSetIntegrationEvent> table = eventTable as ICoreList<PSetIntegrationEvent>;
+            if (table == null && eventTable != null)
+            {
+                table = new CoreList<PSetIntegrationEvent>();
+                for (int i = 0; i < eventTable.Count; i++)
+                {
+                    table.Add(eventTable[i] as PSetIntegrationEvent);
+                }
+            }
+            paramVar.Value = table;
 
             //Add eventHandler for the property value changed event
             SetEventHandlersForInitialEvents();
@@ -375,7 +384,16 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public void SetTimedEventsTable<T>(ICoreList<T> eventTable) where T : IPSetIntegrationEvent
         {
             CollectionParameter<PSetIntegrationEvent> paramVar = this[KeyTimedEventsTable] as CollectionParameter<PSetIntegrationEvent>;
-            paramVar.Value = eventTable as ICoreList<PSetIntegrationEvent>;
+            ICoreList<PSetIntegrationEvent> table = eventTable as ICoreList<PSetIntegrationEvent>;
+            if (table == null && eventTable != null)
+            {
+                table = new CoreList<PSetIntegrationEvent>();
+                for (int i = 0; i < eventTable.Count; i++)
+                {
+                    table.Add(eventTable[i] as PSetIntegrationEvent);
+                }
+            }
+            paramVar.Value = table;
 
             //Add eventHandler for the property value changed event
             SetEventHandlersForTimedEvents();
