@@ -508,15 +508,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             if (alignmentTimeRangeMin == null)
             {
-                // The range is 0 to 1000 and the starting value sits at the top of that range.
+                // The range is 0 to 1000 and the starting value sits at the bottom of that range.
                 alignmentTimeRangeMin = new DoubleParameter(0, 1000, DataValueType.TwoBytes, DataUnit.None, DisplayPrecisionType.Whole, 2);
                 SetParameter(KeyAlignmentTimeRangeMin, alignmentTimeRangeMin);
                 alignmentTimeRangeMin = GetParameter(KeyAlignmentTimeRangeMin) as DoubleParameter;
-                // Minimum and maximum both start at 1000, so the default range has zero width.
-                alignmentTimeRangeMin.Value = 1000;
+                // Minimum starts at 0 and maximum at 1000, so the default range covers the whole span.
+                alignmentTimeRangeMin.Value = 0;
                 // Unlike the string and bool settings, the default is set only when the parameter
                 // is new, so an existing parameter passed in is left unchanged.
-                alignmentTimeRangeMin.DefaultValue = 1000;
+                alignmentTimeRangeMin.DefaultValue = 0;
             }
          
         }
