@@ -435,6 +435,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     // The base copy runs last, after the order map has been rebuilt, so change
                     // events raised by it see a complete state.
                     base.VCopyFrom(source, fireChangedEvent);
+
+                    // Point the order map at the stored parameters produced by the base copy.
+                    for (Int32 index = 1; index <= source2.m_OrderPSetMap.Count; index++)
+                    {
+                        m_OrderPSetMap[index] = GetParameter(source2.m_OrderPSetMap[index].UsageKey) as IPSetExtractChrom;
+                    }
                 }
             }
             finally

@@ -134,6 +134,13 @@ namespace DACoreTypes.Tests
             Assert.Equal(2, ((PSetChemStationIntegratorSettings)Read(Xml(integrator))).GetTimedEventsTable<PSetIntegrationEvent>().Count);
             Assert.Equal(310, ((IPSetRangeCollection)Read(Xml(mz))).Ranges[1].End);
 
+            // An edit made to a cloned chromatogram definition is what gets written.
+            var definitions = new PSetChromDefinitions();
+            definitions.Append(new PSetExtractChrom());
+            var edited = (PSetChromDefinitions)definitions.Clone();
+            edited.GetPSetExtractChrom(0).DoCycleSum = !definitions.GetPSetExtractChrom(0).DoCycleSum;
+            Assert.True(Read(Xml(edited)).Equals(edited));
+
             var isotopologue = new PSetFindByIsotopologue();
             isotopologue.EicCoreAreaThresholdPct = 50;
             isotopologue.MzMatchTolerancePpm = 7;
