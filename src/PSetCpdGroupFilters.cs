@@ -86,7 +86,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 {
                     if (this.VolumeAbsoluteEnabled || this.MFEScoreMinEnabled || this.VolumeRelativeEnabled)
                     {
-                        if (this.FrequencyFilterMode == CpdGroupFrequencyFilterMode.Absolute)
+                        if (this.FrequencyFilterModeMFE == CpdGroupFrequencyFilterMode.Absolute)
                         {
                             // The minimum must not exceed the loaded file count. Example: with 3
                             // files loaded, a minimum of 3 passes and a minimum of 4 fails.
