@@ -121,10 +121,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 }
                 else if (IsValid)
                 {
-                    // The list fails only when none of the entries names an existing directory. A
-                    // single existing folder is enough to pass. FileName is checked as a
+                    // The list fails when any of the entries does not name an existing directory.
+                    // Every selected folder must exist to pass. FileName is checked as a
                     // directory, not as a file.
-                    if (!this.SelectedFileName.Any<IBatchExtractorFileSelect>((System.Func<IBatchExtractorFileSelect, bool>) (fs => Directory.Exists(fs.FileName))))
+                    if (!this.SelectedFileName.All<IBatchExtractorFileSelect>((System.Func<IBatchExtractorFileSelect, bool>) (fs => Directory.Exists(fs.FileName))))
                     {
                         this.IsValid = false;
                         var builder = new System.Text.StringBuilder();
