@@ -1289,8 +1289,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             spec = new SpeciesDefinition(1, -1, 1, "C4H9", false);
             speced.Add(spec);
 
-            // Both the fresh Value and the DefaultValue refer to the same list instance here. An
-            // existing parameter keeps its own Value and only receives the rebuilt defaults.
+            // The DefaultValue gets its own clone, so edits to the live list do not change the
+            // default. An existing parameter keeps its own Value and only receives the rebuilt defaults.
             if(null == positveChargeCarrier)
             {   
                 positveChargeCarrier = new SpeciesDefinitionListParameter();
@@ -1300,7 +1300,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 positveChargeCarrier = GetParameter(KeyPositiveChargeCarrier) as SpeciesDefinitionListParameter;
             }
 
-            positveChargeCarrier.DefaultValue = speced;            
+            positveChargeCarrier.DefaultValue = speced.Clone();            
         }
 
         private void CreateNegativeChargeCarriers( SpeciesDefinitionListParameter negativeChargeCarrier)
@@ -1338,7 +1338,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 SetParameter(KeyNegativeChargeCarrier, negativeChargeCarrier);
                 negativeChargeCarrier = GetParameter(KeyNegativeChargeCarrier) as SpeciesDefinitionListParameter;
             }
-            negativeChargeCarrier.DefaultValue = speced;
+            negativeChargeCarrier.DefaultValue = speced.Clone();
             
         }
 
