@@ -221,10 +221,22 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public void SetIntegrationEvents<T>( ICoreList<T> timedEventsList ) where T : IPSetIntegrationEvent
         {
             CollectionParameter<PSetIntegrationEvent> tIntegrationEvents = this[KeyTimedEvents] as CollectionParameter<PSetIntegrationEvent>;
-            // The cast yields null unless the passed list is also an
-            // ICoreList<PSetIntegrationEvent>. In that case the collection value becomes null, and
-            // the handler loop that follows dereferences it.
-            tIntegrationEvents.Value = timedEventsList as ICoreList<PSetIntegrationEvent>;
+            // When the passed list is not an ICoreList<PSetIntegrationEvent>, its concrete events
+            // are copied into a new list of that type.
+            ICoreList<PSetIntegrationEvent> tList = timedEventsList as ICoreList<PSetIntegrationEvent>;
+            if ( tList == null && timedEventsList != null )
+            {
+                tList = new CoreList<PSetIntegrationEvent>();
+                for ( int i = 0; i < timedEventsList.Count; i++ )
+                {
+                    PSetIntegrationEvent tEvent = timedEventsList[i] as PSetIntegrationEvent;
+                    if ( tEvent != null )
+                    {
+                        tList.Add( tEvent );
+                    }
+                }
+            }
+            tIntegrationEvents.Value = tList;
 
             // New events arrive without this set's handler or choice list, so both are reattached
             // here.

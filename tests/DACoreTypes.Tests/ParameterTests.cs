@@ -82,6 +82,12 @@ namespace DACoreTypes.Tests
             ((DoubleParameter)clone[PSetMassRT.KeyRT]).DefaultValue = 1;
             Assert.False(set.Equals((IParameter)clone));
             Assert.True(set.ValueEquals(clone));
+
+            var genie = new PSetGenieIntegratorSettings();
+            ICoreList<IPSetIntegrationEvent> events = new CoreList<IPSetIntegrationEvent>();
+            events.Add(new PSetIntegrationEvent());
+            genie.SetIntegrationEvents(events);
+            Assert.Single(genie.GetIntegrationEvents<PSetIntegrationEvent>());
         }
 
         [Fact]
