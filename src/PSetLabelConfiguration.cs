@@ -65,10 +65,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 includeList.Add(ResultAttribute.GenelynxName);
                 includeList.Add(ResultAttribute.RT);
             }
-            // Value and DefaultValue are given the same list instance, so an in-place change to
-            // the value list is also seen through DefaultValue.
+            // Value and DefaultValue are given separate list instances holding the same
+            // attributes.
             rp.Value = includeList;
-            rp.DefaultValue = includeList;
+            ICoreList<ResultAttribute> defaultList = new CoreList<ResultAttribute>();
+            foreach (ResultAttribute ra in includeList)
+                defaultList.Add(ra);
+            rp.DefaultValue = defaultList;
             rp.DisplayName = Resources.PSetLabelConfiguration_Selected;
             UpdateReportableFlags();
         }
