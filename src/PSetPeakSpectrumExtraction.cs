@@ -548,7 +548,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 {
                     // The old designated time range is removed and rebuilt under the min/max key,
                     // so a caller that asks by the old key gets the new parameter.
-                    RangeCollection DesignatedTimeRange = this.GetParameter(PSetPeakSpectrumExtraction.KeyDesignatedTimeRange) as RangeCollection;
+                    RangeCollectionParameter designatedTimeRangeParameter = this.GetParameter(PSetPeakSpectrumExtraction.KeyDesignatedTimeRange) as RangeCollectionParameter;
+                    RangeCollection DesignatedTimeRange = (designatedTimeRangeParameter != null && designatedTimeRangeParameter.Value != null && designatedTimeRangeParameter.Value.Count > 0) ? designatedTimeRangeParameter.Value : null;
                     this.RemoveParameter(PSetPeakSpectrumExtraction.KeyDesignatedTimeRange);
                     this.CreateMinMaxTimeRangeParameter(DesignatedTimeRange);
                 }
@@ -1056,11 +1057,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         private void SetMsBackGroundSources()
         {
             EnumParameter<BackgroundSourceType> mSBackgroundSourceParameter = this[PSetPeakSpectrumExtraction.KeyMsBackgroundSource] as EnumParameter<BackgroundSourceType>;
-            // Restricting is turned on before the choices are set; the MS list here drops
-            // CycleRange, which the create method allowed.
+            // Restricting is turned on before the choices are set; the MS list here matches
+            // the one the create method sets, including CycleRange.
             mSBackgroundSourceParameter.RestrictValueToChoices = true;
 
-            mSBackgroundSourceParameter.ValueChoices = new BackgroundSourceType[] { BackgroundSourceType.Average, BackgroundSourceType.Minimum, BackgroundSourceType.FirstOfRun, BackgroundSourceType.LastOfRun, BackgroundSourceType.SpecifyTimeRange };
+            mSBackgroundSourceParameter.ValueChoices = new BackgroundSourceType[] { BackgroundSourceType.Average, BackgroundSourceType.Minimum, BackgroundSourceType.FirstOfRun, BackgroundSourceType.LastOfRun, BackgroundSourceType.SpecifyTimeRange, BackgroundSourceType.CycleRange };
         }
 
         /// <summary>
@@ -1071,7 +1072,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             EnumParameter<BackgroundSourceType> mSMsBackgroundSourceParameter = this[PSetPeakSpectrumExtraction.KeyMsMsBackgroundSource] as EnumParameter<BackgroundSourceType>;
             mSMsBackgroundSourceParameter.RestrictValueToChoices = true;
 
-            mSMsBackgroundSourceParameter.ValueChoices = new BackgroundSourceType[] { BackgroundSourceType.Average, BackgroundSourceType.FirstOfRun, BackgroundSourceType.LastOfRun, BackgroundSourceType.SpecifyTimeRange };
+            mSMsBackgroundSourceParameter.ValueChoices = new BackgroundSourceType[] { BackgroundSourceType.Average, BackgroundSourceType.FirstOfRun, BackgroundSourceType.LastOfRun, BackgroundSourceType.SpecifyTimeRange, BackgroundSourceType.CycleRange };
         }
 
         /// <summary>
@@ -1241,8 +1242,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 BackgroundSourceType currentSel = msbackgroundSourceParameter.Value;
                 msbackgroundSourceParameter.Value = value;
 
-                // Each set reapplies the value choices; for MS this list leaves out CycleRange
-                // even when that value was just set.
+                // Each set reapplies the value choices; for MS this list includes CycleRange.
                 this.SetMsBackGroundSources();
 
                 this.FireParameterChangedEvent(new ParameterChangedEventArgs(KeyMsBackgroundSource));
