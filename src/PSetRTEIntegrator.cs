@@ -280,7 +280,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 // falls through to the base lookup.
                 if (this.ContainsKey(KeyStartThreshold))
                 {
-                    var pDouble = this.GetParameter(KeyStartThreshold) as DoubleParameter;
+                    var pDouble = base.VGetParameter(KeyStartThreshold) as DoubleParameter;
                     // Precision is only written when it differs, so a read makes no change when it
                     // is already 3.
                     if (pDouble.CurrentPrecisionDigits != 3)
