@@ -60,8 +60,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public override void SetToDefault()
         {
             base.SetToDefault();
-            // A reset selects Archive, not the MSXmlFile destination used at construction.
-            this.SelectedDestination = ReportDestination.Archive;
+            // A reset selects the MSXmlFile destination used at construction.
+            this.SelectedDestination = ReportDestination.MSXmlFile;
         }
 
         // Overrides Parameter.Validate();
