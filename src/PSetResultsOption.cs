@@ -338,7 +338,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         [OnDeserialized]
         private void OnDeserializing(StreamingContext context)
         {
-            if (m_version == 0)
+            if (m_version < 2)
             {
                 // If this was for Targeted, set to Compounds, otherwise set to SpecTag
                 if (m_bUsedForCompounds)
