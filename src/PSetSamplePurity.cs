@@ -302,6 +302,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis {
                 updateIndex(enumParam1.Value, SamplePurityAlgorithms.MFE_High3, m_ArrAlgoType);
                 updateIndex(enumParam1.Value, SamplePurityAlgorithms.MFE_High, m_ArrAlgoType);
                 enumParam2.ValueChoices = m_ArrAlgoType.ToArray();
+                if (m_ArrAlgoType.Count > 0 && !m_ArrAlgoType.Contains(enumParam2.Value)) {
+                    enumParam2.Value = m_ArrAlgoType[0];
+                }
             }
         }
 
