@@ -150,6 +150,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                             {
                                 if (!(rangeCollection[i] is IMinMaxRange))
                                 {
+                                    valid = false;
                                     msgBuilder = new StringBuilder();
                                     msgBuilder.AppendFormat(CultureInfo.CurrentUICulture, Resources.Exp_MinMaxRangeOnly);
                                     this[KeyRanges].IsValid = false;

@@ -71,6 +71,13 @@ namespace DACoreTypes.Tests
             set.RT = 2.5;
             Assert.True(set.Validate());
 
+            IPSetRangeCollection times = new PSetTimeRangeCollection();
+            RangeCollection ranges = times.Ranges;
+            ranges.Add(new CenterWidthRange(2, 1));
+            times.Ranges = ranges;
+            times.UseRanges = true;
+            Assert.False(times.Validate());
+
             var clone = (PSetMassRT)set.Clone();
             Assert.True(clone.Equals((IParameter)set));
             clone.RT = 3;
