@@ -210,6 +210,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // Reuses the cached calibration if there is one, so the fit starts from its current
             // state.
             InitializeCalibrator();
+            m_wtcCalibration = new WtcCalibration(m_wtcCalibration);
             m_wtcCalibration.Calibrate(times, masses);
             // Copies the fitted coefficients back into the step parameters so the stored set
             // matches the fit.
