@@ -262,7 +262,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         // does.
         m_xUnitsAndPrecision = source.XUnitsAndPrecision;
         m_yUnitsAndPrecision = source.YUnitsAndPrecision;
-        m_peakFillStyle = source.PeakFillStyle;
+        m_peakFillStyle = source is PlotPreferences plotSource ? plotSource.m_peakFillStyle : source.PeakFillStyle;
         // Version 3 added structure
         m_showStructure = source.ShowStructure;
         m_structureColor = source.StructureColor;
