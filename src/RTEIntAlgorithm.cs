@@ -454,7 +454,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     {
                         where[j - 1].s_stop = ki + bunch_abs;
                         for (short sp = 1; sp <= bunch_abs; sp++)
-                            where[j - 1].s_raw +=  obj.GetData(obj.YDATA(ki + sp));
+                            where[j - 1].s_raw +=  obj.GetData(obj.YDATA(i + sp));
                     }
                     else
                         where[j - 1].s_stop = ki;
@@ -706,18 +706,18 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		        	/* We should retreat the baseline */
 		        	if (m_bul)
 		        	{
-                    obj_data = obj.GetData(obj.YDATA(where[j - 1].s_stop));
+                    obj_data = obj.GetData(obj.YDATA(where[j - 1].s_stop - ioff + 1));
 		        		where[j-1].s_stop--;
-                        where[j - 1].s_bl_d = obj.GetData(obj.YDATA(where[j-1].s_stop));
+                        where[j - 1].s_bl_d = obj.GetData(obj.YDATA(where[j-1].s_stop - ioff + 1));
                         stop = where[j - 1].s_stop;
 		        		trap_r = where[j-1].s_bl_d;
 		        		begin--;
 		        	}
 		        	else
 		        	{
-                    obj_data = obj.GetData(obj.YDATA(where[j - 1].s_start));
+                    obj_data = obj.GetData(obj.YDATA(where[j - 1].s_start - ioff + 1));
 		        		where[j-1].s_start++;
-                        where[j-1].s_trap =obj.GetData(obj.YDATA(where[j-1].s_start));
+                        where[j-1].s_trap =obj.GetData(obj.YDATA(where[j-1].s_start - ioff + 1));
                         start = where[j - 1].s_start;
 		        		trap_l = where[j-1].s_trap;
 		        		begin++;
