@@ -471,7 +471,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       // + or - Infinity is expressed in XML as %+e308,so find 308 to make the conversion
       if (readString.IndexOf("+308") > 0)
       {
-        return double.MaxValue;
+        return readString.TrimStart().StartsWith("-") ? double.MinValue : double.MaxValue;
       }
       else {
         return XmlConvert.ToDouble(readString);
