@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.Serialization;
 
 
@@ -555,7 +556,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				{
 					equal = false;
 				}
-				else if(((IResultAttributes)this).ValuedAttributes != ((IResultAttributes)dict).ValuedAttributes)
+				else if(!((IResultAttributes)this).ValuedAttributes.SequenceEqual(((IResultAttributes)dict).ValuedAttributes))
 				{
 					equal = false;
 				}
@@ -563,8 +564,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 {
                     foreach(ResultAttribute attr in ((IResultAttributes)this).ValuedAttributes)
                     {
-                        // Compares boxed values by reference, not by value.
-                        if(this[attr] != dict[attr])
+                        // Compares boxed values by value.
+                        if(!object.Equals(this[attr], dict[attr]))
                         {
                             equal = false;
                             break;
@@ -845,7 +846,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                                 {
                                     // Int32 mass values are stored back as Int64, so the stored
                                     // value's type changes after conversion.
-                                    Int64 vday = (Int32)obj;
+                                    Int64 vday = Convert.ToInt64(obj, CultureInfo.InvariantCulture);
                                     Int64 value = (Int64)converter.Interpolate(curUnit, newUnit, (double)vday);
                                     toPut = value;
                                 }
@@ -925,18 +926,19 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             int compValue = DateTime.Compare(this.m_LastPrecisionUpdate, PrecisionLibrary.LastChangeOfAny);
 			if(compValue < 0)
 			{
+                DateTime previousUpdate = this.LastPrecisionUpdate;
                 foreach (ResultAttribute attr in this.m_ValueDictionary.Keys)
                 {
 					DataValueType dvType = this.AttributeDataValueType(attr);
 					DataUnit unit = this.CurrentUnit(dvType);
-                    compValue = DateTime.Compare(this.LastPrecisionUpdate, PrecisionLibrary.LastChange(dvType, unit));
+                    compValue = DateTime.Compare(previousUpdate, PrecisionLibrary.LastChange(dvType, unit));
 
 					if(compValue < 0)
 					{
 						// this change updates individually updated attribute if possible.
 						changed = true;
-						// Stamped during the loop, so later attributes compare against the new
-						// time and are usually not marked changed in the same call.
+						// Stamped during the loop; later attributes still compare against the
+						// time saved before the loop.
 						this.LastPrecisionUpdate = DateTime.Now;
 						if (!m_changedDataValueTypes.Contains(dvType))
 						{
