@@ -107,7 +107,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     throw new System.InvalidCastException("Description should be the type of SpectralChromDescription!");
                 // Only a description whose data source is an AcqDataSource gets the detailed
                 // title; everything else gets the fixed "SpectralChromatogram" titles.
-                if (chromProps.DataSource is AcqDataSource) isAcqDataSource = true;
+                if (chromProps != null && chromProps.DataSource is AcqDataSource) isAcqDataSource = true;
             }
 
             if (!isAcqDataSource)
