@@ -32,10 +32,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         protected StepYLimits(IStepYLimits source, bool asReadOnlyWrapper)
             : base(source, asReadOnlyWrapper)
         {
-            if (!asReadOnlyWrapper)
-            {
-                CopyFrom(source);
-            }
+            CopyFrom(source);
         }
        private void CopyFrom(IXYLimits source)
         {
