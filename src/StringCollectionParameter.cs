@@ -292,8 +292,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public override void SetToDefault()
         {
             // The default is cloned so later edits to the value do not change the default. The new
-            // list is not subscribed to change notifications, unlike the Value setter.
+            // list is subscribed to change notifications, as in the Value setter.
+            UnregisterForListChange();
             m_value = m_defaultValue.Clone();
+            RegisterForListChange();
             RaiseValueChangeEvent();
         }
         #endregion Parameter override methods
