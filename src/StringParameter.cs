@@ -222,9 +222,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 			if ((other != null)&&(other is IStringParameter))
 			{
 				IStringParameter sp=other as IStringParameter;
-				// If this value is null, a NullReferenceException is thrown instead of returning
-				// false.
-				return m_value.Equals(sp.Value);
+				// A null value is equal only to another null value.
+				return string.Equals(m_value, sp.Value);
 			}
 			return false;
 		}
