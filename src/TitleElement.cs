@@ -942,9 +942,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <returns>int - HashCode for the object.</returns>
         public override int GetHashCode()
         {
-            // The hash is identity-based while Equals compares values, so two equal copies usually
-            // hash differently. Keyed collections will then treat them as distinct keys.
-            return base.GetHashCode();
+            // The hash uses only the element type, which Equals always compares and which never
+            // changes, so equal copies hash alike.
+            return m_elementType.GetHashCode();
         }
         #endregion
 
