@@ -387,19 +387,33 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         public override void SetToDefault()
         {   
-            // set the m_value to empty first.
+            if (m_defaultValue == null)
+            {
+                m_value = null;
+                return;
+            }
+
+            // Elements are cloned so that editing the value never changes the default list.
+            ICoreList<ITitleElement> copyFromList = new CoreList<ITitleElement>();
+            for (int i = 0; i < m_defaultValue.Count; i++)
+            {
+                copyFromList.Add(m_defaultValue[i].Clone());
+            }
+
+            // set the m_value to empty before filling it.
+            if (m_value == null)
+            {
+                m_value = new CoreList<ITitleElement>();
+            }
             ICoreList<ITitleElement> clearedList = m_value;
 
             // This clears the list object itself, so any caller holding the list returned by Value
             // sees it emptied.
             clearedList.Clear();
 
-            ICoreList<ITitleElement> copyFromList = m_defaultValue;
-
             for (int i = 0; i < copyFromList.Count; i++)
             {
-                // Elements are cloned so that editing the value never changes the default list.
-                m_value.Add(copyFromList[i].Clone());
+                m_value.Add(copyFromList[i]);
             }
         }
 
@@ -499,9 +513,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             }
 
             bool valid = true;
-            // Throws if the list is null or holds a null element; the Value and DefaultValue
-            // setters let only non-null lists through.
-            for (int i = 0; i < value.Count; i++)
+            // Throws if the list holds a null element; a null list is valid.
+            for (int i = 0; value != null && i < value.Count; i++)
             {
                 TitleElementType elementType = value[i].ElementType;
                 m_elementTypeTable[elementType] = m_elementTypeTable[elementType] + 1;
@@ -544,10 +557,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public bool Equals(ITitleElementListParameter other)
         {
             // Lists are compared with object.Equals, so the result depends on how the list type
-            // overrides it; a null other throws.
+            // overrides it; a null other throws. A null default equals only a null default.
             if ( base.Equals(other as IParameter)
                 && ((object)m_value).Equals(other.Value)
-                && ((object)m_defaultValue).Equals(other.DefaultValue) )
+                && object.Equals(m_defaultValue, other.DefaultValue) )
             {
                 return true;
             }

@@ -188,6 +188,11 @@ namespace DACoreTypes.Tests
             integrationEvent.SetToDefault();
             Assert.True(integrationEvent.Equals(new PSetIntegrationEvent()));
 
+            var titles = (ITitleElementListParameter)new PSetOtherChromPlotTitleDef()[PSetOtherChromPlotTitleDef.KeyElementList];
+            titles.Value = titles.DefaultValue;
+            titles.SetToDefault();
+            Assert.Equal(4, titles.Value.Count);
+
             IPSetDeviceDelayInfo delays = new PSetDeviceDelayInfo();
             delays.Add(DeviceType.QTOF, 1);
             var qtof = delays.Cast<IDeviceDelayInfoParameter>().Single(p => p.DeviceType == DeviceType.QTOF);
