@@ -208,7 +208,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             {
                if (m_dict != null && m_index > -1)
                {
-                  return m_dict[m_index];
+                  K2 key = m_dict[m_index];
+                  return new KeyValuePair<K2, V2>(key, m_dict[key]);
                }
                throw new InvalidOperationException("Call to uninitialized or disposed enumerator");
             }
