@@ -102,6 +102,10 @@ base(source, false)
                 {
                     throw new InvalidCastException("Description should be the type of SpecDescription!");
                 }
+                if (description == null)
+                {
+                    return;
+                }
                 RangeCollection ranges = description.AcqTimeRanges;
                 string historySummary = String.Empty;
                 string modifiedHistorySummary = String.Empty;
