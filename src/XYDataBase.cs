@@ -257,6 +257,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // source's titles.
             m_lastTitleUpdate   = System.DateTime.MinValue;
             m_compoundLabel     = source.m_compoundLabel;
+            m_subYValueLabel    = source.m_subYValueLabel;
             m_delayTime         = source.m_delayTime;
             m_reportTitle1      = source.m_reportTitle1;
             m_reportTitle2      = source.m_reportTitle2;
