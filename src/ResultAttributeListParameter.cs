@@ -474,7 +474,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             // Each entry is checked by parsing its ToString() back into the enum; the first
             // failure stops the check and records that entry's index in the message.
-            for (int index = 0; index < value.Count; index++)
+            for (int index = 0; value != null && index < value.Count; index++)
             {
                 try
                 {

@@ -495,7 +495,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             StringBuilder tempString = new StringBuilder();
             bool validDouble = true;
 
-            for (int i = 0; i < value.Count; i++)
+            for (int i = 0; value != null && i < value.Count; i++)
             {
                 if (!(value[i].IsValid()))
                 {
