@@ -257,7 +257,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public override void SetToDefault()
         {
             // The current list is cleared in place and refilled one entry at a time, so any holder
-            // of the same list object sees the change. Both lists must be non-null here.
+            // of the same list object sees the change. A null value gets a new list; the default
+            // must be non-null here.
+            if (this.m_Value == null)
+                this.m_Value = new CoreList<ResultAttribute>();
             ICoreList<ResultAttribute> valueResultAttributeList = this.m_Value;
             valueResultAttributeList.Clear();
 
@@ -414,8 +417,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public bool Equals(IResultAttributeListParameter other)
         {
             // This compares list objects through their own Equals, and throws if this instance
-            // holds a null list or other is null.
-            if (base.Equals(other) && this.m_Value.Equals(other.Value) && this.m_DefaultValue.Equals(other.DefaultValue))
+            // holds a null value or other is null; a null default equals only a null default.
+            if (base.Equals(other) && this.m_Value.Equals(other.Value) && object.Equals(this.m_DefaultValue, other.DefaultValue))
             {
                 return true;
             }

@@ -275,7 +275,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public override void SetToDefault()
         {
             // Clears in place so the registered change notification stays attached. Clear and each
-            // Add may raise ValueChange.
+            // Add may raise ValueChange. A null value gets a new list, registered like any other.
+            if (m_Value == null)
+            {
+                m_Value = new CoreList<ISpeciesDefinition>();
+                RegisterForListChange();
+            }
             m_Value.Clear();
             // we need to create new copys, since they're cloneable within the list, we must do this to prevent
             // the internal states from sharing the same memory. This ensures that if the user changes the value of this parameter
@@ -422,10 +427,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public bool Equals(ISpeciesDefinitionListParameter other)
         {
             // This check passes a possibly null other into base.Equals before dereferencing it.
-            // The lists are compared with ICoreList Equals and throw if the local lists are null.
+            // The lists are compared with ICoreList Equals and throw if the local value is null; a
+            // null default equals only a null default.
             if (base.Equals(other) &&
                 this.m_Value.Equals(other.Value) &&
-                this.m_DefaultValue.Equals(other.DefaultValue))
+                object.Equals(this.m_DefaultValue, other.DefaultValue))
             {
                 return true;
             }
