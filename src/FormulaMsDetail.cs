@@ -116,7 +116,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             string keyStart = "FormulaMsDetail+";
             info.AddValue(keyStart + "m_version", m_version);
-            info.AddValue(keyStart + "m_hasValues", m_hasValues);
+            info.AddValue(keyStart + "m_hasValues", HasValuesDict);
             info.AddValue(keyStart + "m_unitDict", m_unitDict);
 
             if (ValueExists(ResultAttribute.CalculatedHeight))
@@ -347,7 +347,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (source != null)
             {
                 m_hasValues = new ResultAttributeBoolDictionary();
-                foreach (KeyValuePair<ResultAttribute, bool> h in source.m_hasValues)
+                foreach (KeyValuePair<ResultAttribute, bool> h in source.HasValuesDict)
                 {
                     m_hasValues.Add(h.Key, h.Value);
                 }
