@@ -139,7 +139,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         private double ReadXmlDouble( XmlReader reader ) {
             string doubleString = reader.ReadString( );
             if ( doubleString.IndexOf( "+308" ) > 0 )
-                return double.MaxValue;
+                return doubleString.TrimStart( ).StartsWith( "-" ) ? double.MinValue : double.MaxValue;
             else
                 return System.Xml.XmlConvert.ToDouble( doubleString );
         }
