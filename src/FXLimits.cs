@@ -33,12 +33,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         protected FXLimits(IFXLimits source, bool asReadOnlyWrapper)
             : base(source, asReadOnlyWrapper)
         {
-            // When wrapping as read-only, the measured fields are left at their defaults (0) and
-            // not copied.
-            if (!asReadOnlyWrapper)
-            {
-                CopyFrom(source);
-            }
+            CopyFrom(source);
         }
         private void CopyFrom(IXYLimits source)
         {
