@@ -258,13 +258,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             // The current list is cleared in place and refilled one entry at a time, so any holder
             // of the same list object sees the change. A null value gets a new list; the default
-            // must be non-null here.
+            // must be non-null here. The defaults are read from a copy, since the value may be the
+            // default list itself.
             if (this.m_Value == null)
                 this.m_Value = new CoreList<ResultAttribute>();
+            ICoreList<ResultAttribute> defaultValueResultAttributeList = this.m_DefaultValue.Clone();
             ICoreList<ResultAttribute> valueResultAttributeList = this.m_Value;
             valueResultAttributeList.Clear();
-
-            ICoreList<ResultAttribute> defaultValueResultAttributeList = this.m_DefaultValue;
            
             for (int i = 0; i < defaultValueResultAttributeList.Count; i++)
             {

@@ -276,20 +276,22 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             // Clears in place so the registered change notification stays attached. Clear and each
             // Add may raise ValueChange. A null value gets a new list, registered like any other.
+            // The defaults are read from a copy, since the value may be the default list itself.
             if (m_Value == null)
             {
                 m_Value = new CoreList<ISpeciesDefinition>();
                 RegisterForListChange();
             }
+            ICoreList<ISpeciesDefinition> defaultValue = m_DefaultValue.Clone();
             m_Value.Clear();
             // we need to create new copys, since they're cloneable within the list, we must do this to prevent
             // the internal states from sharing the same memory. This ensures that if the user changes the value of this parameter
             // the default isn't changed.
-            for (int i = 0; i < m_DefaultValue.Count; i++)
+            for (int i = 0; i < defaultValue.Count; i++)
             {
                 // The species definitions are reference objects, so each one is cloned. Otherwise
                 // editing a current entry would change the default entry as well.
-                m_Value.Add(m_DefaultValue[i].Clone());
+                m_Value.Add(defaultValue[i].Clone());
             }
         }
 
