@@ -317,8 +317,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 rteAlgo.int_VCmd(intData,
                     chrom.Limits.Count,
                     1,
-                    chrom.Limits.YMax,
-                    chrom.Limits.YMin,
+                    (chrom.Limits.YMax + yOffset) * yScaleFactor,
+                    (chrom.Limits.YMin + yOffset) * yScaleFactor,
                     lastX,
                     firstX,
                     msip,
@@ -977,9 +977,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             if (rteParams.Smoothing)
                 msip.bunch = (short)(-msip.bunch);
             msip.digital_filter  = (byte)rteParams.DetectionFiltering;
-            // Thresholds are divided by the Y scale factor that was given.
-            msip.start_dthresh   = rteParams.StartThreshold / yScaleFactor;
-            msip.stop_dthresh    = rteParams.StopThreshold / yScaleFactor;
+            // Thresholds are not scaled: the integrator compares the slope with the threshold
+            // times the height above the minimum, and both scale with the data.
+            msip.start_dthresh   = rteParams.StartThreshold;
+            msip.stop_dthresh    = rteParams.StopThreshold;
             msip.peak_location   = (byte)rteParams.PeakLocation;
 			msip.bline_reset     = (short)rteParams.BaselineReset;
             msip.valley          = rteParams.BaselineValley;

@@ -100,6 +100,12 @@ namespace DACoreTypes.Tests
             peaks = Integrate(chrom, filtered);
             Assert.Single(peaks);
             Assert.Equal(3.00, peaks[0].CenterX, 2);
+
+            FindPeaksGeneralChromParameters stopping = GeneralParameters();
+            stopping.PeakFinderParameters.StopThreshold = 1;
+            peaks = Integrate(chrom, stopping);
+            Assert.Equal(2, peaks.Count);
+            Assert.True(((IChromPeak)peaks[0]).EndX < 3.5 && ((IChromPeak)peaks[1]).EndX < 6.5);
         }
 
         [Fact]
