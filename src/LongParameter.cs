@@ -124,6 +124,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             // Do a deep copy to clone values rather than references
             CopyFrom((IParameter)source);
+            LimitTypeChanged = new LimitTypeChangedEvent(OnLimitTypeChanged);
         }
 
 

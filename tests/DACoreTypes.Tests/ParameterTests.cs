@@ -48,6 +48,9 @@ namespace DACoreTypes.Tests
             Assert.Throws<ArgumentException>(() => l.Value = 1);
             l.Value = long.MaxValue;
             Assert.Equal(long.MaxValue, l.Value);
+            var clone = (LongParameter)l.Clone();
+            clone.MaximumLimitType = LimitType.Inclusive;
+            Assert.Throws<ArgumentException>(() => clone.Value = 11);
         }
 
         [Fact]
