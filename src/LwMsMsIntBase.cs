@@ -463,7 +463,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             baPeak.StartIndex = innerPk.earliestloc - 1;
             baPeak.EndIndex = innerPk.latestloc - 1;
-            baPeak.CenterX = innerPk.retentiontime / 60.0d;
+            baPeak.CenterX = innerPk.retentiontime / SECONDS_PER_MINUTE;
 
             baPeak.StartX = innerPk.startingtime / SECONDS_PER_MINUTE;
             baPeak.EndX = innerPk.endingtime / SECONDS_PER_MINUTE;

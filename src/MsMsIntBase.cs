@@ -438,7 +438,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                         validPeak = false;
                         // Inner retention times are in seconds; dividing by 60 gives minutes to
                         // match the ranges.
-                        double peakRt = innerPk.retentiontime / 60.0d;
+                        double peakRt = innerPk.retentiontime / SECONDS_PER_MINUTE;
 
                         for (int r = 0; !validPeak && (r < ranges.Length); r++)
                         {
