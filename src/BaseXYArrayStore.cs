@@ -1462,7 +1462,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
 				if (!m_useInterpolated)
 				{
-					// CQ00111418 XAXUncertainty Computation
+					// XAXUncertainty Computation
 					if (m_xUncertainty != 0 && m_X.Length > 1)
 					{
 						double temp = (m_X[0] + m_X[m_X.Length - 1])/2;
@@ -1503,7 +1503,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 				} 
 				else
 				{
-					// CQ00111418 XAXUncertainty Computation
+					// XAXUncertainty Computation
 					if (m_xUncertainty != 0 && m_X.Length > 1)
 					{
 						double temp = (m_X[0] + m_X[m_X.Length - 1])/2;

@@ -132,7 +132,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       /// </summary>
       public static void ChangeSpecTypeOfSpectrumRequest(IPSetExtractSpectrum psetExtractSpectrum, SpecType newSpecType)
       {
-         // fix for issue #1534183
          psetExtractSpectrum.SpectrumType = newSpecType;
          if (newSpecType == SpecType.Uv) // clear out leftovers for MS chromatogram
          {

@@ -289,7 +289,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
         }
 
-        //changes for cr 147808 & 148694
         private bool SinglePrecursorIonForMRMOrProductIon()
         {
             bool retValue = false;
@@ -1266,7 +1265,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             StringBuilder sb = new StringBuilder();
             string chromText = string.Empty;
 
-            //changes for cr 147808 & 148694
             bool swapTransition = true; // when MRM, SelectIon and only one precursor given then swap precursor and transtion
             IList<MSScanType> listScanTypes = BaseUtilities.GetMSMSScanTypes(details.MSScanType);
             if (listScanTypes.Count == 1 && details.MSStage == 2 &&

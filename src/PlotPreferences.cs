@@ -835,7 +835,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         changed = true;
       }
 
-      // exception for 8.0 when we zoom we may make xunits for the display not exist when is not set externally bug21919
+      // exception for 8.0 when we zoom we may make xunits for the display not exist when is not set externally
       if (changed ||null == m_xUnitsAndPrecision)
       {
         if (null == m_xUnitsAndPrecision)
@@ -957,7 +957,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       if (precisionType != m_precisionType)
       {
         m_precisionType = precisionType;
-        m_xZoomRange.PrecisionType = precisionType; // bug 10252 coming up now
+        m_xZoomRange.PrecisionType = precisionType;
         changed = true;
       }
 
@@ -968,7 +968,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         changed = true;
       }
 
-      // Make bold regions consistent with x values - xmassdecon bug 19988
+      // Make bold regions consistent with x values
       IConvertibleValueContainer boldRegions = m_boldXRegions;
       if (null != boldRegions)
       {
