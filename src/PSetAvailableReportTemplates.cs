@@ -1017,8 +1017,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             cultureInfo = null;
             //Check if this follows the following known paths
-            string financeHome = System.IO.Path.Combine(CoreUtilities.GetCustomerHomePath(), "Report Templates");
-            string cultureTempRoot = System.IO.Path.Combine(financeHome, AppFeatureConfig.IsBioconfirm() ? "BioConfirm" : "Qual");
+            string reportTemplatesHome = System.IO.Path.Combine(CoreUtilities.GetCustomerHomePath(), "Report Templates");
+            string cultureTempRoot = System.IO.Path.Combine(reportTemplatesHome, AppFeatureConfig.IsBioconfirm() ? "BioConfirm" : "Qual");
             // Throws when the assembly has no informational version attribute; ReadXml's catch
             // then keeps the stored path.
             AssemblyInformationalVersionAttribute versionInfo = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyInformationalVersionAttribute), false)[0] as AssemblyInformationalVersionAttribute;

@@ -210,8 +210,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             }
             set
             {
-                IStringParameter blah = this[KeyChromSpecType] as IStringParameter;
-                blah.Value = value;
+                IStringParameter chromspectype = this[KeyChromSpecType] as IStringParameter;
+                chromspectype.Value = value;
             }
         }
 
