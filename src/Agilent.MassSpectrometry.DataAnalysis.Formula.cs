@@ -51,26 +51,26 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     return;
                 string sAssemblyName = "Formula";
                 m_s_attrDefs = new AttributeDefinitions(sAssemblyName);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.AbsoluteRelativeDifference, typeof(double), DataValueType.PartsPerMillion, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.Best, typeof(bool), DataValueType.None, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.CalculatedMass, typeof(double), DataValueType.MassAbundance, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.CalculatedMz, typeof(double), DataValueType.MzAbundance, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.Coverage, typeof(double), DataValueType.MsMsPercentage, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.CrossScore, typeof(double), DataValueType.MsMsPercentage, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.Difference, typeof(double), DataValueType.MassSpecPrecision, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.DoubleBondEquivalent, typeof(double), DataValueType.DoubleBondVar, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.GeneratedMolecularFormula, typeof(string), DataValueType.None, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.FragmentMatchScore, typeof(double), DataValueType.MsMsPercentage, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.ID, typeof(long), DataValueType.None, false, true);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.IonFormula, typeof(string), DataValueType.None, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.IsotopeAbundanceMatch, typeof(double), DataValueType.MsMsPercentage, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.IsotopeSpacingMatch, typeof(double), DataValueType.MsMsPercentage, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.MassMatch, typeof(double), DataValueType.MsMsPercentage, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.Mass, typeof(double), DataValueType.MassAbundance, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.Mz, typeof(double), DataValueType.MzAbundance, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.MatchScore, typeof(double), DataValueType.MsMsPercentage, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.OverallMatchScore, typeof(double), DataValueType.MsMsPercentage, false, false);
-                m_s_attrDefs.Add((ResultAttribute)ResultAttribute.RelativeDifference, typeof(double), DataValueType.PartsPerMillion, false, false);
+                m_s_attrDefs.Add(ResultAttribute.AbsoluteRelativeDifference, typeof(double), DataValueType.PartsPerMillion, false, false);
+                m_s_attrDefs.Add(ResultAttribute.Best, typeof(bool), DataValueType.None, false, false);
+                m_s_attrDefs.Add(ResultAttribute.CalculatedMass, typeof(double), DataValueType.MassAbundance, false, false);
+                m_s_attrDefs.Add(ResultAttribute.CalculatedMz, typeof(double), DataValueType.MzAbundance, false, false);
+                m_s_attrDefs.Add(ResultAttribute.Coverage, typeof(double), DataValueType.MsMsPercentage, false, false);
+                m_s_attrDefs.Add(ResultAttribute.CrossScore, typeof(double), DataValueType.MsMsPercentage, false, false);
+                m_s_attrDefs.Add(ResultAttribute.Difference, typeof(double), DataValueType.MassSpecPrecision, false, false);
+                m_s_attrDefs.Add(ResultAttribute.DoubleBondEquivalent, typeof(double), DataValueType.DoubleBondVar, false, false);
+                m_s_attrDefs.Add(ResultAttribute.GeneratedMolecularFormula, typeof(string), DataValueType.None, false, false);
+                m_s_attrDefs.Add(ResultAttribute.FragmentMatchScore, typeof(double), DataValueType.MsMsPercentage, false, false);
+                m_s_attrDefs.Add(ResultAttribute.ID, typeof(long), DataValueType.None, false, true);
+                m_s_attrDefs.Add(ResultAttribute.IonFormula, typeof(string), DataValueType.None, false, false);
+                m_s_attrDefs.Add(ResultAttribute.IsotopeAbundanceMatch, typeof(double), DataValueType.MsMsPercentage, false, false);
+                m_s_attrDefs.Add(ResultAttribute.IsotopeSpacingMatch, typeof(double), DataValueType.MsMsPercentage, false, false);
+                m_s_attrDefs.Add(ResultAttribute.MassMatch, typeof(double), DataValueType.MsMsPercentage, false, false);
+                m_s_attrDefs.Add(ResultAttribute.Mass, typeof(double), DataValueType.MassAbundance, false, false);
+                m_s_attrDefs.Add(ResultAttribute.Mz, typeof(double), DataValueType.MzAbundance, false, false);
+                m_s_attrDefs.Add(ResultAttribute.MatchScore, typeof(double), DataValueType.MsMsPercentage, false, false);
+                m_s_attrDefs.Add(ResultAttribute.OverallMatchScore, typeof(double), DataValueType.MsMsPercentage, false, false);
+                m_s_attrDefs.Add(ResultAttribute.RelativeDifference, typeof(double), DataValueType.PartsPerMillion, false, false);
             }
 		}
 

@@ -2715,21 +2715,21 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 txt.AppendFormat("{0}", Resources.MixedSign);
             }
 
-            TitleElement element = (TitleElement)TitleElement.CreateTitleElement(TitleElementType.SpecTypes);
+            TitleElement element = TitleElement.CreateTitleElement(TitleElementType.SpecTypes);
             string str = ConstructSpecTypes(element);
             if (str != string.Empty)
             {
                 txt.AppendFormat(" {0}", str);
             }
 
-            element = (TitleElement)TitleElement.CreateTitleElement(TitleElementType.ScanTypes);
+            element = TitleElement.CreateTitleElement(TitleElementType.ScanTypes);
             str = ConstructScanTypes(element);
             if (str != string.Empty)
             {
                 txt.AppendFormat(" {0}", str);
             }
 
-            element = (TitleElement)TitleElement.CreateTitleElement(TitleElementType.IncludedScans);
+            element = TitleElement.CreateTitleElement(TitleElementType.IncludedScans);
             // Builds a transient element tree matching the long-title layout, so the shared
             // builders can be reused for the short title.
             TitleSubElement child0 = new TitleSubElement(TitleSubElementType.FgIncludedScans, false, true);
@@ -2744,7 +2744,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 txt.AppendFormat(" {0}", str);
             }
 
-            element = (TitleElement)TitleElement.CreateTitleElement(TitleElementType.Transition);
+            element = TitleElement.CreateTitleElement(TitleElementType.Transition);
             TitleSubElement tempChild = new TitleSubElement(TitleSubElementType.NumberOfMassShown, false, true);
             TitleSubElement subChild2 = new TitleSubElement(TitleSubElementType.ShowChargeinPIMRM, true, false);
             ICoreList<ITitleSubElement> subElements = new CoreList<ITitleSubElement>();
@@ -2759,7 +2759,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             if (Description.CpdMiningAlgorithm == CpdMiningAlgorithm.MFE)
             {
-                element = (TitleElement)TitleElement.CreateTitleElement(TitleElementType.Fragmentation);
+                element = TitleElement.CreateTitleElement(TitleElementType.Fragmentation);
                 TitleSubElement subChild11 = new TitleSubElement(TitleSubElementType.FragmentationMode, true, true);
                 TitleSubElement subChild12 = new TitleSubElement(TitleSubElementType.CollisionEnergy, true, true);
                 ICoreList<ITitleSubElement> subElementList1 = new CoreList<ITitleSubElement>();

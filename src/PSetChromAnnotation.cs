@@ -237,12 +237,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyFillPeaks]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyFillPeaks];
                 return parameter.Value;
             }
             set
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyFillPeaks]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyFillPeaks];
                 parameter.Value = value;
             }
         }
@@ -254,12 +254,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyDrawBaseline]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyDrawBaseline];
                 return parameter.Value;
             }
             set
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyDrawBaseline]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyDrawBaseline];
                 parameter.Value = value;
             }
         }
@@ -271,12 +271,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyIdentifyPeakStartEnd]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyIdentifyPeakStartEnd];
                 return parameter.Value;
             }
             set
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyIdentifyPeakStartEnd]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyIdentifyPeakStartEnd];
                 parameter.Value = value;
             }
         }
@@ -288,12 +288,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyIdentifyBaselineCalc]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyIdentifyBaselineCalc];
                 return parameter.Value;
             }
             set
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyIdentifyBaselineCalc]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyIdentifyBaselineCalc];
                 parameter.Value = value;
             }
         }
@@ -305,12 +305,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyPeakFillStatus]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyPeakFillStatus];
                 return parameter.Value;
             }
             set
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyPeakFillStatus]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyPeakFillStatus];
                 parameter.Value = value;
             }
         }
@@ -326,12 +326,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IEnumParameter<PeakHighlightAnnotations> parameter = ((IEnumParameter<PeakHighlightAnnotations>)this[KeyPeakHighlightAnnotation]) as IEnumParameter<PeakHighlightAnnotations>;
+                IEnumParameter<PeakHighlightAnnotations> parameter = (IEnumParameter<PeakHighlightAnnotations>)this[KeyPeakHighlightAnnotation];
                 return parameter.Value;
             }
             set
             {
-                IEnumParameter<PeakHighlightAnnotations> parameter = ((IEnumParameter<PeakHighlightAnnotations>)this[KeyPeakHighlightAnnotation]) as IEnumParameter<PeakHighlightAnnotations>;
+                IEnumParameter<PeakHighlightAnnotations> parameter = (IEnumParameter<PeakHighlightAnnotations>)this[KeyPeakHighlightAnnotation];
                 parameter.Value = value;
             }
         }
@@ -345,12 +345,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IEnumParameter<TimeSegmentAnnotations> parameter = ((IEnumParameter<TimeSegmentAnnotations>)this[KeyTimeSegmentAnnotation]) as IEnumParameter<TimeSegmentAnnotations>;
+                IEnumParameter<TimeSegmentAnnotations> parameter = (IEnumParameter<TimeSegmentAnnotations>)this[KeyTimeSegmentAnnotation];
                 return parameter.Value;
             }
             set
             {
-                IEnumParameter<TimeSegmentAnnotations> parameter = ((IEnumParameter<TimeSegmentAnnotations>)this[KeyTimeSegmentAnnotation]) as IEnumParameter<TimeSegmentAnnotations>;
+                IEnumParameter<TimeSegmentAnnotations> parameter = (IEnumParameter<TimeSegmentAnnotations>)this[KeyTimeSegmentAnnotation];
                 parameter.Value = value;
             }
         }
@@ -364,12 +364,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IEnumParameter<LinePreference> parameter = ((IEnumParameter<LinePreference>)this[KeyLinePreference]) as IEnumParameter<LinePreference>;
+                IEnumParameter<LinePreference> parameter = (IEnumParameter<LinePreference>)this[KeyLinePreference];
                 return parameter.Value;
             }
             set
             {
-                IEnumParameter<LinePreference> parameter = ((IEnumParameter<LinePreference>)this[KeyLinePreference]) as IEnumParameter<LinePreference>;
+                IEnumParameter<LinePreference> parameter = (IEnumParameter<LinePreference>)this[KeyLinePreference];
                 parameter.Value = value;
             }
         }
@@ -382,12 +382,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyShowSecondTitle]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyShowSecondTitle];
                 return parameter.Value;
             }
             set
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyShowSecondTitle]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyShowSecondTitle];
                 parameter.Value = value;
             }
         }
@@ -399,12 +399,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyShowNoiseRegionsInBold]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyShowNoiseRegionsInBold];
                 return parameter.Value;
             }
             set
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyShowNoiseRegionsInBold]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyShowNoiseRegionsInBold];
                 parameter.Value = value;
             }
         }
@@ -416,12 +416,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IEnumParameter<PeakFillStyle> parameter = ((IEnumParameter<PeakFillStyle>)this[KeyPeakFillStyle]) as IEnumParameter<PeakFillStyle>;
+                IEnumParameter<PeakFillStyle> parameter = (IEnumParameter<PeakFillStyle>)this[KeyPeakFillStyle];
                 return parameter.Value;
             }
             set
             {
-                IEnumParameter<PeakFillStyle> parameter = ((IEnumParameter<PeakFillStyle>)this[KeyPeakFillStyle]) as IEnumParameter<PeakFillStyle>;
+                IEnumParameter<PeakFillStyle> parameter = (IEnumParameter<PeakFillStyle>)this[KeyPeakFillStyle];
                 // FillPeaks is kept in line with the style. None clears it, and Semitransparent or
                 // Solid sets it. Any other style leaves FillPeaks unchanged.
                 parameter.Value = value;

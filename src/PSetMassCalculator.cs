@@ -438,7 +438,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IStringParameter formulaParameter = (IStringParameter)this[KeyBaseFormula] as IStringParameter;
+                IStringParameter formulaParameter = (IStringParameter)this[KeyBaseFormula];
                 return formulaParameter.Value;
             }
             set
@@ -447,7 +447,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 // the current value unchanged.
                 if (MSCalculator.FormulaIsValid(value))
                 {
-                    IStringParameter formulaParameter = (IStringParameter)this[KeyBaseFormula] as IStringParameter;
+                    IStringParameter formulaParameter = (IStringParameter)this[KeyBaseFormula];
                     formulaParameter.Value = value;
                 }
                 else
@@ -464,12 +464,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IEnumParameter<IonPolarity> polarityParameter = (IEnumParameter<IonPolarity>)this[KeyActivePolarity] as IEnumParameter<IonPolarity>;
+                IEnumParameter<IonPolarity> polarityParameter = (IEnumParameter<IonPolarity>)this[KeyActivePolarity];
                 return polarityParameter.Value;
             }
             set
             {
-                IEnumParameter<IonPolarity> polarityParameter = (IEnumParameter<IonPolarity>)this[KeyActivePolarity] as IEnumParameter<IonPolarity>;
+                IEnumParameter<IonPolarity> polarityParameter = (IEnumParameter<IonPolarity>)this[KeyActivePolarity];
                 polarityParameter.Value = value;
             }
         }
@@ -481,12 +481,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                ISpeciesDefinitionListParameter speciesDefinitionParameter = (ISpeciesDefinitionListParameter)this[KeyPosSpeciesDef] as ISpeciesDefinitionListParameter;
+                ISpeciesDefinitionListParameter speciesDefinitionParameter = (ISpeciesDefinitionListParameter)this[KeyPosSpeciesDef];
                 return speciesDefinitionParameter.Value;
             }
             set
             {
-                ISpeciesDefinitionListParameter speciesDefinitionParameter = (ISpeciesDefinitionListParameter)this[KeyPosSpeciesDef] as ISpeciesDefinitionListParameter;
+                ISpeciesDefinitionListParameter speciesDefinitionParameter = (ISpeciesDefinitionListParameter)this[KeyPosSpeciesDef];
                 speciesDefinitionParameter.Value = value;
             }
         }
@@ -498,12 +498,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                ISpeciesDefinitionListParameter speciesDefinitionParameter = (ISpeciesDefinitionListParameter)this[KeyNegSpeciesDef] as ISpeciesDefinitionListParameter;
+                ISpeciesDefinitionListParameter speciesDefinitionParameter = (ISpeciesDefinitionListParameter)this[KeyNegSpeciesDef];
                 return speciesDefinitionParameter.Value;
             }
             set
             {
-                ISpeciesDefinitionListParameter speciesDefinitionParameter = (ISpeciesDefinitionListParameter)this[KeyNegSpeciesDef] as ISpeciesDefinitionListParameter;
+                ISpeciesDefinitionListParameter speciesDefinitionParameter = (ISpeciesDefinitionListParameter)this[KeyNegSpeciesDef];
                 speciesDefinitionParameter.Value = value;
             }
         }
@@ -517,7 +517,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IRangeParameter chargeRangeParameter = (IRangeParameter)this[KeyChargeRange] as IRangeParameter;
+                IRangeParameter chargeRangeParameter = (IRangeParameter)this[KeyChargeRange];
                 return chargeRangeParameter.Value;
             }
             set
@@ -536,7 +536,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     // would round to 2, fail the equality check and throw.
                     if ((imin == min) && (imax == max))
                     {
-                        IRangeParameter chargeRangeParameter = (IRangeParameter)this[KeyChargeRange] as IRangeParameter;
+                        IRangeParameter chargeRangeParameter = (IRangeParameter)this[KeyChargeRange];
                         chargeRangeParameter.Value = value;
                     }
                     else
@@ -559,12 +559,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyCompareMasses]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyCompareMasses];
                 return parameter.Value;
             }
             set
             {
-                IBoolParameter parameter = ((IBoolParameter)this[KeyCompareMasses]) as IBoolParameter;
+                IBoolParameter parameter = (IBoolParameter)this[KeyCompareMasses];
                 parameter.Value = value;
             }
         }
@@ -576,12 +576,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             get
             {
-                IDoubleParameter parameter = ((IDoubleParameter)this[KeyComparisonMz]) as IDoubleParameter;
+                IDoubleParameter parameter = (IDoubleParameter)this[KeyComparisonMz];
                 return parameter.Value;
             }
             set
             {
-                IDoubleParameter parameter = ((IDoubleParameter)this[KeyComparisonMz]) as IDoubleParameter;
+                IDoubleParameter parameter = (IDoubleParameter)this[KeyComparisonMz];
                 parameter.Value = value;
             }
         }
