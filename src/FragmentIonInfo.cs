@@ -195,8 +195,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
 
         /// <summary>
-        /// Kept under the DbRTDev attribute. That attribute is not registered in
-        /// CreateAttributeDefinitions.
+        /// Kept under the DbRTDev attribute.
         /// </summary>
         double IFragmentIonInfo.RetentionTimeDiff
         {

@@ -508,7 +508,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             if (alignmentTimeRangeMin == null)
             {
-                // The range is 0 to 1000 and the starting value sits at the bottom of that range.
+                // Constructed with value 0 and default 1000; both are set to 0 below.
                 alignmentTimeRangeMin = new DoubleParameter(0, 1000, DataValueType.TwoBytes, DataUnit.None, DisplayPrecisionType.Whole, 2);
                 SetParameter(KeyAlignmentTimeRangeMin, alignmentTimeRangeMin);
                 alignmentTimeRangeMin = GetParameter(KeyAlignmentTimeRangeMin) as DoubleParameter;
