@@ -352,6 +352,18 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public void SetInitialEventsTable<T>(ICoreList<T> eventTable) where T : IPSetIntegrationEvent
         {
             CollectionParameter<PSetIntegrationEvent> paramVar = this[KeyInitialEventsTable] as CollectionParameter<PSetIntegrationEvent>;
+            paramVar.Value = ToEventTable(eventTable);
+
+            //Add eventHandler for the property value changed event
+            SetEventHandlersForInitialEvents();
+        }
+
+        /// <summary>
+        /// A list that is not an ICoreList&lt;PSetIntegrationEvent&gt; is copied into a new list of
+        /// its rows.
+        /// </summary>
+        private static ICoreList<PSetIntegrationEvent> ToEventTable<T>(ICoreList<T> eventTable) where T : IPSetIntegrationEvent
+        {
             ICoreList<PSetIntegrationEvent> table = eventTable as ICoreList<PSetIntegrationEvent>;
             if (table == null && eventTable != null)
             {
@@ -361,10 +373,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     table.Add(eventTable[i] as PSetIntegrationEvent);
                 }
             }
-            paramVar.Value = table;
-
-            //Add eventHandler for the property value changed event
-            SetEventHandlersForInitialEvents();
+            return table;
         }
 
         /// <summary>
@@ -384,16 +393,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         public void SetTimedEventsTable<T>(ICoreList<T> eventTable) where T : IPSetIntegrationEvent
         {
             CollectionParameter<PSetIntegrationEvent> paramVar = this[KeyTimedEventsTable] as CollectionParameter<PSetIntegrationEvent>;
-            ICoreList<PSetIntegrationEvent> table = eventTable as ICoreList<PSetIntegrationEvent>;
-            if (table == null && eventTable != null)
-            {
-                table = new CoreList<PSetIntegrationEvent>();
-                for (int i = 0; i < eventTable.Count; i++)
-                {
-                    table.Add(eventTable[i] as PSetIntegrationEvent);
-                }
-            }
-            paramVar.Value = table;
+            paramVar.Value = ToEventTable(eventTable);
 
             //Add eventHandler for the property value changed event
             SetEventHandlersForTimedEvents();
