@@ -155,7 +155,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             {//re-sample our data for more even spacing (better for profile data input like this thing is doing, and likely same for CD raw data)
                 // Rounding to 4 places is skipped when it would make the step zero, so the
                 // divisions below stay finite.
-                stepSize = BaseUtilities.Round(4, stepSize) > 0.0 ? BaseUtilities.Round(4, stepSize) : stepSize;     // Let's drop the crazy high number of sig figs for efficiency
+                double roundedStepSize = BaseUtilities.Round(4, stepSize);
+                stepSize = roundedStepSize > 0.0 ? roundedStepSize : stepSize;     // Let's drop the crazy high number of sig figs for efficiency
                 // The number of grid cells is the X span divided by the step, rounded, plus one. A
                 // span of 0 to 10 with a step of 0.05 gives 201 cells.
                 int numCenterXValues = 1 + (int)(0.5 + (xArray[xArray.Length - 1] - xArray[0]) / stepSize);
