@@ -70,9 +70,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 {
                     // When the file changed, a fresh dictionary is loaded but the method-level
                     // overrides of the old one are carried over.
-                    if (CheckTimeStamp(ChemDataDictionary.GetLatestDictionaryWriteTime()))
+                    DateTime latestWriteTime = ChemDataDictionary.GetLatestDictionaryWriteTime();
+                    if (CheckTimeStamp(latestWriteTime))
                     {
-                        timeStamp = ChemDataDictionary.GetLatestDictionaryWriteTime();
+                        timeStamp = latestWriteTime;
                         IChemDataDictionaryOverrides iDD = m_Dictionary as IChemDataDictionaryOverrides;
                         IMethodCDD iMethodCDD = iDD.MethodCDDInformation;  // keep the method CDD only
                         m_Dictionary = new ChemDataDictionary();
