@@ -628,12 +628,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                         if (middle > pkList[prevIndex].startingtime && middle < pkList[pkIndex].endingtime)
                         {
                             // overlap
-                            MsMsIntPeak foo = pkList[prevIndex];
-                            foo.endingtime = middle;
-                            pkList[prevIndex] = foo;
-                            foo = pkList[pkIndex];
-                            foo.startingtime = middle;
-                            pkList[pkIndex] = foo;
+                            MsMsIntPeak peak = pkList[prevIndex];
+                            peak.endingtime = middle;
+                            pkList[prevIndex] = peak;
+                            peak = pkList[pkIndex];
+                            peak.startingtime = middle;
+                            pkList[pkIndex] = peak;
                         }
                     }
                 }
