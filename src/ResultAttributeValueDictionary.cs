@@ -582,7 +582,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		/// </summary>
 		public override int GetHashCode()
 		{
-            return base.GetHashCode();
+            return this.AttrDefDictionary.GetHashCode();
 		}
 		#endregion "Cols List overrides"
         #region "IEumerable interface"
