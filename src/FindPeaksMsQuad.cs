@@ -379,11 +379,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // Percent of largest peak height filter...
             if (!double.IsNaN(filters.PkHtThresholdPct) && filters.PkHtThresholdPct > 0.0)
             {
-                double tmp = yMax;
                 res = filters.PkHtThresholdPct;
                 // The percent is taken of the scan maximum. For 5 percent and yMax of 200000 the
                 // cutoff is 10000.
-                res = res * (tmp / 100);
+                res = res * (yMax / 100);
                 if (res > threshold)
                 {
                     threshold = res;

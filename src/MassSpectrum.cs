@@ -2450,8 +2450,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 }
                 else
                 {
-                    double temp = details.FragmentorVoltage;
-                    if (temp > 0)
+                    if (details.FragmentorVoltage > 0)
                     {
                         txt.AppendFormat("Frag={0:F1}V", details.FragmentorVoltage);
                     }
