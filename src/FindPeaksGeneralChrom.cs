@@ -534,11 +534,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     if (imsChromatogram != null)
                     {
                         int peakMaxCycle = where[i].max_scan;
-                        double xx = imsChromatogram.GetBasePeakMass(peakMaxCycle);
+                        double basePeakMz = imsChromatogram.GetBasePeakMass(peakMaxCycle);
                         // A base-peak mass of zero or less is treated as not available, and the
                         // property is left unset.
-                        if (xx > 0)     // then this call worked OK. Else
-                            ipk.BasePeakMz = xx;
+                        if (basePeakMz > 0)     // then this call worked OK. Else
+                            ipk.BasePeakMz = basePeakMz;
                     }
 
                     // Set accumulation time.
@@ -547,12 +547,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                         // Accumulation time is taken at the middle scan of the peak. Example:
                         // scans 100 to 105 give scan 102.
                         int middleCycleNumber = (where[i].first_scan + where[i].last_scan)/2;
-                        double xx = ycs.GetAccumulationTime(middleCycleNumber);
-                        if (xx > 0)
+                        double accumulationTime = ycs.GetAccumulationTime(middleCycleNumber);
+                        if (accumulationTime > 0)
                         {
                             IMsChromPeak msp = ipk as IMsChromPeak;
                             if (msp != null)
-                                msp.AccumulationTime = xx;
+                                msp.AccumulationTime = accumulationTime;
                         }
                             
                     }

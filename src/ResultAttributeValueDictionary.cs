@@ -838,26 +838,26 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                             {
                                 if (attInfo.Type == typeof(double))
                                 {
-                                    double vday = (double)obj;
-                                    double value = converter.Interpolate(curUnit, newUnit, vday);
+                                    double storedValue = (double)obj;
+                                    double value = converter.Interpolate(curUnit, newUnit, storedValue);
                                     toPut = value;
                                 }
                                 else if (attInfo.Type == typeof(Int32))
                                 {
                                     // Int32 mass values are stored back as Int64, so the stored
                                     // value's type changes after conversion.
-                                    Int64 vday = Convert.ToInt64(obj, CultureInfo.InvariantCulture);
-                                    Int64 value = (Int64)converter.Interpolate(curUnit, newUnit, (double)vday);
+                                    Int64 storedValue = Convert.ToInt64(obj, CultureInfo.InvariantCulture);
+                                    Int64 value = (Int64)converter.Interpolate(curUnit, newUnit, (double)storedValue);
                                     toPut = value;
                                 }
                             }
                             else if (dvKey == DataValueType.MassError)
                             {
-                                double vday = (double)obj;
+                                double storedValue = (double)obj;
                                 // The value goes through Daltons: ppm times resolution (0.0005 with
                                 // resolution 10000 becomes 5), mDa divided by 1000.
-                                double value = (curUnit == DataUnit.PartsPerMillion) ? vday * resolutionValue :
-                                    (curUnit == DataUnit.MilliDaltons) ? vday / 1000 : vday;
+                                double value = (curUnit == DataUnit.PartsPerMillion) ? storedValue * resolutionValue :
+                                    (curUnit == DataUnit.MilliDaltons) ? storedValue / 1000 : storedValue;
                                  // interpolate does not work for these ratio units, so handle them here
                                 if (newUnit == DataUnit.ParticlesPerMillion)
                                 {
