@@ -915,22 +915,19 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // Make sure that the description has the correct algorithm ids
             UpdateDescriptionAfterDeserialization();
 
-            // If the peak list is null, remove items that are themselves IPeakList
-            if (peakList == null)
+            // Any previous peak list is removed, so PeakList returns the one set here, or none.
+            if (m_resultList != null)
             {
-                if (m_resultList != null && m_resultList.Count > 0)
+                for (int i = m_resultList.Count - 1; i >= 0; i--)
                 {
-                    for (int i = m_resultList.Count - 1; i >= 0; i--)
+                    if (m_resultList[i] is IPeakList)
                     {
-                        if (m_resultList[i] is IPeakList)
-                        {
-                            m_resultList.RemoveAt(i);
-                        }
+                        m_resultList.RemoveAt(i);
                     }
                 }
             }
             // if there's something to set...
-            else
+            if (peakList != null)
             {
                 // Normalisation is only pushed onto the peak list when a mode other than none is
                 // set.
@@ -956,14 +953,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 // per resultlist.
                 if (m_resultList != null)
                 {
-                    // Any previous peak list is removed first, so PeakList returns this one.
-                    for (int i = m_resultList.Count - 1; i >= 0; i--)
-                    {
-                        if (m_resultList[i] is IPeakList)
-                        {
-                            m_resultList.RemoveAt(i);
-                        }
-                    }
                     m_resultList.Add(peakList);
                 }
             }
