@@ -36,7 +36,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// <summary>
         /// Lock Object
         /// </summary>
-        protected object m_myLock = new object[0];
+        protected object m_myLock = new object();
 
         /// <summary>
         /// No Argument Constructor
