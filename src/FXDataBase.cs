@@ -1406,12 +1406,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                         // 210 is written as 100.
                         if (m_normalizationInfo.NormalizationMode != NormalizationModes.NormalizeNone)
                         {
-                            builder.AppendFormat(formatSb.ToString(), i, x, ((y - m_normalizationInfo.YOffset)
+                            builder.AppendFormat(CultureInfo.InvariantCulture, formatSb.ToString(), i, x, ((y - m_normalizationInfo.YOffset)
                                 * m_normalizationInfo.ScaleFactor));
                         }
                         else
                         {
-                            builder.AppendFormat(formatSb.ToString(), i, x, y);
+                            builder.AppendFormat(CultureInfo.InvariantCulture, formatSb.ToString(), i, x, y);
                         }
                         AddText(stream, builder.ToString());
                     }//end for
