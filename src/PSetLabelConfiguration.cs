@@ -68,10 +68,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // Value and DefaultValue are given separate list instances holding the same
             // attributes.
             rp.Value = includeList;
-            ICoreList<ResultAttribute> defaultList = new CoreList<ResultAttribute>();
-            foreach (ResultAttribute ra in includeList)
-                defaultList.Add(ra);
-            rp.DefaultValue = defaultList;
+            rp.DefaultValue = includeList.Clone();
             rp.DisplayName = Resources.PSetLabelConfiguration_Selected;
             UpdateReportableFlags();
         }
