@@ -219,8 +219,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
       for (int i = 0; i < defaultValue.Count; i++)
       {
-        // Each default entry is cloned so editing the value does not alter the defaults.
-        m_Value.Add(defaultValue[i].Clone());
+        // Each default entry was cloned by the copy above, so editing the value does not alter the defaults.
+        m_Value.Add(defaultValue[i]);
       }
 
     }

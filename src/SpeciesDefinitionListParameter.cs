@@ -289,9 +289,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // the default isn't changed.
             for (int i = 0; i < defaultValue.Count; i++)
             {
-                // The species definitions are reference objects, so each one is cloned. Otherwise
+                // The species definitions are reference objects, so each one was cloned by the copy above. Otherwise
                 // editing a current entry would change the default entry as well.
-                m_Value.Add(defaultValue[i].Clone());
+                m_Value.Add(defaultValue[i]);
             }
         }
 
