@@ -393,12 +393,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 return;
             }
 
-            // Elements are cloned so that editing the value never changes the default list.
-            ICoreList<ITitleElement> copyFromList = new CoreList<ITitleElement>();
-            for (int i = 0; i < m_defaultValue.Count; i++)
-            {
-                copyFromList.Add(m_defaultValue[i].Clone());
-            }
+            // The list clone clones its elements, so editing the value never changes the default list.
+            ICoreList<ITitleElement> copyFromList = m_defaultValue.Clone();
 
             // set the m_value to empty before filling it.
             if (m_value == null)
