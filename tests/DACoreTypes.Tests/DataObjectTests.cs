@@ -178,6 +178,19 @@ namespace DACoreTypes.Tests
             ms.WriteFile(path, null, false);
             Assert.Equal("2\t101.00\t200", File.ReadAllLines(path)[4]);
             File.Delete(path);
+            // The numbers are written alike under a culture with a decimal comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                ms.WriteFile(path, ",", false);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal("2,101.00,200", File.ReadAllLines(path)[4]);
+            File.Delete(path);
 
             StringWriter text = new StringWriter();
             using (XmlWriter w = XmlWriter.Create(text))
