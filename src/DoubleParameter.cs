@@ -221,6 +221,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 						case "ConversionSupport":
 							m_conversionSupport = (ConversionSupport)Enum.Parse(typeof(ConversionSupport), reader.ReadString());
 							break;
+						case "Limits":
+							// SetLimits brings the base limit types in line with the limits read.
+							m_limits.ReadXml(reader.ReadSubtree());
+							SetLimits(m_limits);
+							break;
 					}
 				}
 			}

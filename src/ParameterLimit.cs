@@ -86,5 +86,38 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             writer.WriteEndElement();
             writer.WriteEndElement();
         }
+
+        /// <summary>
+        /// Reads the Minimum and Maximum that WriteXml writes, from a reader scoped to the limits
+        /// element. A bound without a "type" attribute keeps its limit type.
+        /// </summary>
+        public void ReadXml(XmlReader reader)
+        {
+            while (reader.Read())
+            {
+                if (reader.NodeType != XmlNodeType.Element)
+                {
+                    continue;
+                }
+                string type = reader.GetAttribute("type");
+                switch (reader.LocalName)
+                {
+                    case "Minimum":
+                        if (!string.IsNullOrEmpty(type))
+                        {
+                            m_minimumLimitType = (LimitType)Enum.Parse(typeof(LimitType), type);
+                        }
+                        m_minimum = (T)Convert.ChangeType(reader.ReadString(), typeof(T), CultureInfo.InvariantCulture);
+                        break;
+                    case "Maximum":
+                        if (!string.IsNullOrEmpty(type))
+                        {
+                            m_maximumLimitType = (LimitType)Enum.Parse(typeof(LimitType), type);
+                        }
+                        m_maximum = (T)Convert.ChangeType(reader.ReadString(), typeof(T), CultureInfo.InvariantCulture);
+                        break;
+                }
+            }
+        }
     }
 }

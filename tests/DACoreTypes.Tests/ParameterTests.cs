@@ -150,6 +150,17 @@ namespace DACoreTypes.Tests
             Assert.Equal(2, ((PSetChemStationIntegratorSettings)Read(Xml(integrator))).GetTimedEventsTable<PSetIntegrationEvent>().Count);
             Assert.Equal(310, ((IPSetRangeCollection)Read(Xml(mz))).Ranges[1].End);
 
+            // Limits come back with the parameter that wrote them.
+            T Back<T>(T p) where T : Parameter, new()
+            {
+                var back = new T();
+                back.ReadXml(XmlReader.Create(new StringReader(Xml(p)), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment }));
+                return back;
+            }
+            var limited = new DoubleParameter(5, 0);
+            limited.SetLimits(new DoubleParameterLimit(0, 10, LimitType.Inclusive, LimitType.Exclusive));
+            Assert.True(Back(limited).Equals(limited));
+
             // An edit made to a cloned chromatogram definition is what gets written.
             var definitions = new PSetChromDefinitions();
             definitions.Append(new PSetExtractChrom());
