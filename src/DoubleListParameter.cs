@@ -189,9 +189,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 WriteDoubleList(writer, m_Value, "Value");
             }
 
-            // Limits are written between the lists and the unit elements. ReadSubClassXml has no
-            // case for them, so they are skipped when read back unless another reader handles
-            // them.
+            // Limits are written between the lists and the unit elements.
             m_limits.WriteXml("", writer);
 
             writer.WriteElementString("XUnits", m_currentXUnits.ToString());
@@ -265,6 +263,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                             break;
                         case "ConversionSupport":
                             m_conversionSupport = (ConversionSupport)Enum.Parse(typeof(ConversionSupport), reader.ReadString());
+                            break;
+                        case "Limits":
+                            // SetLimits brings the base limit types in line with the limits read.
+                            m_limits.ReadXml(reader.ReadSubtree());
+                            SetLimits(m_limits);
                             break;
                     }
                 }

@@ -160,6 +160,9 @@ namespace DACoreTypes.Tests
             var limited = new DoubleParameter(5, 0);
             limited.SetLimits(new DoubleParameterLimit(0, 10, LimitType.Inclusive, LimitType.Exclusive));
             Assert.True(Back(limited).Equals(limited));
+            var limitedList = new DoubleListParameter();
+            limitedList.SetLimits(limited.Limits);
+            Assert.True(Back(limitedList).Equals(limitedList));
 
             // An edit made to a cloned chromatogram definition is what gets written.
             var definitions = new PSetChromDefinitions();
