@@ -298,6 +298,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             case "ConversionSupport":
               m_conversionSupport = (ConversionSupport)Enum.Parse(typeof(ConversionSupport), reader.ReadString());
               break;
+            case "OverallLimits":
+              m_limits.Overall.ReadXml(reader.ReadSubtree());
+              break;
+            case "WidthLimits":
+              m_limits.Width.ReadXml(reader.ReadSubtree());
+              break;
             default:
               break;
           }

@@ -163,6 +163,9 @@ namespace DACoreTypes.Tests
             var limitedList = new DoubleListParameter();
             limitedList.SetLimits(limited.Limits);
             Assert.True(Back(limitedList).Equals(limitedList));
+            var limitedRanges = new RangeCollectionParameter();
+            limitedRanges.SetLimits(new RangeCollectionParameterLimit(limited.Limits, new DoubleParameterLimit(0, 1)));
+            Assert.True(Back(limitedRanges).Equals(limitedRanges));
 
             // An edit made to a cloned chromatogram definition is what gets written.
             var definitions = new PSetChromDefinitions();
