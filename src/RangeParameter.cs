@@ -275,6 +275,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                         case "ConversionSupport":
                             m_conversionSupport = (ConversionSupport)Enum.Parse( typeof( ConversionSupport ), reader.ReadString( ) );
                             break;
+                        case "FirstLimits":
+                            m_limits.First.ReadXml( reader.ReadSubtree( ) );
+                            break;
+                        case "SecondLimits":
+                            m_limits.Second.ReadXml( reader.ReadSubtree( ) );
+                            break;
                     }
                 }
             }

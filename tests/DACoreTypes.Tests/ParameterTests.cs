@@ -166,6 +166,9 @@ namespace DACoreTypes.Tests
             var limitedRanges = new RangeCollectionParameter();
             limitedRanges.SetLimits(new RangeCollectionParameterLimit(limited.Limits, new DoubleParameterLimit(0, 1)));
             Assert.True(Back(limitedRanges).Equals(limitedRanges));
+            var limitedRange = new RangeParameter();
+            limitedRange.SetLimits(new RangeParameterLimit(0, 10));
+            Assert.True(Back(limitedRange).Equals(limitedRange));
 
             // An edit made to a cloned chromatogram definition is what gets written.
             var definitions = new PSetChromDefinitions();
