@@ -1145,14 +1145,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 if (value == AutoDetectMassRangeOption.Yes)
                 {
                     autoMassRange.Value = AutoDetectMassRangeOption.Yes;
-                    // The mass range is marked applicable when auto-detect is Yes and not
-                    // applicable when it is No.
-                    this[KeyMassRange].Applicable = true;
+                    // The mass range is marked not applicable when auto-detect is Yes and
+                    // applicable when it is No, since then the user must supply it.
+                    this[KeyMassRange].Applicable = false;
                 }
                 else
                 {
                     autoMassRange.Value = AutoDetectMassRangeOption.No;
-                    this[KeyMassRange].Applicable = false;
+                    this[KeyMassRange].Applicable = true;
                 }
             }
         }

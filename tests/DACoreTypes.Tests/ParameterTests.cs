@@ -98,6 +98,13 @@ namespace DACoreTypes.Tests
             events.Add(new PSetIntegrationEvent());
             genie.SetIntegrationEvents(events);
             Assert.Single(genie.GetIntegrationEvents<PSetIntegrationEvent>());
+
+            // The mass range applies only when it is not auto-detected.
+            var deconvolution = new PSetDeconvolution();
+            deconvolution.AutoDetectMassRange = AutoDetectMassRangeOption.No;
+            Assert.True(deconvolution[PSetDeconvolution.KeyMassRange].Applicable);
+            deconvolution.AutoDetectMassRange = AutoDetectMassRangeOption.Yes;
+            Assert.False(deconvolution[PSetDeconvolution.KeyMassRange].Applicable);
         }
 
         [Fact]
