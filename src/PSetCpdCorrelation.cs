@@ -570,11 +570,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       // to a clone can repeat keys already used in the source.
       psetIE.UsageKey = GetNextEventKey().ToString(CultureInfo.CurrentUICulture);
 
-      // Any Mass and RT already on the passed entry are overwritten with zero, so callers have to
-      // set real values after the entry is added.
-      psetIE.Mass = 0.0;
-      psetIE.RT = 0.0;
-
       psetIE.ValueChangedEvent += (MassRT_ValueChangedEvent);
       rTCorrStdListList.Add(psetIE);
 

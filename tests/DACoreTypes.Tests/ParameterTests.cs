@@ -92,6 +92,9 @@ namespace DACoreTypes.Tests
             ((DoubleParameter)clone[PSetMassRT.KeyRT]).DefaultValue = 1;
             Assert.False(set.Equals((IParameter)clone));
             Assert.True(set.ValueEquals(clone));
+            var correlation = new PSetCpdCorrelation();
+            correlation.AddNewMassRT(set);
+            Assert.Equal(301.14, correlation.GetMassRTs<PSetMassRT>()[0].Mass);
 
             var genie = new PSetGenieIntegratorSettings();
             ICoreList<IPSetIntegrationEvent> events = new CoreList<IPSetIntegrationEvent>();
