@@ -359,10 +359,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // method, and call the base class, so that base class data is serialized.            
             base.WriteXml(writer);
 
-            // This element is written after everything the base writes. ReadXml expects to find it
-            // at that position once the base read has finished.
-            writer.WriteElementString(XML_KEY_USED_FOR_FFA, System.Xml.XmlConvert.ToString(this.m_UsedForFragmentFormulaAnnotation));
-
             // Writing also records the current filter as the last one used, so a saved set and its
             // in-memory toggle state agree.
             m_LastPeakFilter = this.PeakFilter;
@@ -386,8 +382,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // method, and call the base class, so that base class data is deserialized.            
             base.ReadXml(reader);
 
-            // The flag is read only if the reader stops on this element after the base read. Data
-            // saved without it leaves the current value unchanged.
+            // The flag is read with the other subclass elements, or here if the reader stops on this
+            // element after the base read. Data saved without it leaves the current value unchanged.
             if (reader.LocalName.Equals(XML_KEY_USED_FOR_FFA))
             {
                 this.m_UsedForFragmentFormulaAnnotation = System.Xml.XmlConvert.ToBoolean(reader.ReadString());
@@ -407,9 +403,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             base.WriteSubClassXml(writer);
 
             // These flags are fields rather than parameters, so the base class does not write
-            // them. They are written as their own elements.
+            // them. They are written as their own elements, inside the parameter set's element.
             writer.WriteElementString(XML_KEY_HEIGHT_FILTER, System.Xml.XmlConvert.ToString(m_AllowHeightFilters));
             writer.WriteElementString(XML_KEY_AREA_FILTER, System.Xml.XmlConvert.ToString(m_AllowAreaFilters));
+            writer.WriteElementString(XML_KEY_USED_FOR_FFA, System.Xml.XmlConvert.ToString(this.m_UsedForFragmentFormulaAnnotation));
         }
 
         /// <summary>
@@ -421,7 +418,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             base.ReadSubClassXml(reader);
 
             // Only the element the reader is currently on is looked at. An unknown element, or a
-            // missing one, leaves both flags as they were.
+            // missing one, leaves the flags as they were.
             if (reader.NodeType == XmlNodeType.Element)
             {
                 if (reader.IsStartElement())
@@ -433,6 +430,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                             break;
                         case XML_KEY_AREA_FILTER:
                             m_AllowAreaFilters = XmlConvert.ToBoolean(reader.ReadString());
+                            break;
+                        case XML_KEY_USED_FOR_FFA:
+                            m_UsedForFragmentFormulaAnnotation = XmlConvert.ToBoolean(reader.ReadString());
                             break;
                     }
                 }

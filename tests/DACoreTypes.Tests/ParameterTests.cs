@@ -187,6 +187,10 @@ namespace DACoreTypes.Tests
             edited.GetPSetExtractChrom(0).DoCycleSum = !definitions.GetPSetExtractChrom(0).DoCycleSum;
             Assert.True(Read(Xml(edited)).Equals(edited));
 
+            var peakFilter = new PSetChromPeakFilter2();
+            peakFilter.UsedForFragmentFormulaAnnotation = true;
+            Assert.True(((PSetChromPeakFilter2)Read(Xml(peakFilter))).UsedForFragmentFormulaAnnotation);
+
             var isotopologue = new PSetFindByIsotopologue();
             isotopologue.EicCoreAreaThresholdPct = 50;
             isotopologue.MzMatchTolerancePpm = 7;
