@@ -309,8 +309,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         }
         /// <summary>
         /// Copies through the IMSDetails getters, so for a read-only source the values of the
-        /// wrapped object are taken; ExclusionListWasUsed is not copied and stays false in the
-        /// copy.
+        /// wrapped object are taken; ExclusionListWasUsed, which is not part of IMSDetails, is
+        /// copied only from an MSDetails source.
         /// </summary>
         private void CopyFrom(IMSDetails source)
         {
@@ -340,6 +340,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             m_mzOfInterest = source.MZOfInterest.Clone();
 
             m_abundanceLimit = source.AbundanceLimit;
+            MSDetails msSource = source as MSDetails;
+            if (msSource != null)
+                m_exclusionListWasUsed = msSource.ExclusionListWasUsed;
             m_numScanForExtractSpectrum = source.NumScanForExtractSpectrum;
             m_chargeState = source.ChargeState;
             m_fragMode = source.FragmentationMode;
@@ -1040,21 +1043,43 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
 		public double AbundanceLimit
         {
-            // Unlike the other properties this one neither checks read-only, locks nor calls
-            // MarkAsChanged; on a wrapper it reads and writes the wrapper's own field, not the
-            // wrapped object.
-            get { return m_abundanceLimit; }
-            set { m_abundanceLimit = value; }
+            get 
+            {
+                return ((IReadOnly)this).IsReadOnly ? m_writeableObject.AbundanceLimit : m_abundanceLimit; 
+            }
+            set
+            {
+                lock (m_myLock)
+                {
+                    if (m_isReadOnly)
+                        throw new NotSupportedException("Object is read only.");
+
+                    m_abundanceLimit = value;
+                    MarkAsChanged();
+                }
+            }
         }
         /// <summary>
         /// ExclusionListWasUsed.
         /// </summary>
         public bool ExclusionListWasUsed
         {
-            // Same as AbundanceLimit: no read-only check, lock or change mark, and CopyFrom does
-            // not copy it, so clones always start with false.
-            get { return m_exclusionListWasUsed; }
-            set { m_exclusionListWasUsed = value; }
+            // Not part of IMSDetails, so a wrapper reads it through the wrapped MSDetails.
+            get 
+            {
+                return ((IReadOnly)this).IsReadOnly ? ((MSDetails)m_writeableObject).ExclusionListWasUsed : m_exclusionListWasUsed; 
+            }
+            set
+            {
+                lock (m_myLock)
+                {
+                    if (m_isReadOnly)
+                        throw new NotSupportedException("Object is read only.");
+
+                    m_exclusionListWasUsed = value;
+                    MarkAsChanged();
+                }
+            }
         }
 
 		/// <summary>

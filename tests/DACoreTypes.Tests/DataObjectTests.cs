@@ -91,6 +91,18 @@ namespace DACoreTypes.Tests
             reused.Initialize(withPeaks);
             reused.Initialize(Spectrum(Heights));
             Assert.Null(reused.CreateMassSpectrum().PeakList);
+            // A read-only wrapper of the MS details passes on their abundance limit and exclusion flag.
+            IMassSpectrumFactory limited = Factory(SpecType.MassSpectrum, MSStorageMode.ProfileSpectrum, Mz, Heights);
+            limited.AbundanceLimit = 5000.0;
+            MSDetails details = (MSDetails)((IMassSpecDescription)limited.CreateMassSpectrum().Description).MSDetails;
+            details.ExclusionListWasUsed = true;
+            Assert.True(((MSDetails)details.Clone()).ExclusionListWasUsed);
+            MSDetails wrapped = (MSDetails)((IReadOnly)details).ReadOnly();
+            Assert.Equal(5000.0, wrapped.AbundanceLimit);
+            Assert.Equal(5000.0, wrapped.Clone().AbundanceLimit);
+            Assert.True(wrapped.ExclusionListWasUsed);
+            Assert.Throws<NotSupportedException>(() => wrapped.AbundanceLimit = 1.0);
+            Assert.Throws<NotSupportedException>(() => wrapped.ExclusionListWasUsed = false);
         }
         static IChromatogram Tic(params float[] heights)
         {
