@@ -1088,10 +1088,15 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		/// <param name="writer"></param>
         public void WriteXml(XmlWriter writer)
 		{
-            // Writes this instance's own fields, so a read-only wrapper writes its unfilled
-            // defaults rather than the wrapped object's values.
+            // A read-only wrapper's own fields are unfilled, so it writes the wrapped object.
             if (writer == null)
                 throw new ArgumentNullException("The source for copy constructor is null.");
+
+            if (m_isReadOnly)
+            {
+                m_writeableObject.WriteXml(writer);
+                return;
+            }
 
             writer.WriteStartElement("MSDetails");
 

@@ -217,6 +217,15 @@ namespace DACoreTypes.Tests
             Assert.Equal(5, d.Count);
             Assert.Equal("101.00", d[2].Attributes["x"].Value);
             Assert.Equal(200.0, double.Parse(d[2].Attributes["y"].Value));
+
+            // A read-only wrapper of the MS details writes the wrapped details.
+            text = new StringWriter();
+            using (XmlWriter w = XmlWriter.Create(text))
+            {
+                ((IMSDetails)((IReadOnly)((IMassSpecDescription)ms.Description).MSDetails).ReadOnly()).WriteXml(w);
+            }
+            doc.LoadXml(text.ToString());
+            Assert.Equal("Positive", doc.DocumentElement["IonPolarity"].InnerText);
         }
         [Fact]
         public void ExchangeFileRoundTripsSpectrumWithPeaks()
