@@ -345,7 +345,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         /// </summary>
         /// <param name="infoNode"></param>
         /// <param name="destinationNode"></param>
-        public void CopyInfoNode(IXYProcessingHistory infoNode, IXYProcessingHistory destinationNode)
+        public void CopyInfoNode(IXYProcessingHistory infoNode, ref IXYProcessingHistory destinationNode)
         {
             if (infoNode == null || destinationNode == null)
                 throw new ArgumentNullException("Input param to CopyInfoNode(..) is null.");
@@ -357,8 +357,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             // marking that it carries information and did not change the data.
             XYProcessingHistory  phit = new XYProcessingHistory(infoNode.Description, infoNode.AlgorithmInfo, destinationNode, null);
             phit.InfoOnly = true;
-            // This only reassigns the local parameter, so the caller's reference stays unchanged
-            // and the new node is not reachable after return.
+            // The caller's reference now points at the new node.
             destinationNode = phit;
         }
         /// <summary>

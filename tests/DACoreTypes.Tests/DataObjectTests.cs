@@ -174,6 +174,12 @@ namespace DACoreTypes.Tests
             ms.XYProcessingHistory.GetHistorySummary(out summary, out shortSummary);
             Assert.Equal("AddSubSmoCount 2", shortSummary);
             Assert.Equal("AddLong Subtract SmoothCount 2", summary);
+
+            // Copying the last smoothing step onto the history hands the caller the new node.
+            IXYProcessingHistory copied = ms.XYProcessingHistory;
+            ((XYProcessingHistory)copied).CopyInfoNode(copied.FirstOperandProcessingHistory, ref copied);
+            Assert.Same(ms.XYProcessingHistory, copied.FirstOperandProcessingHistory);
+            Assert.True(copied.InfoOnly);
         }
 
         [Fact]
