@@ -75,12 +75,11 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     attrInfo.IsComputed);
             }
 
-            // The four baseline bounds are tagged MzChromatographic, which
-            // VInitializeUnitDictionary maps to MZ.
-            m_s_attrDefs.Add(ResultAttribute.MSBase1End, typeof(double), DataValueType.MzChromatographic, false, false);
-            m_s_attrDefs.Add(ResultAttribute.MSBase1Start, typeof(double), DataValueType.MzChromatographic, false, false);
-            m_s_attrDefs.Add(ResultAttribute.MSBase2End, typeof(double), DataValueType.MzChromatographic, false, false);
-            m_s_attrDefs.Add(ResultAttribute.MSBase2Start, typeof(double), DataValueType.MzChromatographic, false, false);
+            // The four baseline bounds are retention times, tagged AcqTime like StartX and EndX.
+            m_s_attrDefs.Add(ResultAttribute.MSBase1End, typeof(double), DataValueType.AcqTime, false, false);
+            m_s_attrDefs.Add(ResultAttribute.MSBase1Start, typeof(double), DataValueType.AcqTime, false, false);
+            m_s_attrDefs.Add(ResultAttribute.MSBase2End, typeof(double), DataValueType.AcqTime, false, false);
+            m_s_attrDefs.Add(ResultAttribute.MSBase2Start, typeof(double), DataValueType.AcqTime, false, false);
             m_s_attrDefs.Add(ResultAttribute.MaxMergeHeight, typeof(double), DataValueType.IntensityAbundance, false, false);
             m_s_attrDefs.Add(ResultAttribute.MergedPeakCount, typeof(int), DataValueType.Int32, false, false);
             // Both enum attributes are tagged Int32 for units but are stored as their enum types;
@@ -107,8 +106,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         {
             base.VInitializeUnitDictionary();
             IUnitDictionary unitDictionary = UnitsDictionary;
-            // This adds MZ for MzChromatographic over the base defaults, covering the MSBase
-            // bounds.
+            // MzChromatographic is the same value type as the base's MzPos, whose unit is kept.
             UnitDictionary.AddToDictionary(unitDictionary, DataValueType.MzChromatographic, DataUnit.MZ, true);
         }
 

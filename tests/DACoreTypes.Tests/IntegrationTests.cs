@@ -247,6 +247,15 @@ namespace DACoreTypes.Tests
             Assert.InRange(spike.OriginalYValue, 8190, 8210);
             Assert.InRange(spike.ReplaceYValue, 190, 210);
             Assert.InRange(list.BaselineStdDev, 8, 12);
+            // The baseline bounds are retention times: shown to the places of StartX, and moved
+            // with it by a delay change.
+            IResultAttributes attrs = (IResultAttributes)pk;
+            Assert.Equal(attrs.ValueString(ResultAttribute.StartX).Length, attrs.ValueString(ResultAttribute.MSBase1Start).Length);
+            IMsMsChromPeak plain = new MsMsChromPeak();
+            plain.StartX = 1.0;
+            plain.Base1Start = 0.9;
+            plain.AdjustPeakDelay(0.5, 0.0);
+            Assert.Equal(new[] { 1.5, 1.4 }, new[] { plain.StartX, plain.Base1Start }.Select(v => Math.Round(v, 9)));
         }
 
         [Fact]
