@@ -99,7 +99,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 while (processed)
                 {
                     idx++;
-                    processed = elecDesStr.Contains(str.Substring(idx, 1));
+                    processed = idx < str.Length && elecDesStr.Contains(str.Substring(idx, 1));
                 }
             }
 

@@ -31,6 +31,10 @@ namespace DACoreTypes.Tests
             Assert.Equal(180.06339, loss.NeutralMassOfM(161.045547), 5);
 
             Assert.Equal("(M+NH4)+", ((ISpeciesDefinition)SpeciesDefinition.Parse("M+NH4+")).ShorthandSpeciesFormula);
+            ISpeciesDefinition radical = SpeciesDefinition.Parse("M*");
+            Assert.Equal(SpeciesType.Radical, radical.SpeciesType);
+            Assert.Equal(-1, radical.ElectronCount);
+            Assert.Equal("H", ((ISpeciesDefinition)SpeciesDefinition.Parse("M+H*")).ModifierFormula);
             Assert.Throws<ArgumentException>(() => SpeciesDefinition.Parse("H+"));
             Assert.False(((IElementLimit)new ElementLimit("Xx", 0, 3)).IsValid());
             Assert.False(((IElementLimit)new ElementLimit("C", 5, 2)).IsValid());
