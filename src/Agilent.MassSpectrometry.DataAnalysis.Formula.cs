@@ -104,7 +104,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             info.AddValue(sPrefix + "m_version", m_version);
 
             info.AddValue(sPrefix + "m_hasValues", HasValuesDict);
-            info.AddValue(sPrefix + "m_unitDict", m_unitDict);
+            info.AddValue(sPrefix + "m_unitDict", UnitsDictionary);
 
             // Only attributes whose has-value flag is set are written. The deserializing
             // constructor uses the same flags to decide which keys to read, so the two must stay

@@ -170,7 +170,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 
             info.AddValue(keyCode + "m_hasValues", HasValuesDict);
 
-            info.AddValue(keyCode + "m_unitDict", m_unitDict);
+            info.AddValue(keyCode + "m_unitDict", UnitsDictionary);
 
             // Optional fields are written only when flagged, and the deserializing constructor
             // relies on the same flags to skip them.

@@ -117,7 +117,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             string keyStart = "FormulaMsDetail+";
             info.AddValue(keyStart + "m_version", m_version);
             info.AddValue(keyStart + "m_hasValues", HasValuesDict);
-            info.AddValue(keyStart + "m_unitDict", m_unitDict);
+            info.AddValue(keyStart + "m_unitDict", UnitsDictionary);
 
             if (ValueExists(ResultAttribute.CalculatedHeight))
             {

@@ -108,7 +108,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             string pfx = "FormulaMsMsDetail+";
             info.AddValue(pfx + "m_version", m_version);
             info.AddValue(pfx + "m_hasValues", HasValuesDict);
-            info.AddValue(pfx + "m_unitDict", m_unitDict);
+            info.AddValue(pfx + "m_unitDict", UnitsDictionary);
 
             if (ValueExists(ResultAttribute.ChargeState))
                 info.AddValue(pfx + "m_chargeState", m_chargeState);

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Agilent.MassSpectrometry;
 using Agilent.MassSpectrometry.DataAnalysis;
 using Xunit;
@@ -167,6 +170,45 @@ namespace DACoreTypes.Tests
                 new PSetChargeStateAssignment(), new PSetMSPeakFilter());
             Assert.Equal(new[] { "C6 H7 O3", "C6 H9 O4", "C6 H11 O5" }, msms.ResultList.OfType<IFragmentFormulaCalculatorResults>().Single()
                 .OrderBy(l => l.Mz).Select(l => l.BestFormula.MolecularFormula));
+
+            // A detail read from the version 0 format and written again keeps its flags, values and units.
+            SerializationInfo v0 = new SerializationInfo(typeof(FormulaMsDetail), new FormatterConverter());
+            v0.AddValue("m_version", 0);
+            v0.AddValue("m_hasValues", new Dictionary<ResultAttribute, bool> { { ResultAttribute.Mz, true } });
+            v0.AddValue("m_upList", new Dictionary<DataValueType, IUnitsAndPrecision> { { DataValueType.AccurateMass, new UnitsAndPrecision(DataValueType.AccurateMass, DataUnit.Daltons) } });
+            v0.AddValue("m_lastID", 0);
+            v0.AddValue("m_parentList", null, typeof(IFormula));
+            v0.AddValue("m_calculatedMz", 0.0);
+            v0.AddValue("m_calculatedHeight", 0.0);
+            v0.AddValue("m_Height", 0.0);
+            v0.AddValue("m_id", 0);
+            v0.AddValue("m_mz", 181.0707);
+            SerializationInfo v2 = new SerializationInfo(typeof(FormulaMsDetail), new FormatterConverter());
+            ((ISerializable)Deserialize<FormulaMsDetail>(v0)).GetObjectData(v2, new StreamingContext());
+            IResultAttributes reread = Deserialize<FormulaMsDetail>(v2);
+            Assert.Equal(181.0707, (double)reread.Value(ResultAttribute.Mz));
+            Assert.Equal(DataUnit.Daltons, reread.UnitsAndPrecision(DataValueType.AccurateMass).DataUnit);
+
+            SerializationInfo msmsV0 = new SerializationInfo(typeof(FormulaMsMsDetail), new FormatterConverter());
+            msmsV0.AddValue("m_version", 0);
+            msmsV0.AddValue("m_hasValues", new Dictionary<ResultAttribute, bool>());
+            msmsV0.AddValue("m_unitDict", new Dictionary<DataValueType, IUnitsAndPrecision> { { DataValueType.MassDifference, new UnitsAndPrecision(DataValueType.MassDifference, DataUnit.Daltons) } });
+            msmsV0.AddValue("m_chargeState", (short)1);
+            msmsV0.AddValue("m_groupID", (short)0);
+            msmsV0.AddValue("m_formulaDifference", "");
+            msmsV0.AddValue("m_empiricalFormula", "");
+            foreach (string key in new[] { "m_height", "m_heightPercent", "m_neutralLossMass", "m_mass", "m_mz", "m_calculatedMass" })
+            {
+                msmsV0.AddValue(key, 0.0);
+            }
+            SerializationInfo msmsV2 = new SerializationInfo(typeof(FormulaMsMsDetail), new FormatterConverter());
+            ((ISerializable)Deserialize<FormulaMsMsDetail>(msmsV0)).GetObjectData(msmsV2, new StreamingContext());
+            Assert.Equal(DataUnit.Daltons, ((IResultAttributes)Deserialize<FormulaMsMsDetail>(msmsV2)).UnitsAndPrecision(DataValueType.MassDifference).DataUnit);
+        }
+
+        private static T Deserialize<T>(SerializationInfo info)
+        {
+            return (T)Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { info, new StreamingContext() }, null);
         }
     }
 }
