@@ -1164,9 +1164,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             get
             {
                 VerifyDeserialization();
-                // Uses the static field directly; the AttrDefDictionary call in
-                // VerifyDeserialization has already initialized it.
-                var result = from attributeDefinition in m_s_attrDefs.Dictionary
+                var result = from attributeDefinition in AttrDefDictionary
                              where ((IResultAttributes)this).HasValue(attributeDefinition.Key)
                              select attributeDefinition.Key;
                 return result.ToList();

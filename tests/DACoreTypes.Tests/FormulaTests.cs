@@ -185,7 +185,10 @@ namespace DACoreTypes.Tests
             v0.AddValue("m_mz", 181.0707);
             SerializationInfo v2 = new SerializationInfo(typeof(FormulaMsDetail), new FormatterConverter());
             ((ISerializable)Deserialize<FormulaMsDetail>(v0)).GetObjectData(v2, new StreamingContext());
+            // As on first use in a process, the shared attribute table is not built yet.
+            typeof(FormulaMsDetail).GetField("m_s_attrDefs", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             IResultAttributes reread = Deserialize<FormulaMsDetail>(v2);
+            Assert.Equal(new[] { ResultAttribute.Mz }, reread.ValuedAttributes);
             Assert.Equal(181.0707, (double)reread.Value(ResultAttribute.Mz));
             Assert.Equal(DataUnit.Daltons, reread.UnitsAndPrecision(DataValueType.AccurateMass).DataUnit);
 
