@@ -88,12 +88,12 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             Initialize();
 
             m_targetFormula = info.GetString(baseName + "m_targetFormula");
+            m_targetMass = info.GetDouble(baseName + "m_targetMass");
             
-            // Version 0 streams hold only the formula. Target mass, match score and database
+            // Version 0 streams hold only the formula and target mass. Match score and database
             // values keep their defaults.
             if (version >= 1)
             {
-               m_targetMass = info.GetDouble(baseName + "m_targetMass");
                m_matchScore = info.GetDouble(baseName + "m_matchScore");
                m_hasDbValues = info.GetBoolean(baseName + "m_hasDbValues");
                if (m_hasDbValues)

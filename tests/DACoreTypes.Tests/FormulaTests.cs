@@ -207,6 +207,15 @@ namespace DACoreTypes.Tests
             SerializationInfo msmsV2 = new SerializationInfo(typeof(FormulaMsMsDetail), new FormatterConverter());
             ((ISerializable)Deserialize<FormulaMsMsDetail>(msmsV0)).GetObjectData(msmsV2, new StreamingContext());
             Assert.Equal(DataUnit.Daltons, ((IResultAttributes)Deserialize<FormulaMsMsDetail>(msmsV2)).UnitsAndPrecision(DataValueType.MassDifference).DataUnit);
+
+            // A version 0 formula confirmation already held the target mass.
+            SerializationInfo confirmV0 = new SerializationInfo(typeof(FormulaConfirmResults), new FormatterConverter());
+            confirmV0.AddValue("SpecialMsPeakResults+m_version", 0);
+            confirmV0.AddValue("SpecialMsPeakResults+m_peakValueList", new CoreList<IMsPeakInfo>(), typeof(ICoreList<IMsPeakInfo>));
+            confirmV0.AddValue("FormulaConfirmResults+m_version", 0);
+            confirmV0.AddValue("FormulaConfirmResults+m_targetFormula", "");
+            confirmV0.AddValue("FormulaConfirmResults+m_targetMass", 194.0804);
+            Assert.Equal(194.0804, ((IFormulaConfirmResults)Deserialize<FormulaConfirmResults>(confirmV0)).TargetMass);
         }
 
         private static T Deserialize<T>(SerializationInfo info)
