@@ -135,8 +135,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
             DataValueType dataValueType, bool asPeakLabel, bool asKey,
             bool forTable, bool isComputed)
         {
-            // Set only when still null, such as after deserialization, so the first later Add
-            // decides which assembly supplies resource strings.
+            // Set only when still null, such as while deserializing, so the first Add decides
+            // which assembly supplies resource strings.
             if (m_callingAssembly == null)
                 m_callingAssembly = Assembly.GetCallingAssembly();
  
@@ -341,8 +341,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     break;
             }
 
-            // Throws if the calling assembly is null, so a deserialized instance needs an Add call
-            // before lookups work.
             string baseAssembly = m_callingAssembly.GetName().Name;
             if (stringVal == null)
             {
@@ -813,10 +811,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                 this.Add((ResultAttribute)attributes[i], category, types[i],
                     (DataValueType)dvTypes[i], labels[i], keys[i], forTable, computed);
             }
-            // Discards the assembly captured during the rebuild loop and clears the config tags
-            // and visibility cache, so nothing is hidden after loading until SetConfigTag is
-            // called again.
-            m_callingAssembly = null;
+            // Keeps this library, whose resources the rebuild loop used, as the resource assembly
+            // even when there was nothing to rebuild, and clears the config tags and visibility
+            // cache, so nothing is hidden after loading until SetConfigTag is called again.
+            m_callingAssembly = Assembly.GetExecutingAssembly();
             m_lastAppConfigUpdate = DateTime.MinValue;
             m_attrVisibleDict = null;
             m_attrKeyCodeDict = null;

@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Agilent.MassSpectrometry.DataAnalysis;
 using Xunit;
 
@@ -22,6 +24,14 @@ namespace DACoreTypes.Tests
 
             defs.Add(ResultAttribute.RetentionTime, "Time", typeof(double), DataValueType.AcqTime, false, false, true);
             Assert.Equal(new[] { ResultAttribute.AreaMax, ResultAttribute.RetentionTime }, names.SupportedAttributes);
+
+            SerializationInfo info = new SerializationInfo(typeof(AttributeDefinitions), new FormatterConverter());
+            ((ISerializable)defs).GetObjectData(info, new StreamingContext());
+            IResultAttributeDefinitions reread = (IResultAttributeDefinitions)Activator.CreateInstance(typeof(AttributeDefinitions),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { info, new StreamingContext() }, null);
+            Assert.Equal(names.ResourceAssembly(ResultAttribute.AreaMax, StringType.Name), reread.ResourceAssembly(ResultAttribute.AreaMax, StringType.Name));
+            Assert.Equal(defs.FindResourceString(ResultAttribute.AreaMax, StringType.Name, DataValueType.AreaCounts),
+                ((AttributeDefinitions)reread).FindResourceString(ResultAttribute.AreaMax, StringType.Name, DataValueType.AreaCounts));
         }
 
         [Fact]
