@@ -95,9 +95,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
 		{
 			info.AddValue(m_s_prefix + "m_version", m_version);
 			info.AddValue(m_s_prefix + "m_unitDict", m_unitDict, typeof(IUnitDictionary));
-			// Written with the type List of DifferentialCompound but read as a list of the
-			// interface type.
-			info.AddValue(m_s_prefix + "m_cpds", m_cpds, typeof(List<DifferentialCompound>));
+			info.AddValue(m_s_prefix + "m_cpds", m_cpds, typeof(List<IDifferentialCompound>));
 		}
 		#endregion
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using Agilent.MassSpectrometry;
 using Agilent.MassSpectrometry.DataAnalysis;
 using Xunit;
@@ -212,6 +213,14 @@ namespace DACoreTypes.Tests
             DifferentialCompound added = new DifferentialCompound(Cpd(400.2, 6.0, 500), null, ResultAttribute.Height, copy.UnitDictionary);
             ((IDifferentialCompoundList)copy).Add(added);
             Assert.Equal(2, added.CompoundID);
+
+            // Each stored value is of the type it is stored under.
+            SerializationInfo info = new SerializationInfo(typeof(DifferentialCompoundList), new FormatterConverter());
+            list.GetObjectData(info, new StreamingContext());
+            foreach (SerializationEntry entry in info)
+            {
+                Assert.True(entry.ObjectType.IsInstanceOfType(entry.Value), entry.Name);
+            }
         }
 
         [Fact]
