@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 using Agilent.MassSpectrometry.DataAnalysis;
@@ -155,6 +156,26 @@ namespace DACoreTypes.Tests
                 Directory.Delete(Path.GetDirectoryName(settings.MethodDirectoryPath), true);
                 Directory.Delete(Path.GetDirectoryName(new AppSettings(sub + "x").MethodDirectoryPath), true);
             }
+
+            // A reader that takes the lock after another thread has created the settings lets go of it.
+            Type settingsType = typeof(DAMethod).Assembly.GetType("Agilent.MassSpectrometry.DataAnalysis.DACoreTypesProperties.Settings");
+            System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            System.Reflection.FieldInfo valueField = settingsType.GetField("m_Value", statics);
+            object syncObject = settingsType.GetField("m_SyncObject", statics).GetValue(null);
+            valueField.SetValue(null, null);
+            Thread reader = new Thread(() => settingsType.GetProperty("Value").GetValue(null));
+            lock (syncObject)
+            {
+                reader.Start();
+                while ((reader.ThreadState & System.Threading.ThreadState.WaitSleepJoin) == 0)
+                {
+                    Thread.Sleep(1);
+                }
+                valueField.SetValue(null, Activator.CreateInstance(settingsType));
+            }
+            reader.Join();
+            Assert.True(Monitor.TryEnter(syncObject, 1000));
+            Monitor.Exit(syncObject);
         }
 
         [Fact]
