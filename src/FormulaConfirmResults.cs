@@ -78,7 +78,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
          {
             string baseName = "FormulaConfirmResults+";
             version = info.GetInt32(baseName + "m_version");
-            if (version < 0 && version > 2)
+            if (version < 0 || version > 2)
             {
                throw new SerializationException("Unrecognized m_version for FormulaConfirmResults deserialization (" + version.ToString() + ")");
             }
