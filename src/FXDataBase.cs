@@ -1435,20 +1435,18 @@ namespace Agilent.MassSpectrometry.DataAnalysis
                     x = y = 0;
 
                     this.BaseXYStore.GetPoint(i, out x, out y);
-                    string formatX = BaseUtilities.FormatDouble(x, fxStore.PrecisionType,
-                        fxStore.PrecisionDigits, false);
+                    string formatX = x.ToString(BaseUtilities.GetFormatString(fxStore.PrecisionType,
+                        fxStore.PrecisionDigits), CultureInfo.InvariantCulture);
 
                     if (m_normalizationInfo != null && m_normalizationInfo.NormalizationMode != NormalizationModes.NormalizeNone)
                     {
                         // Same normalisation as the text export; Y is then written with two
-                        // decimals in the current culture, while X uses store precision.
+                        // decimals, while X uses store precision.
                         y = (y - m_normalizationInfo.YOffset) * m_normalizationInfo.ScaleFactor;
                     }
 
                     StringBuilder formatY = new StringBuilder();
-                    // F2 formatting uses the current culture, so the decimal separator can differ
-                    // from the invariant index attribute.
-                    formatY = formatY.AppendFormat("{0:F2}", (y));
+                    formatY = formatY.AppendFormat(CultureInfo.InvariantCulture, "{0:F2}", (y));
 
                     writer.WriteStartElement("d");
                     writer.WriteAttributeString("i", i.ToString(CultureInfo.InvariantCulture));

@@ -199,9 +199,16 @@ namespace DACoreTypes.Tests
             // The numbers are written alike under a culture with a decimal comma.
             CultureInfo culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            StringWriter text = new StringWriter();
             try
             {
                 ms.WriteFile(path, ",", false);
+                using (XmlWriter w = XmlWriter.Create(text))
+                {
+                    w.WriteStartElement("points");
+                    ms.WriteXML(w);
+                    w.WriteEndElement();
+                }
             }
             finally
             {
@@ -210,19 +217,12 @@ namespace DACoreTypes.Tests
             Assert.Equal("2,101.00,200", File.ReadAllLines(path)[4]);
             File.Delete(path);
 
-            StringWriter text = new StringWriter();
-            using (XmlWriter w = XmlWriter.Create(text))
-            {
-                w.WriteStartElement("points");
-                ms.WriteXML(w);
-                w.WriteEndElement();
-            }
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(text.ToString());
             XmlNodeList d = doc.DocumentElement.ChildNodes;
             Assert.Equal(5, d.Count);
             Assert.Equal("101.00", d[2].Attributes["x"].Value);
-            Assert.Equal(200.0, double.Parse(d[2].Attributes["y"].Value));
+            Assert.Equal("200.00", d[2].Attributes["y"].Value);
 
             // A read-only wrapper of the MS details writes the wrapped details.
             text = new StringWriter();
