@@ -89,8 +89,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis
     {
       get
       {
-        // This reads the most recent pset; on an empty stack, after ClearAll or SetToDefault, the
-        // lookup throws KeyNotFoundException.
+        // This reads the most recent pset; on an empty stack, after ClearAll, the lookup throws
+        // KeyNotFoundException.
         return m_OrderPSetMap[Count - 1].DisplayName;
       }
 
@@ -119,6 +119,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis
       // m_NextId is not reset here, unlike in ClearAll, so generated usage keys keep counting up
       // after a reset.
       maxPSetCount = DEFAULT_PSET_COUNT;
+      AddPset(new P());
       RaiseValueChangeEvent();
     }
 
@@ -355,15 +356,13 @@ namespace Agilent.MassSpectrometry.DataAnalysis
         Trace.WriteLineIf(ts.TraceInfo, Tm.Start);
         if (other == null)
         {
-          // Null and foreign types throw instead of returning false, and that also applies through
-          // Equals(IParameter).
-          throw new ArgumentException();
+          return false;
         }
 
         var convertedSource = other as PsetStackAndResults<P, R>;
         if (convertedSource == null)
         {
-          throw new ArgumentException();
+          return false;
         }
 
         // Stacks with a different pset count or history limit are never equal, whatever their

@@ -212,6 +212,13 @@ namespace DACoreTypes.Tests
             back.ReadXml(XmlReader.Create(new StringReader(text.ToString())));
             Assert.True(back.Equals(stack));
             Assert.Equal(25, ((PSetSmoothing)back[3]).FunctionWidth);
+            Assert.False(back.Equals((IPsetStackAndResults)null));
+            Assert.False(back.Equals(new PSetSmoothing()));
+
+            // Back to defaults, the stack holds one default set again.
+            back.SetToDefault();
+            Assert.Equal(1, back.Count);
+            Assert.Equal(new PSetSmoothing().DisplayName, back.DisplayName);
         }
     }
 }
